@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
-using Mono.Xml;
 
 /// <summary>
 /// Syncs the asset folders under persistentDataPath with the server's version.txt list, deleting

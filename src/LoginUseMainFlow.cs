@@ -22,6 +22,13 @@ public class LoginUseMainFlow : MonoBehaviour
 		accept
 	}
 
+	public const int INTRO_PAGE = (int)pageState.login;
+	public const int UPDATING_PAGE = (int)pageState.update;
+	public const int REG_PAGE = (int)pageState.reg;
+	public const int INHERITANCE_PAGE = (int)pageState.transfer;
+	public const int INHERITANCE_SELECTION_PAGE = (int)pageState.transferSelect;
+	public const int CONFIRM_PAGE = (int)pageState.accept;
+
 	public PageHandleMaster phm;
 
 	public GameObject DataMasterGameObject;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using LitJson;
-using SimpleJSON;
 
 public class MainPageUseListShow : MonoBehaviour {
     public MainPageUseMainFlow gfc;

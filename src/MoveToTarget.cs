@@ -20,7 +20,7 @@ public class MoveToTarget : MonoBehaviour
 		/// Moves at 3000 units per second times TimeScale. Finishing snaps to EndPos, runs the
 		/// callback, and can destroy the object.
 		/// </summary>
-		public void init(Vector3 _StartPos, Vector3 _EndPos,System.Action _func,bool _NeedCorrectPos, bool _NeedLookAtTarget, bool _NeedDeleteObjWhenFinish)
+		public void init(Vector3 _StartPos, Vector3 _EndPos,System.Action _func = null,bool _NeedCorrectPos = false, bool _NeedLookAtTarget = false, bool _NeedDeleteObjWhenFinish = false)
     {	
     		Moving = true;
     		NeedCorrectPos = _NeedCorrectPos;
