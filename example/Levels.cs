@@ -9,6 +9,7 @@ public static class Levels
 	{
 		Host.RegisterLevel(0, Splash);
 		Host.RegisterLevel(1, Login);
+		Host.RegisterLevel(2, MainPage);
 	}
 
 	static GameObject Root(string name)
@@ -16,9 +17,15 @@ public static class Levels
 		return new GameObject(name);
 	}
 
+	/// <summary>Scene content: a blank placeholder, so that what the code looks up below it is there.</summary>
+	static GameObject Panel(string name)
+	{
+		return Host.Blank(name);
+	}
+
 	static GameObject Child(GameObject parent, string name)
 	{
-		GameObject child = new GameObject(name);
+		GameObject child = Host.Blank(name);
 		child.transform.parent = parent.transform;
 		return child;
 	}
@@ -79,5 +86,139 @@ public static class Levels
 		gfc.AddComponent<LoginUseCheckDLC>();
 		gfc.AddComponent<LoginUseButtonAction>();
 		flow.DataMasterGameObject = Prefab<DataMaster>("DataMaster");
+	}
+
+	/// <summary>
+	/// A pop-up as the scene holds it: hidden, opening with a scale (or a slide) and fades; the end
+	/// of its fade lets the player close it through the script's unlock method.
+	/// </summary>
+	static GameObject Popup(string name, MonoBehaviour script, string unlock, bool slides = false)
+	{
+		GameObject panel = Panel(name);
+		UITweener motion = slides ? (UITweener)panel.AddComponent<TweenPosition>() : panel.AddComponent<TweenScale>();
+		UITweener fade = panel.AddComponent<TweenAlpha>();
+		UITweener inner = Child(panel, "FadeUsePanel").AddComponent<TweenAlpha>();
+		foreach(UITweener tween in new UITweener[] { motion, fade, inner })
+		{
+			tween.duration = 0.3f;
+			tween.enabled = false;
+		}
+		fade.onFinished.Add(new EventDelegate(script, unlock));
+		panel.SetActive(false);
+		return panel;
+	}
+
+	/// <summary>A list row's seed; its clones are named after it, so the name holds no "_".</summary>
+	static GameObject Seed(GameObject parent, string name)
+	{
+		GameObject seed = Child(parent, name);
+		seed.SetActive(false);
+		return seed;
+	}
+
+	static void MainPage()
+	{
+		GameObject gfc = Root("GameFlowControl");
+		PageHandleMaster phm = Pages(gfc);
+		gfc.AddComponent<MainPageIEnumAction>();
+		gfc.AddComponent<MainPageRequestInterface>();
+		MainPageUseAchievementShow achievement = gfc.AddComponent<MainPageUseAchievementShow>();
+		MainPageUseAnnouncementShow announcement = gfc.AddComponent<MainPageUseAnnouncementShow>();
+		gfc.AddComponent<MainPageUseAtlasShow>();
+		gfc.AddComponent<MainPageUseButtonAction>();
+		gfc.AddComponent<MainPageUseBaseDataShow>();
+		MainPageUseChangeNameShow changeName = gfc.AddComponent<MainPageUseChangeNameShow>();
+		gfc.AddComponent<MainPageUseDrawShow>();
+		gfc.AddComponent<MainPageUseEQUpgradeShow>();
+		MainPageUseEconShow econ = gfc.AddComponent<MainPageUseEconShow>();
+		gfc.AddComponent<MainPageUseFriendListShow>();
+		gfc.AddComponent<MainPageUseGiftBoxShow>();
+		MainPageUseHotelShow hotel = gfc.AddComponent<MainPageUseHotelShow>();
+		gfc.AddComponent<MainPageUseInfoShow>();
+		gfc.AddComponent<MainPageUseItemListShow>();
+		gfc.AddComponent<MainPageUseListShow>();
+		gfc.AddComponent<MainPageUseMailListShow>();
+		MainPageUseMissionDetailShow missionDetail = gfc.AddComponent<MainPageUseMissionDetailShow>();
+		gfc.AddComponent<MainPageUseMissionListShow>();
+		gfc.AddComponent<MainPageUseMissionMapShow>();
+		gfc.AddComponent<MainPageUsePetDetailShow>();
+		gfc.AddComponent<MainPageUsePetEvolveShow>();
+		gfc.AddComponent<MainPageUsePlanTeamShow>();
+		MainPageUsePopUpGiftMessageShow gift = gfc.AddComponent<MainPageUsePopUpGiftMessageShow>();
+		gfc.AddComponent<MainPageUsePvpShow>();
+		MainPageUseRaidGotShow raid = gfc.AddComponent<MainPageUseRaidGotShow>();
+		gfc.AddComponent<MainPageUseRankShow>();
+		gfc.AddComponent<MainPageUseShopShow>();
+		gfc.AddComponent<MainPageUseSystemShow>();
+		MainPageUseTransferDataShow transfer = gfc.AddComponent<MainPageUseTransferDataShow>();
+		MainPageUseTeamShow team = gfc.AddComponent<MainPageUseTeamShow>();
+		gfc.AddComponent<MainPageUseTutorialShow>();
+		gfc.AddComponent<MainPageUseUpgradeShow>();
+		MainPageUseVipDetailShow vip = gfc.AddComponent<MainPageUseVipDetailShow>();
+		gfc.AddComponent<MainPageUseLoadingAnimText>();
+		gfc.AddComponent<MainPageUseRevolvingBar>();
+		// Last, so that the scripts it hands the first request to have started.
+		MainPageUseMainFlow flow = gfc.AddComponent<MainPageUseMainFlow>();
+		flow.phm = phm;
+
+		// Hidden until the login answer is in.
+		flow.ScriptPanel = Panel("ScriptPanel");
+		flow.ScriptPanel.AddComponent<TweenAlpha>().enabled = false;
+		flow.ScriptPanel.SetActive(false);
+		flow.AnnouncementPanel = Popup("AnnouncementPanel", announcement, "unlock_acknowledge_btn", true);
+		flow.ChangeNamePanel = Popup("ChangeNamePanel", changeName, "unlock_click");
+		flow.GotItemPanel = Popup("GotItemPanel", gift, "unlock_click");
+		flow.MissionDetailPanel = Popup("MissionDetailPanel", missionDetail, "unlock_btn", true);
+		flow.TransferPanel = Popup("TransferPanel", transfer, "unlock_click");
+		flow.VipPanel = Popup("VipPanel", vip, "unlock_click");
+		hotel.AskPanel = Popup("AskPanel", hotel, "unlock_click");
+		flow.RaidGotPanel = Popup("RaidGotPanel", raid, "unlock_click");
+		flow.RaidGotPanel.GetComponent<TweenScale>().onFinished.Add(new EventDelegate(raid, "panelAnimFinished"));
+		ProgressBar(flow.RaidGotPanel, "FadeUsePanel");
+		flow.UpgradePanel = Panel("UpgradePanel");
+		ProgressBar(flow.UpgradePanel, "Scroll View");
+		flow.PetDetailPanel = Panel("PetDetailPanel");
+		flow.PetDetailPanel.SetActive(false);
+
+		// The inn's pet list is the page-31 panel.
+		flow.ShowAllPetPanel = Panel("ShowAllPetPanel");
+		hotel.targetPanel = flow.ShowAllPetPanel;
+
+		econ.recordSeed = Seed(Panel("EconPanel"), "CaravanRecord");
+		econ.recordSeed.AddComponent<CaravanCountDown>().gfc = flow;
+		flow.EconPanel = econ.recordSeed.transform.parent.gameObject;
+		econ.recordSeed2 = Seed(Panel("EconDetailPanel"), "CaravanLocation");
+		flow.EconDetailPanel = econ.recordSeed2.transform.parent.gameObject;
+
+		// The team page: the icon list keeps its add-member button, HeroButton_7; the art list is
+		// centred on one member at a time.
+		flow.TeamPanel = Panel("TeamPanel");
+		team.targetPanel1 = Child(flow.TeamPanel, "IconPanel");
+		team.Btn7 = Child(Child(Child(team.targetPanel1, "Scroll View"), "Grid"), "HeroButton_7");
+		team.recordSeed = Seed(team.targetPanel1, "HeroButton");
+		Child(team.recordSeed, "Texture").AddComponent<UITexture>();
+		team.targetPanel2 = Child(flow.TeamPanel, "CharPanel");
+		team.Grid2 = Child(Child(team.targetPanel2, "Scroll View"), "Grid").AddComponent<UICenterOnChild>();
+		team.recordSeed2 = Seed(team.targetPanel2, "HeroButton");
+		team.recordSeed2.AddComponent<UITexture>();
+		team.NameLabel = Child(flow.TeamPanel, "NameLabel").AddComponent<UILabel>();
+		team.LVLabel = Child(flow.TeamPanel, "LVLabel").AddComponent<UILabel>();
+		team.HPLabel = Child(flow.TeamPanel, "HPLabel").AddComponent<UILabel>();
+		team.ATKLabel = Child(flow.TeamPanel, "ATKLabel").AddComponent<UILabel>();
+		team.MATKLabel = Child(flow.TeamPanel, "MATKLabel").AddComponent<UILabel>();
+		team.DEFLabel = Child(flow.TeamPanel, "DEFLabel").AddComponent<UILabel>();
+		team.MDEFLabel = Child(flow.TeamPanel, "MDEFLabel").AddComponent<UILabel>();
+		team.StarGrid = Child(flow.TeamPanel, "StarGrid");
+		team.star = Seed(flow.TeamPanel, "Star");
+		for(int i = 0; i < team.EQTypePic.Length; i++)
+			team.EQTypePic[i] = Child(Child(flow.TeamPanel, "EQ" + i), "Pic");
+	}
+
+	/// <summary>An experience bar that animates itself.</summary>
+	static void ProgressBar(GameObject panel, string parent)
+	{
+		GameObject bar = Child(panel.transform.Find(parent).gameObject, "Progress Bar");
+		bar.AddComponent<UIProgressBar>();
+		bar.AddComponent<ExpGlowEffect>().expbar = bar.transform;
 	}
 }

@@ -13,7 +13,7 @@ public static class Play
 		Start();
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		string line;
-		while((line = input.ReadLine()) != null && line.Trim() != "quit")
+		while(!Host.QuitRequested && (line = input.ReadLine()) != null && line.Trim() != "quit")
 		{
 			Console.Write(Command(line));
 		}

@@ -28,12 +28,12 @@ public abstract class ExpCalculate
 		return Level;
 	}
 
-	private int getRequireEXP()
+	protected int getRequireEXP()
 	{
 		return CurrExp - getLevelStartExp(Level);
 	}
 
-	private int getReqTotalEXP()
+	protected int getReqTotalEXP()
 	{
 		return Level < MaxLevel ? getLevelStartExp(Level + 1) - getLevelStartExp(Level) : getRequireEXP();
 	}

@@ -2,6 +2,18 @@ using System.Collections;
 
 public class Shop
 {
+	/// <summary>
+	/// The four shop tabs are categories 0 to 3 (the category field of each item). The code names
+	/// only these two: the recommended tab, which opens first, and the VIP-only tab, whose empty
+	/// list asks the player to level up VIP. Which tab is the VIP one the code does not say; the
+	/// last is chosen.
+	/// </summary>
+	public enum CATEGORY_TAG
+	{
+		CAT_RECOMMEND = 0,
+		CAT_VIP = 3
+	}
+
 	private ArrayList CategoryList;
 	public Shop() {
 		// Four empty categories are made up front so getCategoryList(0) to (3) work before any

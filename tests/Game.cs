@@ -19,7 +19,7 @@ public static class Server
 		if(process != null)
 			return;
 		string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.exe");
-		process = Process.Start(new ProcessStartInfo("mono", exe + " " + Port + " " + StateFolder) { UseShellExecute = false, RedirectStandardOutput = true });
+		process = Process.Start(new ProcessStartInfo("mono", exe + " " + Port + " " + StateFolder + " " + Process.GetCurrentProcess().Id) { UseShellExecute = false, RedirectStandardOutput = true });
 		string line = process.StandardOutput.ReadLine();
 		Port = int.Parse(line.Split(' ')[1]);
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Port + "/");
@@ -119,6 +119,25 @@ public static class Game
 		Run("tap AlertPanel/Button", "frames 2");
 		LoadExternalDataUtility.getID();
 		return DataMaster.ID;
+	}
+
+	/// <summary>
+	/// A new player past the first draw (and with any other change to the account), logged in and on
+	/// the main page's home. Returns the account.
+	/// </summary>
+	public static GameServer.Account ToMainPage(string name, Action<GameServer.Account> change = null)
+	{
+		ToLoginPage();
+		string id = Register(name);
+		Server.Edit(id, account =>
+		{
+			account.FirstDraw = "1";
+			if(change != null)
+				change(account);
+		});
+		Run("call LoginUseButtonAction.LoginButtonOnClick");
+		Until(() => Application.loadedLevel == 2 && Pages.pageState == 1);
+		return Server.Accounts().Find(account => account.ID == id);
 	}
 
 	/// <summary>Taps Login on the intro page and waits for the level the game asks for next.</summary>

@@ -123,7 +123,6 @@ namespace GameServer
 			case 200: return "OK";
 			case 400: return "Bad Request";
 			case 404: return "Not Found";
-			case 411: return "Length Required";
 			default: return "Internal Server Error";
 			}
 		}

@@ -31,8 +31,9 @@ namespace GameServer
 			if (f.Length < 4) return Alert("Bad register request");
 			string name = string.Join(";", f, 1, f.Length - 3).Trim();
 			if (name.Length == 0) return Alert("Please enter a name");
-			// The name goes back in logincheck's ';'-separated reply, so it cannot hold ';' or tag brackets.
-			if (name.IndexOfAny(new[] { ';', '[', ']' }) >= 0) return Alert("The name may not contain ; [ or ]");
+			// The name goes back in ';'-separated replies and lists (logincheck, login's userinfo and rivals), so it
+			// cannot hold ';', tag brackets or the braces of the record separators.
+			if (name.IndexOfAny(new[] { ';', '[', ']', '{', '}' }) >= 0) return Alert("The name may not contain ; [ ] { or }");
 			return AccountFile(store.Create(name, f[f.Length - 1]));
 		}
 

@@ -19,15 +19,18 @@ namespace GameServer
 		readonly Dictionary<string, Func<string[], string>> commands;
 		int port;
 
-		public Server(Store store, Download download)
+		public Server(Store store, Download download, Masters masters)
 		{
 			this.store = store;
 			this.download = download;
 			var login = new Login(store, download, () => "http://127.0.0.1:" + port + "/project2/");
+			var main = new Main(store, masters);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
 				{ "logincheck", login.LoginCheck },
+				{ "login", main.Login },
+				{ "alldata", main.AllData },
 			};
 		}
 

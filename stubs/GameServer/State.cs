@@ -7,7 +7,10 @@ using System.Xml.Serialization;
 
 namespace GameServer
 {
-	/// <summary>One player. Later issues add pets, items and so on here as public fields.</summary>
+	/// <summary>
+	/// One player. Fields added after accounts were first saved have initialisers, so an older accounts.xml still
+	/// loads (XmlSerializer leaves a missing element at its initial value); Store fills in what the initialisers can't.
+	/// </summary>
 	public class Account
 	{
 		public string ID;			// 9 digits, first non-zero
@@ -16,12 +19,72 @@ namespace GameServer
 		public string Name;
 		public string FirstDraw = "0";	// "0" until the first draw: the client then runs the tutorial
 		public string Uuid = "-1";	// the Xiaomi UUID sent with register, or -1
+
+		public int Exp;				// player exp, levels from txt/value_exp
+		public int MoneyGold;
+		public int MoneySilver;
+		public int VipType = 1;		// VIP level: txt/vip entry n - 1 is where level n starts, the first at 0 paid
+		public int VipPaid;			// paid total, compared with txt/vip
+		public int Sp = Store.SpMax, SpMax = Store.SpMax;
+		public long SpTime;			// unix seconds from which the next SP point is counted (while Sp < SpMax)
+		public int Bp = Store.BpMax, BpMax = Store.BpMax;
+		public long BpTime;
+		public string AchieveName = "0";	// the title in use, "0" = none
+		public int PvpScore;
+		public List<string> Achieved = new List<string>();		// achievement ids reached
+		public List<string> AchieveGifts = new List<string>();	// achievement ids whose reward was taken
+
+		public List<OwnedPet> Pets = new List<OwnedPet>();
+		public List<OwnedEquip> Equipment = new List<OwnedEquip>();
+		public List<Team> Teams = new List<Team>();
+		/// <summary>Pop-up messages not shown yet; login sends them once and empties the queue.</summary>
+		public List<PopUp> Messages = new List<PopUp>();
+
+		public OwnedPet Pet(string uuid) { return Pets.Find(p => p.Uuid == uuid); }
+		public bool InTeam(string uuid) { return Teams.Exists(t => t.Pets.Contains(uuid)); }
+		/// <summary>The last team marked in use, as the client picks it; the first team if none is.</summary>
+		public Team TeamInUse() { Team t = Teams.FindLast(x => x.LastUse == "1"); return t ?? (Teams.Count > 0 ? Teams[0] : null); }
+	}
+
+	/// <summary>A pet the player owns: an instance of a species of data/pets.txt.</summary>
+	public class OwnedPet
+	{
+		public string Uuid;
+		public string Species;		// 5-digit id of data/pets.txt
+		public int Exp;
+		public string Lock = "0";	// "1" = locked (not usable as upgrade feed)
+	}
+
+	/// <summary>A piece of equipment the player owns: an instance of a kind of data/equipment.txt.</summary>
+	public class OwnedEquip
+	{
+		public string Uuid;
+		public string Kind;			// 5-digit id of data/equipment.txt (also its picture)
+		public int Level = 1;
+		public string Evolved = "0";
+		public string Owner = "0";	// uuid of the pet wearing it, or "0"
+	}
+
+	/// <summary>A team: 6 slots of pet uuids or "0".</summary>
+	public class Team
+	{
+		public string Name;
+		public string LastUse = "0";	// "1" = the team in use
+		public List<string> Pets = new List<string>();
+	}
+
+	/// <summary>A pop-up (gift) message: imgLink is an image path such as icon_item/money_silver, frame copper/silver/gold.</summary>
+	public class PopUp
+	{
+		public string Title, Name, ImgLink, ShowQuan = "0", Frame = "copper";
 	}
 
 	/// <summary>Everything saved to accounts.xml.</summary>
 	public class State
 	{
 		public List<Account> Accounts = new List<Account>();
+		/// <summary>The next pet or equipment uuid; uuids are unique over all accounts.</summary>
+		public int NextUuid = 100001;
 	}
 
 	/// <summary>The state in memory, loaded at start and saved after each change. Callers hold the lock of the Store.</summary>
@@ -40,6 +103,8 @@ namespace GameServer
 			} else {
 				State = new State();
 			}
+			// Accounts saved before pets, equipment and teams existed get the starter kit (saved with the next change).
+			foreach (Account a in State.Accounts) if (a.Teams.Count == 0) GiveStarter(a);
 		}
 
 		public void Save()
@@ -66,9 +131,35 @@ namespace GameServer
 				ID = id, KEY = Random(Alnum, 16), TransferCode = Random("ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789", 5),
 				Name = name, Uuid = uuid
 			};
+			GiveStarter(a);
+			a.Messages.Add(new PopUp { Title = "Welcome gift", Name = "Silver", ImgLink = "icon_item/money_silver", ShowQuan = WelcomeSilver.ToString(), Frame = "silver" });
 			State.Accounts.Add(a);
 			Save();
 			return a;
+		}
+
+		public const int SpMax = 100, BpMax = 10, WelcomeSilver = 5000;
+
+		string NewUuid() { return (State.NextUuid++).ToString(); }
+
+		/// <summary>
+		/// The starter kit: pets 00001..00003 of data/pets.txt in team 1 (in use), empty teams 2 and 3, equipment 00001
+		/// (worn by the first pet) and 00002, 50 gold and 5000 silver (the welcome gift); exp 0, VIP 0, SP/BP full.
+		/// </summary>
+		void GiveStarter(Account a)
+		{
+			a.Pets.Clear(); a.Equipment.Clear(); a.Teams.Clear();
+			foreach (string species in new[] { "00001", "00002", "00003" })
+				a.Pets.Add(new OwnedPet { Uuid = NewUuid(), Species = species });
+			a.Equipment.Add(new OwnedEquip { Uuid = NewUuid(), Kind = "00001", Owner = a.Pets[0].Uuid });
+			a.Equipment.Add(new OwnedEquip { Uuid = NewUuid(), Kind = "00002" });
+			for (int t = 1; t <= 3; t++) {
+				var team = new Team { Name = "Team " + t, LastUse = t == 1 ? "1" : "0" };
+				for (int i = 0; i < 6; i++) team.Pets.Add(t == 1 && i < a.Pets.Count ? a.Pets[i].Uuid : "0");
+				a.Teams.Add(team);
+			}
+			a.MoneyGold = 50;
+			a.MoneySilver = WelcomeSilver;
 		}
 
 		const string Alnum = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";

@@ -28,6 +28,7 @@ namespace UnityEngine
 		static bool touchNext;
 
 		public static bool PurchasePaid;
+		public static bool QuitRequested { get; internal set; }
 		public static bool WiFi { get; set; } = DefaultWiFi();
 		static bool DefaultWiFi() { return Environment.GetEnvironmentVariable("GAME_NETWORK") != "carrier"; }
 
@@ -57,6 +58,7 @@ namespace UnityEngine
 			built = new List<GameObject>();
 			deferred = new List<MonoBehaviour>();
 			building = inFixed = touchNow = touchNext = PurchasePaid = false;
+			QuitRequested = false;
 			frame = loadedLevel = 0;
 			pendingLevel = targetFrameRate = -1;
 			time = fixedTime = 0;
@@ -231,7 +233,8 @@ namespace UnityEngine
 				&& t != typeof(Animator) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform);
 		}
 
-		static GameObject Blank(string name)
+		// A blank placeholder for scene content the example names but does not detail.
+		public static GameObject Blank(string name)
 		{
 			GameObject g = new GameObject(name);
 			g.blank = true;
@@ -537,6 +540,8 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Host.pendingLevel = index; }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static int targetFrameRate { get { return Host.targetFrameRate; } set { Host.targetFrameRate = value; } }
+		// The host stops running frames after this.
+		public static void Quit() { Host.QuitRequested = true; }
 		public static string persistentDataPath
 		{
 			get

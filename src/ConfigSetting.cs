@@ -1,0 +1,9 @@
+public static class ConfigSetting
+{
+	/// <summary>
+	/// A player last seen fewer minutes ago than this counts as online. It only takes effect below
+	/// an hour (ConverterUtility reports hours from 60 minutes on); the code gives no value, so
+	/// this one is chosen.
+	/// </summary>
+	public const int MINUTES_DETERMINE_ONLINE = 10;
+}

@@ -1,0 +1,309 @@
+// The game server and download server stand-in, written for this project (the real server is not rebuilt).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The main page's commands (login, alldata) and the record builders they share (protocol.md 3.1 to 3.7).
+	/// Each command takes the request's fields and returns the plain reply. Records follow protocol.md 1.6: every tag
+	/// the client reads is sent, no field is empty, records of a list are joined by their separator.
+	/// </summary>
+	public class Main
+	{
+		readonly Store store;
+		readonly Masters masters;
+
+		public Main(Store store, Masters masters)
+		{
+			this.store = store;
+			this.masters = masters;
+		}
+
+		public const string LoginAgain = "[data][/data][error]Please log in again[/error]";
+		const string REC = "{#~|}", SEQ = "{|~#}", SPS = "{|#~}";
+		/// <summary>Seconds per SP or BP point.</summary>
+		public const int PointSeconds = 300;
+		const int FriendLimit = 30, Rivals = 5;
+
+		/// <summary>The account named by "&lt;command&gt;;&lt;ID&gt;;&lt;KEY&gt;...", or null.</summary>
+		Account Auth(string[] f)
+		{
+			Account a = f.Length >= 3 ? store.Find(f[1]) : null;
+			return a != null && a.KEY == f[2] ? a : null;
+		}
+
+		static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+
+		/// <summary>
+		/// "login;&lt;ID&gt;;&lt;KEY&gt;": PLAYER, pvp, revolve, online_message, main_texts, announcement, achieve. The queued
+		/// pop-up messages go out once: the queue is emptied and the state saved.
+		/// </summary>
+		public string Login(string[] f)
+		{
+			Account a = Auth(f);
+			if (a == null) return LoginAgain;
+			string reply = "[data]" + PlayerBlock(a) + PvpBlock(a)
+				+ "[revolve]" + string.Join(";", masters.Messages.Select(m => Field(m))) + "[/revolve]"
+				+ "[online_message]" + string.Join(REC, a.Messages.Select(m => "[message]" + F(m.Title, m.Name, m.ImgLink, m.ShowQuan, m.Frame) + "[/message]")) + "[/online_message]"
+				// No mail exists yet: an empty list (the client parses mail only when [mail_text] is inside).
+				+ "[main_texts][/main_texts]"
+				+ "[announcement]" + masters.Announcement + "[/announcement]"
+				+ "[achieve]" + string.Join(REC, masters.Achievements.Select(k => "[a]" + F(k.Id, k.Name, k.Desc, k.RewardValue, k.RewardType,
+					Flag(a.Achieved.Contains(k.Id)), Flag(a.AchieveGifts.Contains(k.Id))) + "[/a]")) + "[/achieve]"
+				+ "[/data]";
+			a.Messages.Clear();
+			store.Save();	// the messages sent, and SP/BP brought up to date by PlayerBlock
+			return reply;
+		}
+
+		/// <summary>"alldata;&lt;ID&gt;;&lt;KEY&gt;": AllPetData, AllEquipData, all_team.</summary>
+		public string AllData(string[] f)
+		{
+			Account a = Auth(f);
+			if (a == null) return LoginAgain;
+			return "[data][AllPetData]" + PetList(a) + "[/AllPetData]"
+				+ "[AllEquipData][equip_data]" + EquipList(a) + "[/equip_data][/AllEquipData]"
+				+ TeamBlock(a) + "[/data]";
+		}
+
+		// ---- PLAYER (3.1) ----
+
+		/// <summary>
+		/// userinfo (16 fields: id, silver, battle power, name, exp, gold, VIP level, VIP paid, 0, transfer code, title,
+		/// 0 x5), sp_info and bp_info (seconds per point, seconds to the next, current, max), count_notification (new
+		/// mail, new expiring gifts, new friend requests, new non-expiring gifts), friend_limit. SP and BP are brought up
+		/// to date first (the caller saves).
+		/// </summary>
+		public string PlayerBlock(Account a)
+		{
+			long now = Now();
+			string sp = Points(ref a.Sp, a.SpMax, ref a.SpTime, now);
+			string bp = Points(ref a.Bp, a.BpMax, ref a.BpTime, now);
+			// Mail, gifts and friends don't exist yet: their counts are 0.
+			return "[userinfo]" + F(a.ID, a.MoneySilver, BattlePower(a), a.Name, a.Exp, a.MoneyGold, a.VipType, a.VipPaid, 0,
+					a.TransferCode, a.AchieveName, 0, 0, 0, 0, 0) + "[/userinfo]"
+				+ "[sp_info]" + sp + "[/sp_info][bp_info]" + bp + "[/bp_info]"
+				+ "[count_notification]" + F(0, 0, 0, 0) + "[/count_notification]"
+				+ "[friend_limit]" + FriendLimit + "[/friend_limit]";
+		}
+
+		/// <summary>
+		/// One point every PointSeconds while below max, counted from time (0 = the bar was full: counting starts now;
+		/// code that takes points from a full bar may set it to the time it did). "perPoint;toNext;current;max".
+		/// </summary>
+		static string Points(ref int current, int max, ref long time, long now)
+		{
+			if (current >= max) {
+				time = 0;
+				return F(PointSeconds, PointSeconds, current, max);
+			}
+			if (time <= 0 || time > now) time = now;
+			long gained = (now - time) / PointSeconds;
+			if (current + gained >= max) {
+				current = max;
+				time = 0;
+				return F(PointSeconds, PointSeconds, current, max);
+			}
+			current += (int)gained;
+			time += gained * PointSeconds;
+			return F(PointSeconds, PointSeconds - (now - time), current, max);
+		}
+
+		/// <summary>The sum over the team in use of each pet's total ATK + MATK + DEF + MDEF + HP/10.</summary>
+		public int BattlePower(Account a)
+		{
+			Team team = a.TeamInUse();
+			if (team == null) return 0;
+			int sum = 0;
+			foreach (string uuid in team.Pets) {
+				OwnedPet p = uuid == "0" ? null : a.Pet(uuid);
+				if (p == null) continue;
+				Stats t = Total(a, p);
+				sum += t.Atk + t.Matk + t.Def + t.Mdef + t.Hp / 10;
+			}
+			return sum;
+		}
+
+		// ---- PVP (3.6) ----
+
+		/// <summary>
+		/// info: score; rank (0 = none: rank only with a score above 0). rs: up to 5 other accounts, nearest in battle
+		/// power first: id; name; show id (the same 9 digits); icon (species of the first pet of their team in use);
+		/// exp; battle power; score; can challenge 1; title.
+		/// </summary>
+		string PvpBlock(Account a)
+		{
+			int rank = a.PvpScore > 0 ? 1 + store.State.Accounts.Count(o => o.PvpScore > a.PvpScore) : 0;
+			int power = BattlePower(a);
+			var rivals = store.State.Accounts.Where(o => o != a)
+				.Select(o => new { o, power = BattlePower(o) })
+				.OrderBy(r => Math.Abs(r.power - power)).ThenBy(r => r.o.ID, StringComparer.Ordinal).Take(Rivals)
+				.Select(r => "[r]" + F(r.o.ID, r.o.Name, r.o.ID, Icon(r.o), r.o.Exp, r.power, r.o.PvpScore, 1, r.o.AchieveName) + "[/r]");
+			return "[pvp][info]" + F(a.PvpScore, rank) + "[/info][rs]" + string.Join(REC, rivals) + "[/rs][/pvp]";
+		}
+
+		static string Icon(Account a)
+		{
+			Team team = a.TeamInUse();
+			OwnedPet p = team == null ? null : team.Pets.Where(u => u != "0").Select(u => a.Pet(u)).FirstOrDefault(x => x != null);
+			return p == null ? "00001" : p.Species;
+		}
+
+		// ---- PET (3.2) ----
+
+		public struct Stats { public int Hp, Atk, Matk, Def, Mdef, Spd, Crit; }
+
+		/// <summary>Stats at a level: base + base * (level - 1) / 10 (+10% of base a level); crit stays.</summary>
+		static Stats Current(Species s, int level)
+		{
+			return new Stats {
+				Hp = Grow(s.Hp, level), Atk = Grow(s.Atk, level), Matk = Grow(s.Matk, level), Def = Grow(s.Def, level),
+				Mdef = Grow(s.Mdef, level), Spd = Grow(s.Spd, level), Crit = s.CritFactor
+			};
+		}
+
+		static int Grow(int value, int level) { return value + value * (level - 1) / 10; }
+
+		/// <summary>Equipment stats: types 1-2 grow like pets by their level; types 3-4 (HP flat, the rest per cent) don't.</summary>
+		Stats EquipStats(OwnedEquip e)
+		{
+			EquipKind k = masters.Equip(e.Kind);
+			int level = Scaled(k) ? e.Level : 1;
+			return new Stats {
+				Hp = Grow(k.Hp, level), Atk = Grow(k.Atk, level), Matk = Grow(k.Matk, level), Def = Grow(k.Def, level),
+				Mdef = Grow(k.Mdef, level), Crit = k.Crit
+			};
+		}
+
+		static bool Scaled(EquipKind k) { return k.Type == "1" || k.Type == "2"; }
+
+		/// <summary>The pet's worn equipment by slot (type - 1), null where none.</summary>
+		OwnedEquip[] Slots(Account a, OwnedPet p)
+		{
+			var slots = new OwnedEquip[4];
+			foreach (OwnedEquip e in a.Equipment) {
+				if (e.Owner != p.Uuid) continue;
+				int type;
+				if (int.TryParse(masters.Equip(e.Kind).Type, out type) && type >= 1 && type <= 4) slots[type - 1] = e;
+			}
+			return slots;
+		}
+
+		/// <summary>
+		/// Totals with the worn equipment: (current + flat) * (100 + per cent) / 100, where types 1-2 give flat values,
+		/// types 3-4 flat HP and per cent ATK/MATK/DEF/MDEF; crit % adds up; speed is the pet's own.
+		/// </summary>
+		public Stats Total(Account a, OwnedPet p)
+		{
+			Species s = masters.Pet(p.Species);
+			Stats c = Current(s, s.Level(p.Exp));
+			Stats flat = new Stats(), pct = new Stats();
+			foreach (OwnedEquip e in Slots(a, p)) {
+				if (e == null) continue;
+				Stats q = EquipStats(e);
+				flat.Hp += q.Hp;
+				flat.Crit += q.Crit;
+				if (Scaled(masters.Equip(e.Kind))) {
+					flat.Atk += q.Atk; flat.Matk += q.Matk; flat.Def += q.Def; flat.Mdef += q.Mdef;
+				} else {
+					pct.Atk += q.Atk; pct.Matk += q.Matk; pct.Def += q.Def; pct.Mdef += q.Mdef;
+				}
+			}
+			return new Stats {
+				Hp = c.Hp + flat.Hp, Atk = (c.Atk + flat.Atk) * (100 + pct.Atk) / 100, Matk = (c.Matk + flat.Matk) * (100 + pct.Matk) / 100,
+				Def = (c.Def + flat.Def) * (100 + pct.Def) / 100, Mdef = (c.Mdef + flat.Mdef) * (100 + pct.Mdef) / 100,
+				Spd = c.Spd, Crit = c.Crit + flat.Crit
+			};
+		}
+
+		/// <summary>The account's pets: PET segments joined by REC, each with its own [is_pet].</summary>
+		public string PetList(Account a)
+		{
+			return string.Join(REC, a.Pets.Select(p => PetSegment(a, p)));
+		}
+
+		/// <summary>
+		/// is_pet, pet_data (26 fields: species fields, current stats at the pet's level, 22 feed flag 0, 23 team flag,
+		/// 24 lock, 25 feed exp = 100 x level), equip_data (4 slots: picture id or 0), skill_data, final_data (totals:
+		/// HP, ATK, MATK, DEF, MDEF, SPD, crit %), sell_data (17: silver = 100 x rare x level, no souls),
+		/// passive_skill_data (name; desc; grade; needLv; 1 when the level reaches needLv).
+		/// </summary>
+		public string PetSegment(Account a, OwnedPet p)
+		{
+			Species s = masters.Pet(p.Species);
+			int level = s.Level(p.Exp);
+			Stats c = Current(s, level), t = Total(a, p);
+			string pd = F(s.Id, p.Uuid, s.Name, s.Race, s.AttackType, s.AttackRange, s.Element, s.Position, s.Desc, s.Rare,
+				p.Exp, s.MaxLv, s.MaxExp, s.LvPow.ToString(System.Globalization.CultureInfo.InvariantCulture),
+				c.Hp, c.Atk, c.Matk, c.Def, c.Mdef, c.Spd, s.CritFactor, s.CritRate,
+				0, Flag(a.InTeam(p.Uuid)), p.Lock, 100 * level);
+			string equip = string.Join(SEQ, Slots(a, p).Select(e => "[equip]" + (e == null ? "0" : Field(e.Kind)) + "[/equip]"));
+			var sell = new object[17];
+			sell[0] = 100 * int.Parse(s.Rare) * level;
+			for (int i = 1; i < 17; i++) sell[i] = 0;
+			string passives = string.Join(SPS, s.Passives.Select(ps => "[passive_data]" + F(ps[0], ps[1], ps[2], ps[3], Flag(level >= int.Parse(ps[3]))) + "[/passive_data]"));
+			return "[is_pet]1[/is_pet][pet_data]" + pd + "[/pet_data][equip_data]" + equip + "[/equip_data]"
+				+ "[skill_data]" + F(s.SkillName, s.SkillDetail) + "[/skill_data]"
+				+ "[final_data]" + F(t.Hp, t.Atk, t.Matk, t.Def, t.Mdef, t.Spd, t.Crit) + "[/final_data]"
+				+ "[sell_data]" + F(sell) + "[/sell_data]"
+				+ "[passive_skill_data]" + passives + "[/passive_skill_data]";
+		}
+
+		// ---- EQUIP (3.3) ----
+
+		public string EquipList(Account a)
+		{
+			return string.Join(REC, a.Equipment.Select(e => "[equip]" + EquipRecord(e) + "[/equip]"));
+		}
+
+		/// <summary>
+		/// 17 fields: picture id, uuid, name, type, desc, rare, LV, max LV, upgrade price (price x LV), HP, ATK, MATK,
+		/// DEF, MDEF, crit %, evolved, owner pet uuid or 0.
+		/// </summary>
+		public string EquipRecord(OwnedEquip e)
+		{
+			EquipKind k = masters.Equip(e.Kind);
+			Stats q = EquipStats(e);
+			int level = Scaled(k) ? e.Level : 1;
+			return F(k.Id, e.Uuid, k.Name, k.Type, k.Desc, k.Rare, level, k.MaxLv, k.Price * level,
+				q.Hp, q.Atk, q.Matk, q.Def, q.Mdef, q.Crit, e.Evolved, e.Owner);
+		}
+
+		// ---- TEAM (3.4) ----
+
+		/// <summary>[all_team]: teams joined by REC; team_data lastUse; row (1-based); name; team_pet 6 slots.</summary>
+		public string TeamBlock(Account a)
+		{
+			var teams = a.Teams.Select((t, i) => "[team][team_data]" + F(t.LastUse, i + 1, t.Name) + "[/team_data][team_pet]"
+				+ string.Join(SEQ, Enumerable.Range(0, 6).Select(j => "[pet]" + (j < t.Pets.Count ? Field(t.Pets[j]) : "0") + "[/pet]"))
+				+ "[/team_pet][/team]");
+			return "[all_team]" + string.Join(REC, teams) + "[/all_team]";
+		}
+
+		// ---- fields ----
+
+		static string Flag(bool b) { return b ? "1" : "0"; }
+
+		/// <summary>Fields joined by ';'.</summary>
+		static string F(params object[] values)
+		{
+			return string.Join(";", values.Select(Field));
+		}
+
+		/// <summary>
+		/// A field as sent: never empty, and none of ';', '[', ']' or a separator's '{' '}' (they would shift or break
+		/// the client's parsing). A bad value is a fault of the data: it throws, and the request gets a 500.
+		/// </summary>
+		static string Field(object value)
+		{
+			string s = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+			if (string.IsNullOrEmpty(s) || s.IndexOfAny(Forbidden) >= 0)
+				throw new InvalidOperationException("field not sendable: '" + s + "'");
+			return s;
+		}
+
+		static readonly char[] Forbidden = { ';', '[', ']', '{', '}' };
+	}
+}

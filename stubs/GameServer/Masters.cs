@@ -1,0 +1,123 @@
+// The game server and download server stand-in, written for this project (the real server is not rebuilt).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace GameServer
+{
+	/// <summary>A pet species: one line of data/pets.txt.</summary>
+	public class Species
+	{
+		public string Id, Name, Race, AttackType, AttackRange, Element, Position, Desc, Rare;
+		public int MaxLv, MaxExp;
+		public float LvPow;
+		public int Hp, Atk, Matk, Def, Mdef, Spd, CritFactor, CritRate;
+		public string SkillName, SkillDetail;
+		public List<string[]> Passives = new List<string[]>();	// name, desc, grade, needLv
+
+		/// <summary>
+		/// The level from total exp, as the client's ExpPet counts it: level L starts at
+		/// round(maxExp * ((L-1)/(maxLv-1))^pow), capped at maxLv.
+		/// </summary>
+		public int Level(int exp)
+		{
+			int level = 1;
+			while (level < MaxLv && LevelStart(level + 1) <= exp) level++;
+			return level;
+		}
+
+		public int LevelStart(int level)
+		{
+			if (MaxLv <= 1) return 0;
+			return (int)Math.Round(MaxExp * Math.Pow((double)(level - 1) / (MaxLv - 1), LvPow));
+		}
+	}
+
+	/// <summary>An equipment kind: one line of data/equipment.txt. Its id is also its picture (icon_equipment/&lt;id&gt;).</summary>
+	public class EquipKind
+	{
+		public string Id, Name, Type, Desc, Rare;
+		public int MaxLv, Price, Hp, Atk, Matk, Def, Mdef, Crit;
+	}
+
+	/// <summary>An achievement: one line of data/achievements.txt.</summary>
+	public class AchievementKind
+	{
+		public string Id, Name, Desc, RewardValue, RewardType;
+	}
+
+	/// <summary>
+	/// The master data, loaded at start from the data folder: text files of one record a line, ';' fields, lines
+	/// starting with '#' and blank lines skipped. announcement.txt is the announcement's whole text.
+	/// </summary>
+	public class Masters
+	{
+		public readonly List<Species> Pets = new List<Species>();
+		public readonly List<EquipKind> Equipment = new List<EquipKind>();
+		public readonly List<AchievementKind> Achievements = new List<AchievementKind>();
+		public readonly List<string> Messages = new List<string>();
+		public readonly string Announcement;
+
+		public Masters(string folder)
+		{
+			foreach (string[] f in Records(folder, "pets.txt", 23)) {
+				var s = new Species {
+					Id = f[0], Name = f[1], Race = f[2], AttackType = f[3], AttackRange = f[4], Element = f[5], Position = f[6],
+					Desc = f[7], Rare = f[8], MaxLv = Int(f[9]), MaxExp = Int(f[10]),
+					LvPow = float.Parse(f[11], CultureInfo.InvariantCulture),
+					Hp = Int(f[12]), Atk = Int(f[13]), Matk = Int(f[14]), Def = Int(f[15]), Mdef = Int(f[16]), Spd = Int(f[17]),
+					CritFactor = Int(f[18]), CritRate = Int(f[19]), SkillName = f[20], SkillDetail = f[21]
+				};
+				if (f[22] != "0")
+					foreach (string p in f[22].Split('|')) {
+						string[] ps = p.Split(',');
+						if (ps.Length != 4) throw new FormatException("pets.txt " + s.Id + ": passive skill " + p);
+						s.Passives.Add(ps);
+					}
+				Pets.Add(s);
+			}
+			foreach (string[] f in Records(folder, "equipment.txt", 13))
+				Equipment.Add(new EquipKind {
+					Id = f[0], Name = f[1], Type = f[2], Desc = f[3], Rare = f[4], MaxLv = Int(f[5]), Price = Int(f[6]),
+					Hp = Int(f[7]), Atk = Int(f[8]), Matk = Int(f[9]), Def = Int(f[10]), Mdef = Int(f[11]), Crit = Int(f[12])
+				});
+			foreach (string[] f in Records(folder, "achievements.txt", 5))
+				Achievements.Add(new AchievementKind { Id = f[0], Name = f[1], Desc = f[2], RewardValue = f[3], RewardType = f[4] });
+			foreach (string line in Lines(folder, "messages.txt")) Messages.Add(line);
+			Announcement = File.ReadAllText(Path.Combine(folder, "announcement.txt"), Encoding.UTF8).Trim();
+			if (Announcement.Length == 0 || Announcement.IndexOfAny(new[] { '[', ']' }) >= 0)
+				throw new FormatException("announcement.txt must be a non-empty text without [ or ]");
+
+			// The starter kit (Store.GiveStarter) names these.
+			foreach (string id in new[] { "00001", "00002", "00003" })
+				if (Pet(id) == null) throw new FormatException("pets.txt lacks the starter pet " + id);
+			foreach (string id in new[] { "00001", "00002" })
+				if (Equip(id) == null) throw new FormatException("equipment.txt lacks the starter equipment " + id);
+		}
+
+		public Species Pet(string id) { return Pets.Find(p => p.Id == id); }
+		public EquipKind Equip(string id) { return Equipment.Find(e => e.Id == id); }
+
+		static int Int(string s) { return int.Parse(s, CultureInfo.InvariantCulture); }
+
+		static IEnumerable<string> Lines(string folder, string name)
+		{
+			return File.ReadAllLines(Path.Combine(folder, name), Encoding.UTF8)
+				.Select(l => l.Trim()).Where(l => l.Length > 0 && l[0] != '#');
+		}
+
+		/// <summary>The records of a file; each must have the given number of fields, none empty.</summary>
+		static IEnumerable<string[]> Records(string folder, string name, int count)
+		{
+			foreach (string line in Lines(folder, name)) {
+				string[] f = line.Split(';');
+				if (f.Length != count || f.Any(x => x.Trim().Length == 0 || x.IndexOfAny(new[] { '[', ']', '{', '}' }) >= 0))
+					throw new FormatException(name + ": " + count + " non-empty fields without [ ] { } expected: " + line);
+				yield return f.Select(x => x.Trim()).ToArray();
+			}
+		}
+	}
+}
