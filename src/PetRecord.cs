@@ -6,38 +6,12 @@ using System.Collections;
 /// totals with equipment ([final_data], or [max_data] in the atlas), the feed exp and what selling
 /// it gives. Passive skills are added after construction.
 /// </summary>
-public class PetRecord
+public class PetRecord : DrawPetRecord
 {
-	private ExpPet exp;
-	private string PetID = "0";
-	private string PetUuid = "0";
-	private string PetName = "0";
-	private string PetRace = "0";
-	private string PetAttackType = "0";
-	private string PetAttackRange = "0";
-	private string PetElement = "0";
-	private string PetSuitablePosition = "0";
-	private string PetDesc = "0";
-	private string PetRare = "0";
-	private string PetExp = "0";
-	private string PetMaxLV = "0";
-	private string PetMaximumExp = "0";
-	private string PetLVPow = "0";
-	private string PetCurrentHP = "0";
-	private string PetCurrentATK = "0";
-	private string PetCurrentMagicATK = "0";
-	private string PetCurrentDef = "0";
-	private string PetCurrentMagicDef = "0";
-	private string PetCurrentSpeed = "0";
-	private string CriticalFactor = "0";
-	private string CriticalRate = "0";
-	private string UsedForUpdate = "0";
-	private string Team = "0";
 	/// <summary>
 	/// Picture ids of the equipment in the slots weapon, wear, accessory and riding; "0" is empty.
 	/// </summary>
 	private string[] Eq = {"0","0","0","0"};
-	private string PetLock = "0";
 	private string SkillName = "0";
 	private string SkillDetail = "0";
 	private string TotalHP = "0";
@@ -94,34 +68,12 @@ public class PetRecord
 		string _FeedExp,
 		string[] _SellData
 		)
+		: base(_PetID, _PetUuid, _PetName, _PetRace, _PetAttackType, _PetAttackRange, _PetElement, _PetSuitablePosition, _PetDesc,
+			_PetRare, _PetExp, _PetMaxLV, _PetMaximumExp, _PetLVPow, _PetCurrentHP, _PetCurrentATK, _PetCurrentMagicATK,
+			_PetCurrentDef, _PetCurrentMagicDef, _PetCurrentSpeed, _CriticalFactor, _CriticalRate, _UsedForUpdate, _team, _PetLock)
 	{
-		PetID = _PetID;
-		PetUuid = _PetUuid;
-		PetName = _PetName;
-		PetRace = _PetRace;
-		PetAttackType = _PetAttackType;
-		PetAttackRange = _PetAttackRange;
-		PetElement = _PetElement;
-		PetSuitablePosition = _PetSuitablePosition;
-		PetDesc = _PetDesc;
-		PetRare = _PetRare;
-		PetExp = _PetExp;
-		PetMaxLV = _PetMaxLV;
-		PetMaximumExp = _PetMaximumExp;
-		PetLVPow = _PetLVPow;
-		PetCurrentHP = _PetCurrentHP;
-		PetCurrentATK = _PetCurrentATK;
-		PetCurrentMagicATK = _PetCurrentMagicATK;
-		PetCurrentDef = _PetCurrentDef;
-		PetCurrentMagicDef = _PetCurrentMagicDef;
-		PetCurrentSpeed = _PetCurrentSpeed;
-		CriticalFactor = _CriticalFactor;
-		CriticalRate = _CriticalRate;
-		UsedForUpdate = _UsedForUpdate;
-		Team = _team;
 		// Stored by reference, as TeamDataRecord stores its slots.
 		Eq = _Eq;
-		PetLock = _PetLock;
 		SkillName = _SkillName;
 		SkillDetail = _SkillDetail;
 		TotalHP = _TotalHP;
@@ -135,9 +87,6 @@ public class PetRecord
 		SellData = _SellData;
 
 		PetSkill = new ArrayList();
-
-		// The level helper is built once from the experience fields, as DrawPetRecord does.
-		exp = new ExpPet(PetExp, PetMaximumExp, PetMaxLV, PetLVPow);
 	}
 	
 	public void addPetSkill(PetPassiveSkill ps) {
@@ -152,121 +101,18 @@ public class PetRecord
 		return PetSkill.Count;
 	}
 
-	public string getPetID()
-	{
-		return PetID;
-	}
-
-	public string getPetUuid()
-	{
-		return PetUuid;
-	}
-
-	public string getPetName()
-	{
-		return PetName;
-	}
-
-	public string getPetRace()
-	{
-		return PetRace;
-	}
-	
-	public string getPetAttackType()
-	{
-		return PetAttackType;
-	}
-	
-	public string getPetElement()
-	{
-		return PetElement;
-	}
-
-	public string getPetRare()
-	{
-		return PetRare;
-	}
-
-	public string getPetExp()
-	{
-		return PetExp;
-	}
-	
-	public string getPetMaxLV()
-	{
-		return PetMaxLV;
-	}
-	
-	public string getPetMaximumExp()
-	{
-		return PetMaximumExp;
-	}
-
-	public string getPetLVPow()
-	{
-		return PetLVPow;
-	}
-	
-	public string getPetCurrentHP()
-	{
-		return PetCurrentHP;
-	}
-	
-	public string getPetCurrentATK()
-	{
-		return PetCurrentATK;
-	}
-
-	public string getPetCurrentMagicATK()
-	{
-		return PetCurrentMagicATK;
-	}
-	
-	public string getPetCurrentDef()
-	{
-		return PetCurrentDef;
-	}
-
-	public string getPetCurrentMagicDef()
-	{
-		return PetCurrentMagicDef;
-	}
-	
-	public string getPetCurrentSpeed()
-	{
-		return PetCurrentSpeed;
-	}
-
-	public string getCriticalFactor()
-	{
-		return CriticalFactor;
-	}
-
 	/// <summary>
 	/// A feed pet (UsedForUpdate other than "0") is only upgrade material: lists show it with an
 	/// item icon and no level, and it has no detail page.
 	/// </summary>
 	public bool getIsFeed()
 	{
-		return StringUtility.StringToBool(UsedForUpdate);
+		return StringUtility.StringToBool(getUsedForUpdate());
 	}
 	
-	/// <summary>
-	/// "0" means the pet is in no team.
-	/// </summary>
-	public string getTeam()
-	{
-		return Team;
-	}
-
 	public string getEq(int slot)
 	{
 		return Eq[slot];
-	}
-
-	public string getPetLock()
-	{
-		return PetLock;
 	}
 
 	/// <summary>
@@ -331,25 +177,5 @@ public class PetRecord
 	public int getSell(int index)
 	{
 		return int.Parse(SellData[index]);
-	}
-	
-	public string getPetLv()
-	{
-		return exp.GetLevel().ToString();
-	}
-
-	/// <summary>
-	/// Below 3 stars copper, 3 or 4 silver, 5 and up gold, as for DrawPetRecord.
-	/// </summary>
-	public string getFrameName()
-	{
-		int PetRareMord = int.Parse(PetRare);
-		if(PetRareMord < 3){
-			return "icon_copper_frame";
-		}else if(PetRareMord < 5){
-			return "icon_silver_frame";
-		}else{
-			return "icon_gold_frame";
-		}
 	}
 }
