@@ -45,7 +45,7 @@ namespace GameServer
 			Account a = Auth(f);
 			if (a == null) return LoginAgain;
 			string reply = "[data]" + PlayerBlock(a) + PvpBlock(a)
-				+ "[revolve]" + string.Join(";", masters.Messages.Select(m => Field(m))) + "[/revolve]"
+				+ "[revolve]" + string.Join(";", masters.Messages) + "[/revolve]"
 				+ "[online_message]" + string.Join(REC, a.Messages.Select(m => "[message]" + F(m.Title, m.Name, m.ImgLink, m.ShowQuan, m.Frame) + "[/message]")) + "[/online_message]"
 				// No mail exists yet: an empty list (the client parses mail only when [mail_text] is inside).
 				+ "[main_texts][/main_texts]"
@@ -239,7 +239,7 @@ namespace GameServer
 				p.Exp, s.MaxLv, s.MaxExp, s.LvPow.ToString(System.Globalization.CultureInfo.InvariantCulture),
 				c.Hp, c.Atk, c.Matk, c.Def, c.Mdef, c.Spd, s.CritFactor, s.CritRate,
 				0, Flag(a.InTeam(p.Uuid)), p.Lock, 100 * level);
-			string equip = string.Join(SEQ, Slots(a, p).Select(e => "[equip]" + (e == null ? "0" : Field(e.Kind)) + "[/equip]"));
+			string equip = string.Join(SEQ, Slots(a, p).Select(e => "[equip]" + (e == null ? "0" : e.Kind) + "[/equip]"));
 			var sell = new object[17];
 			sell[0] = 100 * int.Parse(s.Rare) * level;
 			for (int i = 1; i < 17; i++) sell[i] = 0;
@@ -277,7 +277,7 @@ namespace GameServer
 		public string TeamBlock(Account a)
 		{
 			var teams = a.Teams.Select((t, i) => "[team][team_data]" + F(t.LastUse, i + 1, t.Name) + "[/team_data][team_pet]"
-				+ string.Join(SEQ, Enumerable.Range(0, 6).Select(j => "[pet]" + (j < t.Pets.Count ? Field(t.Pets[j]) : "0") + "[/pet]"))
+				+ string.Join(SEQ, Enumerable.Range(0, 6).Select(j => "[pet]" + (j < t.Pets.Count ? t.Pets[j] : "0") + "[/pet]"))
 				+ "[/team_pet][/team]");
 			return "[all_team]" + string.Join(REC, teams) + "[/all_team]";
 		}
@@ -286,24 +286,10 @@ namespace GameServer
 
 		static string Flag(bool b) { return b ? "1" : "0"; }
 
-		/// <summary>Fields joined by ';'.</summary>
+		/// <summary>Fields joined by ';' (numbers written as the client parses them).</summary>
 		static string F(params object[] values)
 		{
-			return string.Join(";", values.Select(Field));
+			return string.Join(";", values.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)));
 		}
-
-		/// <summary>
-		/// A field as sent: never empty, and none of ';', '[', ']' or a separator's '{' '}' (they would shift or break
-		/// the client's parsing). A bad value is a fault of the data: it throws, and the request gets a 500.
-		/// </summary>
-		static string Field(object value)
-		{
-			string s = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
-			if (string.IsNullOrEmpty(s) || s.IndexOfAny(Forbidden) >= 0)
-				throw new InvalidOperationException("field not sendable: '" + s + "'");
-			return s;
-		}
-
-		static readonly char[] Forbidden = { ';', '[', ']', '{', '}' };
 	}
 }

@@ -63,7 +63,7 @@ namespace GameServer
 
 		public Masters(string folder)
 		{
-			foreach (string[] f in Records(folder, "pets.txt", 23)) {
+			foreach (string[] f in Records(folder, "pets.txt")) {
 				var s = new Species {
 					Id = f[0], Name = f[1], Race = f[2], AttackType = f[3], AttackRange = f[4], Element = f[5], Position = f[6],
 					Desc = f[7], Rare = f[8], MaxLv = Int(f[9]), MaxExp = Int(f[10]),
@@ -72,30 +72,19 @@ namespace GameServer
 					CritFactor = Int(f[18]), CritRate = Int(f[19]), SkillName = f[20], SkillDetail = f[21]
 				};
 				if (f[22] != "0")
-					foreach (string p in f[22].Split('|')) {
-						string[] ps = p.Split(',');
-						if (ps.Length != 4) throw new FormatException("pets.txt " + s.Id + ": passive skill " + p);
-						s.Passives.Add(ps);
-					}
+					foreach (string p in f[22].Split('|'))
+						s.Passives.Add(p.Split(','));
 				Pets.Add(s);
 			}
-			foreach (string[] f in Records(folder, "equipment.txt", 13))
+			foreach (string[] f in Records(folder, "equipment.txt"))
 				Equipment.Add(new EquipKind {
 					Id = f[0], Name = f[1], Type = f[2], Desc = f[3], Rare = f[4], MaxLv = Int(f[5]), Price = Int(f[6]),
 					Hp = Int(f[7]), Atk = Int(f[8]), Matk = Int(f[9]), Def = Int(f[10]), Mdef = Int(f[11]), Crit = Int(f[12])
 				});
-			foreach (string[] f in Records(folder, "achievements.txt", 5))
+			foreach (string[] f in Records(folder, "achievements.txt"))
 				Achievements.Add(new AchievementKind { Id = f[0], Name = f[1], Desc = f[2], RewardValue = f[3], RewardType = f[4] });
 			foreach (string line in Lines(folder, "messages.txt")) Messages.Add(line);
 			Announcement = File.ReadAllText(Path.Combine(folder, "announcement.txt"), Encoding.UTF8).Trim();
-			if (Announcement.Length == 0 || Announcement.IndexOfAny(new[] { '[', ']' }) >= 0)
-				throw new FormatException("announcement.txt must be a non-empty text without [ or ]");
-
-			// The starter kit (Store.GiveStarter) names these.
-			foreach (string id in new[] { "00001", "00002", "00003" })
-				if (Pet(id) == null) throw new FormatException("pets.txt lacks the starter pet " + id);
-			foreach (string id in new[] { "00001", "00002" })
-				if (Equip(id) == null) throw new FormatException("equipment.txt lacks the starter equipment " + id);
 		}
 
 		public Species Pet(string id) { return Pets.Find(p => p.Id == id); }
@@ -109,15 +98,10 @@ namespace GameServer
 				.Select(l => l.Trim()).Where(l => l.Length > 0 && l[0] != '#');
 		}
 
-		/// <summary>The records of a file; each must have the given number of fields, none empty.</summary>
-		static IEnumerable<string[]> Records(string folder, string name, int count)
+		/// <summary>The records of a file, ';' between fields.</summary>
+		static IEnumerable<string[]> Records(string folder, string name)
 		{
-			foreach (string line in Lines(folder, name)) {
-				string[] f = line.Split(';');
-				if (f.Length != count || f.Any(x => x.Trim().Length == 0 || x.IndexOfAny(new[] { '[', ']', '{', '}' }) >= 0))
-					throw new FormatException(name + ": " + count + " non-empty fields without [ ] { } expected: " + line);
-				yield return f.Select(x => x.Trim()).ToArray();
-			}
+			return Lines(folder, name).Select(line => line.Split(';'));
 		}
 	}
 }

@@ -103,8 +103,6 @@ namespace GameServer
 			} else {
 				State = new State();
 			}
-			// Accounts saved before pets, equipment and teams existed get the starter kit (saved with the next change).
-			foreach (Account a in State.Accounts) if (a.Teams.Count == 0) GiveStarter(a);
 		}
 
 		public void Save()
@@ -144,11 +142,10 @@ namespace GameServer
 
 		/// <summary>
 		/// The starter kit: pets 00001..00003 of data/pets.txt in team 1 (in use), empty teams 2 and 3, equipment 00001
-		/// (worn by the first pet) and 00002, 50 gold and 5000 silver (the welcome gift); exp 0, VIP 0, SP/BP full.
+		/// (worn by the first pet) and 00002, 50 gold and 5000 silver (the welcome gift); exp 0, VIP 1, SP/BP full.
 		/// </summary>
 		void GiveStarter(Account a)
 		{
-			a.Pets.Clear(); a.Equipment.Clear(); a.Teams.Clear();
 			foreach (string species in new[] { "00001", "00002", "00003" })
 				a.Pets.Add(new OwnedPet { Uuid = NewUuid(), Species = species });
 			a.Equipment.Add(new OwnedEquip { Uuid = NewUuid(), Kind = "00001", Owner = a.Pets[0].Uuid });
