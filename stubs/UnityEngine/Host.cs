@@ -33,7 +33,6 @@ namespace UnityEngine
 		static bool DefaultWiFi() { return Environment.GetEnvironmentVariable("GAME_NETWORK") != "carrier"; }
 
 		public static void RegisterLevel(int level, Action build) { builders[level] = build; }
-		public static int FrameCount { get { return frame; } }
 		public static List<GameObject> Roots { get { return new List<GameObject>(roots); } }
 		public static bool IsBlank(GameObject go) { return (object)go != null && go.blank; }
 		public static void Touch() { touchNext = true; }

@@ -27,8 +27,6 @@ namespace UnityEngine
 		public int playCount;
 		public AudioClip lastPlayed;
 		public void Play() { isPlaying = true; playCount++; lastPlayed = clip; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { playCount++; lastPlayed = clip; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
@@ -96,9 +94,7 @@ namespace UnityEngine
 		{
 			if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
 		}
-		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? (Color)pixels[y * width + x] : new Color(); }
 		public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-		public void SetPixels32(Color32[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 	}
@@ -121,9 +117,7 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color color) { values["col" + propertyName] = color; }
 		public Color GetColor(string propertyName) { return Get("col" + propertyName, Color.white); }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { values["off" + propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { return Get("off" + propertyName, Vector2.zero); }
 		public void SetTextureScale(string propertyName, Vector2 scale) { values["scl" + propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) { return Get("scl" + propertyName, Vector2.one); }
 	}
 
 	public class Font : Object { }
