@@ -272,7 +272,8 @@ public class MainPageUseMainFlow : MonoBehaviour
 			StartCoroutine (ienum_action.WaitToMailDelete (true));
 			break;
 		case "giftbox_delete_all":
-			StartCoroutine (ienum_action.WaitToTakeGift ("All"));
+			// Take all applies to the tab shown, so the tab goes with it.
+			StartCoroutine (ienum_action.WaitToTakeGift ("All" + mpugbs.category));
 			break;
 		case "friend_deleting_fd":
 			StartCoroutine (ienum_action.WaitToFriendDelete (class_fd.getWaitingForDelIndex (), class_fd.getWaitingForDelRecordID ()));
