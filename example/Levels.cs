@@ -140,7 +140,7 @@ public static class Levels
 		gfc.AddComponent<MainPageUseMailListShow>();
 		MainPageUseMissionDetailShow missionDetail = gfc.AddComponent<MainPageUseMissionDetailShow>();
 		gfc.AddComponent<MainPageUseMissionListShow>();
-		gfc.AddComponent<MainPageUseMissionMapShow>();
+		MainPageUseMissionMapShow missionMap = gfc.AddComponent<MainPageUseMissionMapShow>();
 		gfc.AddComponent<MainPageUsePetDetailShow>();
 		gfc.AddComponent<MainPageUsePetEvolveShow>();
 		gfc.AddComponent<MainPageUsePlanTeamShow>();
@@ -169,6 +169,13 @@ public static class Levels
 		flow.ChangeNamePanel = Popup("ChangeNamePanel", changeName, "unlock_click");
 		flow.GotItemPanel = Popup("GotItemPanel", gift, "unlock_click");
 		flow.MissionDetailPanel = Popup("MissionDetailPanel", missionDetail, "unlock_btn", true);
+		// A map pointer holds the three stars a stage can earn.
+		GameObject pointer = Host.Prefab(Panel("MapPointer"));
+		for(int i = 1; i <= 3; i++)
+			Child(pointer.transform.Find("StarContainer").gameObject, "Star" + i);
+		missionMap.recordSeed = pointer;
+		// The expected drops are listed in a scroll view of their own.
+		missionDetail.ItemDisplayPanel = Child(Child(flow.MissionDetailPanel.transform.Find("FadeUsePanel").gameObject, "ItemScrollView"), "Grid");
 		flow.TransferPanel = Popup("TransferPanel", transfer, "unlock_click");
 		flow.VipPanel = Popup("VipPanel", vip, "unlock_click");
 		hotel.AskPanel = Popup("AskPanel", hotel, "unlock_click");

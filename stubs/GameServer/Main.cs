@@ -22,13 +22,13 @@ namespace GameServer
 		}
 
 		public const string LoginAgain = "[data][/data][error]Please log in again[/error]";
-		const string REC = "{#~|}", SEQ = "{|~#}", SPS = "{|#~}";
+		public const string REC = "{#~|}", SEQ = "{|~#}", SPS = "{|#~}";
 		/// <summary>Seconds per SP or BP point.</summary>
 		public const int PointSeconds = 300;
 		const int FriendLimit = 30, Rivals = 5;
 
 		/// <summary>The account named by "&lt;command&gt;;&lt;ID&gt;;&lt;KEY&gt;...", or null.</summary>
-		Account Auth(string[] f)
+		public Account Auth(string[] f)
 		{
 			Account a = f.Length >= 3 ? store.Find(f[1]) : null;
 			return a != null && a.KEY == f[2] ? a : null;
@@ -87,6 +87,20 @@ namespace GameServer
 				+ "[sp_info]" + sp + "[/sp_info][bp_info]" + bp + "[/bp_info]"
 				+ "[count_notification]" + F(0, 0, 0, 0) + "[/count_notification]"
 				+ "[friend_limit]" + FriendLimit + "[/friend_limit]";
+		}
+
+		/// <summary>Takes SP and BP, brought up to date first; false, and nothing taken, when either is short.</summary>
+		public static bool Spend(Account a, int sp, int bp)
+		{
+			long now = Now();
+			Points(ref a.Sp, a.SpMax, ref a.SpTime, now);
+			Points(ref a.Bp, a.BpMax, ref a.BpTime, now);
+			if (a.Sp < sp || a.Bp < bp) return false;
+			if (a.Sp >= a.SpMax) a.SpTime = now;
+			if (a.Bp >= a.BpMax) a.BpTime = now;
+			a.Sp -= sp;
+			a.Bp -= bp;
+			return true;
 		}
 
 		/// <summary>
@@ -284,10 +298,10 @@ namespace GameServer
 
 		// ---- fields ----
 
-		static string Flag(bool b) { return b ? "1" : "0"; }
+		public static string Flag(bool b) { return b ? "1" : "0"; }
 
 		/// <summary>Fields joined by ';' (numbers written as the client parses them).</summary>
-		static string F(params object[] values)
+		public static string F(params object[] values)
 		{
 			return string.Join(";", values.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)));
 		}

@@ -49,6 +49,36 @@ namespace GameServer
 		public string Id, Name, Desc, RewardValue, RewardType;
 	}
 
+	/// <summary>A mission chapter: one line of data/chapters.txt. Category 0 main, 1 special, 2 event.</summary>
+	public class Chapter
+	{
+		public string Id, Name, Bg;
+		public int Category;
+	}
+
+	/// <summary>A stage of a chapter's map: one line of data/stages.txt, with one to three difficulties.</summary>
+	public class StageKind
+	{
+		public string Id, Chapter, Name, X, Y, PreferLevel, Desc;
+		public int Runs;
+		public List<string> Drops = new List<string>();
+		public List<Difficulty> Difficulties = new List<Difficulty>();
+	}
+
+	/// <summary>One difficulty of a stage: its battle id (sent by battle.php and battleskip.php), cost and rewards.</summary>
+	public class Difficulty
+	{
+		public string Id;
+		public int Sp, Bp, Exp, Silver;
+		public bool CanRaid;
+	}
+
+	/// <summary>An item kind: one line of data/items.txt. Its id is also its picture (icon_item/&lt;id&gt;).</summary>
+	public class ItemKind
+	{
+		public string Id, Chest, Name, Desc, Frame;
+	}
+
 	/// <summary>
 	/// The master data, loaded at start from the data folder: text files of one record a line, ';' fields, lines
 	/// starting with '#' and blank lines skipped. announcement.txt is the announcement's whole text.
@@ -59,6 +89,9 @@ namespace GameServer
 		public readonly List<EquipKind> Equipment = new List<EquipKind>();
 		public readonly List<AchievementKind> Achievements = new List<AchievementKind>();
 		public readonly List<string> Messages = new List<string>();
+		public readonly List<Chapter> Chapters = new List<Chapter>();
+		public readonly List<StageKind> Stages = new List<StageKind>();
+		public readonly List<ItemKind> Items = new List<ItemKind>();
 		public readonly string Announcement;
 
 		public Masters(string folder)
@@ -83,12 +116,30 @@ namespace GameServer
 				});
 			foreach (string[] f in Records(folder, "achievements.txt"))
 				Achievements.Add(new AchievementKind { Id = f[0], Name = f[1], Desc = f[2], RewardValue = f[3], RewardType = f[4] });
+			foreach (string[] f in Records(folder, "chapters.txt"))
+				Chapters.Add(new Chapter { Id = f[0], Category = Int(f[1]), Name = f[2], Bg = f[3] });
+			foreach (string[] f in Records(folder, "stages.txt")) {
+				var s = new StageKind {
+					Id = f[0], Chapter = f[1], Name = f[2], X = f[3], Y = f[4], PreferLevel = f[5], Runs = Int(f[6]), Desc = f[7]
+				};
+				if (f[8] != "0") s.Drops.AddRange(f[8].Split(','));
+				foreach (string d in f[9].Split('|')) {
+					string[] v = d.Split(',');
+					s.Difficulties.Add(new Difficulty {
+						Id = v[0], Sp = Int(v[1]), Bp = Int(v[2]), CanRaid = v[3] == "1", Exp = Int(v[4]), Silver = Int(v[5])
+					});
+				}
+				Stages.Add(s);
+			}
+			foreach (string[] f in Records(folder, "items.txt"))
+				Items.Add(new ItemKind { Id = f[0], Chest = f[1], Name = f[2], Desc = f[3], Frame = f[4] });
 			foreach (string line in Lines(folder, "messages.txt")) Messages.Add(line);
 			Announcement = File.ReadAllText(Path.Combine(folder, "announcement.txt"), Encoding.UTF8).Trim();
 		}
 
 		public Species Pet(string id) { return Pets.Find(p => p.Id == id); }
 		public EquipKind Equip(string id) { return Equipment.Find(e => e.Id == id); }
+		public ItemKind Item(string id) { return Items.Find(i => i.Id == id); }
 
 		static int Int(string s) { return int.Parse(s, CultureInfo.InvariantCulture); }
 

@@ -25,12 +25,16 @@ namespace GameServer
 			this.download = download;
 			var login = new Login(store, download, () => "http://127.0.0.1:" + port + "/project2/");
 			var main = new Main(store, masters);
+			var missions = new Missions(store, masters, main);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
 				{ "logincheck", login.LoginCheck },
 				{ "login", main.Login },
 				{ "alldata", main.AllData },
+				{ "stage", missions.Stage },
+				{ "stagemap", missions.StageMap },
+				{ "battleskip", missions.BattleSkip },
 			};
 		}
 

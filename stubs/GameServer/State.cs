@@ -34,13 +34,25 @@ namespace GameServer
 		public List<string> Achieved = new List<string>();		// achievement ids reached
 		public List<string> AchieveGifts = new List<string>();	// achievement ids whose reward was taken
 
+		public int Tickets = Store.Tickets;	// raid tickets
+		public List<string> Cleared = new List<string>();	// battle ids of the stage difficulties won
+		public string RunDay = "";		// the UTC day (yyyy-MM-dd) that Runs counts
+		public List<string> Runs = new List<string>();	// a stage id for each run of it on RunDay
+
 		public List<OwnedPet> Pets = new List<OwnedPet>();
+		public List<OwnedItem> Items = new List<OwnedItem>();
 		public List<OwnedEquip> Equipment = new List<OwnedEquip>();
 		public List<Team> Teams = new List<Team>();
 		/// <summary>Pop-up messages not shown yet; login sends them once and empties the queue.</summary>
 		public List<PopUp> Messages = new List<PopUp>();
 
 		public OwnedPet Pet(string uuid) { return Pets.Find(p => p.Uuid == uuid); }
+		public void Give(string item, int count)
+		{
+			OwnedItem owned = Items.Find(i => i.Id == item);
+			if (owned == null) Items.Add(owned = new OwnedItem { Id = item });
+			owned.Count += count;
+		}
 		public bool InTeam(string uuid) { return Teams.Exists(t => t.Pets.Contains(uuid)); }
 		/// <summary>The last team marked in use, as the client picks it; the first team if none is.</summary>
 		public Team TeamInUse() { Team t = Teams.FindLast(x => x.LastUse == "1"); return t ?? (Teams.Count > 0 ? Teams[0] : null); }
@@ -63,6 +75,13 @@ namespace GameServer
 		public int Level = 1;
 		public string Evolved = "0";
 		public string Owner = "0";	// uuid of the pet wearing it, or "0"
+	}
+
+	/// <summary>Items of one kind of data/items.txt in the bag.</summary>
+	public class OwnedItem
+	{
+		public string Id;
+		public int Count;
 	}
 
 	/// <summary>A team: 6 slots of pet uuids or "0".</summary>
@@ -136,7 +155,7 @@ namespace GameServer
 			return a;
 		}
 
-		public const int SpMax = 100, BpMax = 10, WelcomeSilver = 5000;
+		public const int SpMax = 100, BpMax = 10, WelcomeSilver = 5000, Tickets = 10;
 
 		string NewUuid() { return (State.NextUuid++).ToString(); }
 
