@@ -10,6 +10,7 @@ public static class Levels
 		Host.RegisterLevel(0, Splash);
 		Host.RegisterLevel(1, Login);
 		Host.RegisterLevel(2, MainPage);
+		Host.RegisterLevel(4, Battle);
 	}
 
 	static GameObject Root(string name)
@@ -227,5 +228,143 @@ public static class Levels
 		GameObject bar = Child(panel.transform.Find(parent).gameObject, "Progress Bar");
 		bar.AddComponent<UIProgressBar>();
 		bar.AddComponent<ExpGlowEffect>().expbar = bar.transform;
+	}
+
+	/// <summary>A tween that waits until the code plays it and calls back on its end.</summary>
+	static T Tween<T>(GameObject go, MonoBehaviour target, string method) where T : UITweener
+	{
+		T tween = go.AddComponent<T>();
+		tween.duration = 0.3f;
+		tween.enabled = false;
+		if(target != null)
+			tween.onFinished.Add(new EventDelegate(target, method));
+		return tween;
+	}
+
+	static T Plays<T>(GameObject go, MonoBehaviour target, string method) where T : UITweener
+	{
+		T tween = Tween<T>(go, target, method);
+		tween.enabled = true;
+		return tween;
+	}
+
+	/// <summary>A tween's end that calls method with the prefab's clone, the object the tween is on.</summary>
+	static void Release(UITweener tween, MonoBehaviour target, string method)
+	{
+		EventDelegate release = new EventDelegate(target, method);
+		release.parameters[0].obj = tween.gameObject;
+		tween.onFinished.Add(release);
+	}
+
+	static GameObject Hidden(GameObject parent, string name)
+	{
+		GameObject child = Child(parent, name);
+		child.SetActive(false);
+		return child;
+	}
+
+	static void Battle()
+	{
+		GameObject gfc = Root("GameFlowControl");
+		BattleMaster battle = gfc.AddComponent<BattleMaster>();
+		gfc.AddComponent<BattleImageData>();
+		gfc.AddComponent<BattleScriptRetrieve>();
+		BattleUseAssignTeamForm form = gfc.AddComponent<BattleUseAssignTeamForm>();
+		SpecialEffectCreater effects = gfc.AddComponent<SpecialEffectCreater>();
+		BattleUseScriptPanelControl script = gfc.AddComponent<BattleUseScriptPanelControl>();
+		BattleUseCoverPanelControl cover = gfc.AddComponent<BattleUseCoverPanelControl>();
+		gfc.AddComponent<BattleUseBuffDisplayControl>();
+		gfc.AddComponent<BattleUseWaveControl>();
+		gfc.AddComponent<BattleUseActionDisplayControl>();
+		gfc.AddComponent<BattleUseHealthBarControl>();
+		gfc.AddComponent<BattleUseBuffControl>();
+		gfc.AddComponent<SkillPerformence>();
+		BattleUseWinPanelShow win = gfc.AddComponent<BattleUseWinPanelShow>();
+		BattleUseGoNextWaveAnim nextWave = gfc.AddComponent<BattleUseGoNextWaveAnim>();
+		gfc.AddComponent<BattleUseButtonAction>();
+		gfc.AddComponent<NormalAttackShareScript>();
+		gfc.AddComponent<BattleUseButtonPanelShow>();
+		gfc.AddComponent<BattleUseHealthMonitor>();
+		gfc.AddComponent<BattleDummy>();
+		gfc.AddComponent<EffectTest>();
+
+		// The music plays on the sound master; its clips are the scene's sound assets.
+		battle.SoundMaster = Root("SoundMaster");
+		battle.SoundMaster.AddComponent<AudioSource>();
+		BattleSoundMaster sounds = battle.SoundMaster.AddComponent<BattleSoundMaster>();
+		foreach(System.Reflection.FieldInfo clip in typeof(BattleSoundMaster).GetFields())
+			clip.SetValue(sounds, AudioClip.Create(clip.Name, 44100, 1, 44100, false, false));
+		battle.BattleSoundSeed = Host.Prefab(Root("BattleSound"));
+		battle.BattleSoundSeed.AddComponent<UIPlaySound>();
+
+		Root("MainCamera").tag = "MainCamera";
+		GameObject.Find("MainCamera").AddComponent<CameraShake>();
+
+		battle.ScriptPanel = Panel("ScriptPanel");
+		Tween<TweenAlpha>(battle.ScriptPanel, script, "do_fade_effect_finished");
+		battle.ScriptPanel.SetActive(false);
+		battle.CoverPanel = Panel("CoverPanel");
+		Tween<TweenPosition>(Child(battle.CoverPanel, "Foreground"), cover, "BattleStartBeginAnimationDropDownFinished");
+		battle.WinPanel = Panel("WinPanel");
+		Tween<TweenPosition>(battle.WinPanel, win, "panelAnimFinished");
+		ProgressBar(battle.WinPanel, "BgSprite");
+		battle.WinPanel.transform.Find("BgSprite/Progress Bar").parent = battle.WinPanel.transform;
+		Hidden(battle.WinPanel, "ButtonPanel");
+		Hidden(battle.WinPanel, "Particle System");
+		battle.WinPanel.SetActive(false);
+		battle.ResultPanel = Panel("ResultPanel");
+		foreach(string result in new string[] { "Success", "Draw", "Fail" })
+			Hidden(battle.ResultPanel, "BattleResultChallenge" + result + "Sprite");
+		battle.ButtonPanel = Panel("ButtonPanel");
+		Hidden(battle.ButtonPanel, "ButtonFrontPanel");
+
+		// The heroes: "Hero" clones with their health bar and buff icons, on the hero panel.
+		// Not a placeholder: the code makes what it holds, and looks for the enemy area it made.
+		battle.HeroPanel = Root("HeroPanel");
+		form.targetPanel = battle.HeroPanel;
+		form.heroSeed = Host.Prefab(Panel("Hero"));
+		form.heroSeed.AddComponent<UIPanel>();
+		Child(Child(form.heroSeed, "Progress Bar"), "Middle");
+		for(int i = 0; i < 4; i++)
+			Child(form.heroSeed.transform.Find("BuffPanel/Grid").gameObject, "Sprite" + i);
+
+		// The banner between waves: the last strip's end loads the next wave.
+		nextWave.WaveSplitPanel = Host.Prefab(Panel("WaveSplitPanel"));
+		for(int i = 0; i < 3; i++)
+		{
+			GameObject strip = Child(nextWave.WaveSplitPanel, "Strip" + i);
+			Tween<TweenPosition>(strip, null, null);
+			strip.AddComponent<TweenColor>();
+		}
+
+		// The effects play as soon as they are made and are released at the end of their fade; the
+		// round banner's fade in and fade out call back BattleMaster by the names the code gives them.
+		effects.effect_seed = Host.Prefab(Panel("Effect"));
+		effects.effect_default_buff_seed = Host.Prefab(Panel("BuffEffect"));
+		effects.level_up_effect_seed = Host.Prefab(Panel("LevelUpEffect"));
+		foreach(GameObject sprite in new GameObject[] { effects.effect_seed, effects.effect_default_buff_seed, effects.level_up_effect_seed })
+			sprite.AddComponent<AnimateSprite>();
+		effects.ink_brush_effect_seed = Host.Prefab(Panel("InkBrush"));
+		GameObject front = Child(effects.ink_brush_effect_seed, "FrontPanel");
+		front.AddComponent<UIGrid>();
+		Child(front, "Sprite");
+		Plays<TweenAlpha>(front, battle, string.Empty);
+		TweenAlpha inkOut = Plays<TweenAlpha>(front, battle, string.Empty);
+		inkOut.delay = 0.5f;
+		inkOut.onFinished.Add(new EventDelegate(battle, string.Empty));
+		Release(inkOut, effects, "releaseInkCutIn");
+		effects.cut_in_effect_seed = Host.Prefab(Panel("CutIn"));
+		Release(Plays<TweenAlpha>(effects.cut_in_effect_seed, null, null), effects, "releaseSkillCutIn");
+		effects.halo_seed = Host.Prefab(Panel("Halo"));
+		Release(Plays<TweenAlpha>(effects.halo_seed, null, null), effects, "releaseHaloCircle");
+		effects.alpha_seed = Host.Prefab(Panel("Alpha"));
+		Plays<TweenAlpha>(effects.alpha_seed, null, null);
+		Release(Plays<TweenAlpha>(effects.alpha_seed, null, null), effects, "releaseAlphaBackground");
+		effects.alert_buff_seed = Host.Prefab(Panel("AlertBuff"));
+		effects.alert_buff_seed.tag = "PopHUDTag";
+		Plays<TweenAlpha>(effects.alert_buff_seed, effects.alert_buff_seed.AddComponent<PopHUDBuff>(), "finish");
+		effects.hud_seed = Host.Prefab(Panel("Hud"));
+		effects.hud_seed.tag = "PopHUDTag";
+		effects.hud_seed.AddComponent<PopHUDNumeral>().seed = Host.Prefab(Panel("Digit"));
 	}
 }

@@ -17,6 +17,14 @@ public class MoveToTarget : MonoBehaviour
 	float MoveSpeed = 1.5f;
 	
 		/// <summary>
+		/// A projectile: it faces its target and is gone when it gets there.
+		/// </summary>
+		public void init(Vector3 _StartPos, Vector3 _EndPos, System.Action _func)
+		{
+			init(_StartPos, _EndPos, _func, false, true, true);
+		}
+
+		/// <summary>
 		/// Moves at 3000 units per second times TimeScale. Finishing snaps to EndPos, runs the
 		/// callback, and can destroy the object.
 		/// </summary>

@@ -170,7 +170,7 @@ namespace GameServer
 		public struct Stats { public int Hp, Atk, Matk, Def, Mdef, Spd, Crit; }
 
 		/// <summary>Stats at a level: base + base * (level - 1) / 10 (+10% of base a level); crit stays.</summary>
-		static Stats Current(Species s, int level)
+		public static Stats Current(Species s, int level)
 		{
 			return new Stats {
 				Hp = Grow(s.Hp, level), Atk = Grow(s.Atk, level), Matk = Grow(s.Matk, level), Def = Grow(s.Def, level),

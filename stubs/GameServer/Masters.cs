@@ -73,6 +73,15 @@ namespace GameServer
 		public bool CanRaid;
 	}
 
+	/// <summary>One wave of a stage difficulty's fight: one line of data/waves.txt.</summary>
+	public class Wave
+	{
+		public string Battle, Bg;
+		public int Level;
+		public string[] Enemies;	// 6 slots: species ids of data/pets.txt or -1
+		public bool[] Boss;
+	}
+
 	/// <summary>An item kind: one line of data/items.txt. Its id is also its picture (icon_item/&lt;id&gt;).</summary>
 	public class ItemKind
 	{
@@ -92,6 +101,7 @@ namespace GameServer
 		public readonly List<Chapter> Chapters = new List<Chapter>();
 		public readonly List<StageKind> Stages = new List<StageKind>();
 		public readonly List<ItemKind> Items = new List<ItemKind>();
+		public readonly List<Wave> Waves = new List<Wave>();
 		public readonly string Announcement;
 
 		public Masters(string folder)
@@ -133,6 +143,13 @@ namespace GameServer
 			}
 			foreach (string[] f in Records(folder, "items.txt"))
 				Items.Add(new ItemKind { Id = f[0], Chest = f[1], Name = f[2], Desc = f[3], Frame = f[4] });
+			foreach (string[] f in Records(folder, "waves.txt")) {
+				string[] slots = f[3].Split(',');
+				Waves.Add(new Wave {
+					Battle = f[0], Bg = f[1], Level = Int(f[2]),
+					Enemies = slots.Select(e => e.TrimEnd('*')).ToArray(), Boss = slots.Select(e => e.EndsWith("*")).ToArray()
+				});
+			}
 			foreach (string line in Lines(folder, "messages.txt")) Messages.Add(line);
 			Announcement = File.ReadAllText(Path.Combine(folder, "announcement.txt"), Encoding.UTF8).Trim();
 		}
@@ -140,6 +157,8 @@ namespace GameServer
 		public Species Pet(string id) { return Pets.Find(p => p.Id == id); }
 		public EquipKind Equip(string id) { return Equipment.Find(e => e.Id == id); }
 		public ItemKind Item(string id) { return Items.Find(i => i.Id == id); }
+		/// <summary>The waves of a battle id in file order (none for an unknown id).</summary>
+		public List<Wave> WavesOf(string battle) { return Waves.FindAll(w => w.Battle == battle); }
 
 		static int Int(string s) { return int.Parse(s, CultureInfo.InvariantCulture); }
 

@@ -26,6 +26,7 @@ namespace GameServer
 			var login = new Login(store, download, () => "http://127.0.0.1:" + port + "/project2/");
 			var main = new Main(store, masters);
 			var missions = new Missions(store, masters, main);
+			var battle = new Battle(store, masters, main);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
@@ -35,6 +36,7 @@ namespace GameServer
 				{ "stage", missions.Stage },
 				{ "stagemap", missions.StageMap },
 				{ "battleskip", missions.BattleSkip },
+				{ "battle", battle.Play },
 			};
 		}
 

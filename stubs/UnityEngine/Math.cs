@@ -198,6 +198,7 @@ namespace UnityEngine
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Round(float v) { return (float)Math.Round(v); }
 		public static int RoundToInt(float v) { return (int)Math.Round(v); }

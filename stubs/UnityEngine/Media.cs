@@ -12,7 +12,12 @@ namespace UnityEngine
 		public int samples { get; internal set; }
 		public int channels { get; internal set; }
 		public int frequency { get; internal set; }
+		public float length { get { return frequency > 0 ? (float)samples / frequency : 0; } }
 		internal AudioClip(string name) { this.name = name; channels = 1; frequency = 44100; }
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
+		{
+			return new AudioClip(name) { samples = lengthSamples, channels = channels, frequency = frequency };
+		}
 	}
 
 	// Play records what played: isPlaying, playCount and lastPlayed.
@@ -23,10 +28,12 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1;
 		public float volume { get; set; } = 1;
 		public bool playOnAwake { get; set; } = true;
+		public bool mute { get; set; }
 		public bool isPlaying { get; private set; }
 		public int playCount;
 		public AudioClip lastPlayed;
 		public void Play() { isPlaying = true; playCount++; lastPlayed = clip; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
