@@ -161,6 +161,9 @@ public static class Levels
 		// Last, so that the scripts it hands the first request to have started.
 		MainPageUseMainFlow flow = gfc.AddComponent<MainPageUseMainFlow>();
 		flow.phm = phm;
+		// The loading label's dots are animated.
+		phm.LoadPanel = Panel("LoadPanel");
+		Child(phm.LoadPanel, "LoadingLabel").AddComponent<UILabel>().text = "Loading...";
 
 		// Hidden until the login answer is in.
 		flow.ScriptPanel = Panel("ScriptPanel");
@@ -182,9 +185,9 @@ public static class Levels
 		hotel.AskPanel = Popup("AskPanel", hotel, "unlock_click");
 		flow.RaidGotPanel = Popup("RaidGotPanel", raid, "unlock_click");
 		flow.RaidGotPanel.GetComponent<TweenScale>().onFinished.Add(new EventDelegate(raid, "panelAnimFinished"));
-		ProgressBar(flow.RaidGotPanel, "FadeUsePanel");
+		ProgressBar(flow.RaidGotPanel.transform.Find("FadeUsePanel").gameObject);
 		flow.UpgradePanel = Panel("UpgradePanel");
-		ProgressBar(flow.UpgradePanel, "Scroll View");
+		ProgressBar(flow.UpgradePanel.transform.Find("Scroll View").gameObject);
 		flow.PetDetailPanel = Panel("PetDetailPanel");
 		flow.PetDetailPanel.SetActive(false);
 
@@ -223,9 +226,9 @@ public static class Levels
 	}
 
 	/// <summary>An experience bar that animates itself.</summary>
-	static void ProgressBar(GameObject panel, string parent)
+	static void ProgressBar(GameObject parent)
 	{
-		GameObject bar = Child(panel.transform.Find(parent).gameObject, "Progress Bar");
+		GameObject bar = Child(parent, "Progress Bar");
 		bar.AddComponent<UIProgressBar>();
 		bar.AddComponent<ExpGlowEffect>().expbar = bar.transform;
 	}
@@ -248,11 +251,11 @@ public static class Levels
 		return tween;
 	}
 
-	/// <summary>A tween's end that calls method with the prefab's clone, the object the tween is on.</summary>
-	static void Release(UITweener tween, MonoBehaviour target, string method)
+	/// <summary>A tween's end that calls method with the effect, which stands for its clone in each clone.</summary>
+	static void Release(UITweener tween, MonoBehaviour target, string method, GameObject effect)
 	{
 		EventDelegate release = new EventDelegate(target, method);
-		release.parameters[0].obj = tween.gameObject;
+		release.parameters[0].obj = effect;
 		tween.onFinished.Add(release);
 	}
 
@@ -297,8 +300,9 @@ public static class Levels
 		battle.BattleSoundSeed = Host.Prefab(Root("BattleSound"));
 		battle.BattleSoundSeed.AddComponent<UIPlaySound>();
 
-		Root("MainCamera").tag = "MainCamera";
-		GameObject.Find("MainCamera").AddComponent<CameraShake>();
+		GameObject camera = Root("MainCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<CameraShake>();
 
 		battle.ScriptPanel = Panel("ScriptPanel");
 		Tween<TweenAlpha>(battle.ScriptPanel, script, "do_fade_effect_finished");
@@ -307,8 +311,7 @@ public static class Levels
 		Tween<TweenPosition>(Child(battle.CoverPanel, "Foreground"), cover, "BattleStartBeginAnimationDropDownFinished");
 		battle.WinPanel = Panel("WinPanel");
 		Tween<TweenPosition>(battle.WinPanel, win, "panelAnimFinished");
-		ProgressBar(battle.WinPanel, "BgSprite");
-		battle.WinPanel.transform.Find("BgSprite/Progress Bar").parent = battle.WinPanel.transform;
+		ProgressBar(battle.WinPanel);
 		Hidden(battle.WinPanel, "ButtonPanel");
 		Hidden(battle.WinPanel, "Particle System");
 		battle.WinPanel.SetActive(false);
@@ -352,14 +355,14 @@ public static class Levels
 		TweenAlpha inkOut = Plays<TweenAlpha>(front, battle, string.Empty);
 		inkOut.delay = 0.5f;
 		inkOut.onFinished.Add(new EventDelegate(battle, string.Empty));
-		Release(inkOut, effects, "releaseInkCutIn");
+		Release(inkOut, effects, "releaseInkCutIn", effects.ink_brush_effect_seed);
 		effects.cut_in_effect_seed = Host.Prefab(Panel("CutIn"));
-		Release(Plays<TweenAlpha>(effects.cut_in_effect_seed, null, null), effects, "releaseSkillCutIn");
+		Release(Plays<TweenAlpha>(effects.cut_in_effect_seed, null, null), effects, "releaseSkillCutIn", effects.cut_in_effect_seed);
 		effects.halo_seed = Host.Prefab(Panel("Halo"));
-		Release(Plays<TweenAlpha>(effects.halo_seed, null, null), effects, "releaseHaloCircle");
+		Release(Plays<TweenAlpha>(effects.halo_seed, null, null), effects, "releaseHaloCircle", effects.halo_seed);
 		effects.alpha_seed = Host.Prefab(Panel("Alpha"));
 		Plays<TweenAlpha>(effects.alpha_seed, null, null);
-		Release(Plays<TweenAlpha>(effects.alpha_seed, null, null), effects, "releaseAlphaBackground");
+		Release(Plays<TweenAlpha>(effects.alpha_seed, null, null), effects, "releaseAlphaBackground", effects.alpha_seed);
 		effects.alert_buff_seed = Host.Prefab(Panel("AlertBuff"));
 		effects.alert_buff_seed.tag = "PopHUDTag";
 		Plays<TweenAlpha>(effects.alert_buff_seed, effects.alert_buff_seed.AddComponent<PopHUDBuff>(), "finish");
