@@ -10,6 +10,7 @@ public static class Levels
 		Host.RegisterLevel(0, Splash);
 		Host.RegisterLevel(1, Login);
 		Host.RegisterLevel(2, MainPage);
+		Host.RegisterLevel(3, Summon);
 		Host.RegisterLevel(4, Battle);
 	}
 
@@ -231,6 +232,13 @@ public static class Levels
 		GameObject bar = Child(parent, "Progress Bar");
 		bar.AddComponent<UIProgressBar>();
 		bar.AddComponent<ExpGlowEffect>().expbar = bar.transform;
+	}
+
+	static void Summon()
+	{
+		SummonUseMainFlow flow = Root("GameFlowControl").AddComponent<SummonUseMainFlow>();
+		flow.ResultPanel = Panel("ResultPanel");
+		Child(flow.ResultPanel, "NextButton").AddComponent<UIButton>().onClick.Add(new EventDelegate(flow, "NextBtnClick"));
 	}
 
 	/// <summary>A tween that waits until the code plays it and calls back on its end.</summary>

@@ -310,7 +310,7 @@ public class MainPageUseMainFlow : MonoBehaviour
 			mpuachieve.updatePanel (mpuachieve.category);
 			break;
 		case "after_used_item":
-			mpuils.updateData (mpuils.category);
+			mpuils.updateAllAfterPurchase ();
 			break;
 		}
 	}

@@ -103,6 +103,12 @@ namespace GameServer
 			return true;
 		}
 
+		/// <summary>Brings SP up to date.</summary>
+		public static void SpNow(Account a)
+		{
+			Points(ref a.Sp, a.SpMax, ref a.SpTime, Now());
+		}
+
 		/// <summary>
 		/// One point every PointSeconds while below max, counted from time (0 = the bar was full: counting starts now;
 		/// code that takes points from a full bar may set it to the time it did). "perPoint;toNext;current;max".

@@ -86,6 +86,15 @@ namespace GameServer
 	public class ItemKind
 	{
 		public string Id, Chest, Name, Desc, Frame;
+		public string Use;	// through itemuse: 0 not usable, sp:<n>, silver:<n> or gold:<n>
+	}
+
+	/// <summary>A draw pool: one line of data/pools.txt. Its contents are {pet|equip, id} pairs.</summary>
+	public class Pool
+	{
+		public string Id, Name, Desc, Tab, Pic, Start, End;
+		public int Silver, Gold, Vip;
+		public List<string[]> Contents = new List<string[]>();
 	}
 
 	/// <summary>
@@ -102,6 +111,7 @@ namespace GameServer
 		public readonly List<StageKind> Stages = new List<StageKind>();
 		public readonly List<ItemKind> Items = new List<ItemKind>();
 		public readonly List<Wave> Waves = new List<Wave>();
+		public readonly List<Pool> Pools = new List<Pool>();
 		public readonly string Announcement;
 
 		public Masters(string folder)
@@ -142,7 +152,12 @@ namespace GameServer
 				Stages.Add(s);
 			}
 			foreach (string[] f in Records(folder, "items.txt"))
-				Items.Add(new ItemKind { Id = f[0], Chest = f[1], Name = f[2], Desc = f[3], Frame = f[4] });
+				Items.Add(new ItemKind { Id = f[0], Chest = f[1], Name = f[2], Desc = f[3], Frame = f[4], Use = f[5] });
+			foreach (string[] f in Records(folder, "pools.txt"))
+				Pools.Add(new Pool {
+					Id = f[0], Name = f[1], Desc = f[2], Tab = f[3], Silver = Int(f[4]), Gold = Int(f[5]), Pic = f[6], Vip = Int(f[7]),
+					Start = f[8], End = f[9], Contents = f[10].Split(',').Select(c => c.Split(':')).ToList()
+				});
 			foreach (string[] f in Records(folder, "waves.txt")) {
 				string[] slots = f[3].Split(',');
 				Waves.Add(new Wave {
@@ -157,6 +172,7 @@ namespace GameServer
 		public Species Pet(string id) { return Pets.Find(p => p.Id == id); }
 		public EquipKind Equip(string id) { return Equipment.Find(e => e.Id == id); }
 		public ItemKind Item(string id) { return Items.Find(i => i.Id == id); }
+		public Pool Pool(string id) { return Pools.Find(p => p.Id == id); }
 		/// <summary>The waves of a battle id in file order (none for an unknown id).</summary>
 		public List<Wave> WavesOf(string battle) { return Waves.FindAll(w => w.Battle == battle); }
 

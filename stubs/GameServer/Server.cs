@@ -27,6 +27,7 @@ namespace GameServer
 			var main = new Main(store, masters);
 			var missions = new Missions(store, masters, main);
 			var battle = new Battle(store, masters, main);
+			var items = new Items(store, masters, main);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
@@ -37,6 +38,10 @@ namespace GameServer
 				{ "stagemap", missions.StageMap },
 				{ "battleskip", missions.BattleSkip },
 				{ "battle", battle.Play },
+				{ "itemlist", items.List },
+				{ "itemuse", items.Use },
+				{ "drawdata", items.Pools },
+				{ "drawsystem", items.Draw },
 			};
 		}
 

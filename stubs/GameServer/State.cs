@@ -157,11 +157,12 @@ namespace GameServer
 
 		public const int SpMax = 100, BpMax = 10, WelcomeSilver = 5000, Tickets = 10;
 
-		string NewUuid() { return (State.NextUuid++).ToString(); }
+		public string NewUuid() { return (State.NextUuid++).ToString(); }
 
 		/// <summary>
 		/// The starter kit: pets 00001..00003 of data/pets.txt in team 1 (in use), empty teams 2 and 3, equipment 00001
-		/// (worn by the first pet) and 00002, 50 gold and 5000 silver (the welcome gift); exp 0, VIP 1, SP/BP full.
+		/// (worn by the first pet) and 00002, 50 gold and 5000 silver (the welcome gift), items of data/items.txt: 2 Stamina
+		/// Potions 00033, a Rename Card 00038 and a Silver Pouch 00040; exp 0, VIP 1, SP/BP full.
 		/// </summary>
 		void GiveStarter(Account a)
 		{
@@ -176,6 +177,9 @@ namespace GameServer
 			}
 			a.MoneyGold = 50;
 			a.MoneySilver = WelcomeSilver;
+			a.Give("00033", 2);
+			a.Give("00038", 1);
+			a.Give("00040", 1);
 		}
 
 		const string Alnum = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";

@@ -1,0 +1,148 @@
+// The game server and download server stand-in, written for this project (the real server is not rebuilt).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The bag and draw commands (itemlist, itemuse, drawdata, drawsystem) over data/items.txt and data/pools.txt.
+	/// </summary>
+	public class Items
+	{
+		readonly Store store;
+		readonly Masters masters;
+		readonly Main main;
+		readonly Random random = new Random();
+		const string SOB = "{#|~}", FirstDraw = "firstdraw";
+
+		public Items(Store store, Masters masters, Main main)
+		{
+			this.store = store;
+			this.masters = masters;
+			this.main = main;
+		}
+
+		static string Alert(string message) { return "[data][/data][alert]" + message + "[/alert]"; }
+
+		/// <summary>"itemlist;&lt;ID&gt;;&lt;KEY&gt;": the bag.</summary>
+		public string List(string[] f)
+		{
+			Account a = main.Auth(f);
+			if (a == null) return Main.LoginAgain;
+			return "[data][items]" + Bag(a) + "[/items][/data]";
+		}
+
+		/// <summary>
+		/// The owned items with a count above 0 joined by REC: [item]chest; typeId (the id as a plain number); name; desc;
+		/// image (the 5-digit id); frame; count; 0000-00-00[/item].
+		/// </summary>
+		public string Bag(Account a)
+		{
+			return string.Join(Main.REC, a.Items.Where(i => i.Count > 0).Select(i => {
+				ItemKind k = masters.Item(i.Id);
+				return "[item]" + Main.F(k.Chest, int.Parse(k.Id), k.Name, k.Desc, k.Id, k.Frame, i.Count, "0000-00-00") + "[/item]";
+			}));
+		}
+
+		/// <summary>
+		/// "itemuse;&lt;ID&gt;;&lt;KEY&gt;;&lt;5-digit id&gt;": one owned item is used up by its use in data/items.txt: sp:n gives
+		/// n SP up to the max (refused while full), silver:n and gold:n that money. basic, items, then success_text (SP)
+		/// or drew_items (money).
+		/// </summary>
+		public string Use(string[] f)
+		{
+			Account a = main.Auth(f);
+			if (a == null) return Main.LoginAgain;
+			ItemKind k = f.Length > 3 ? masters.Item(f[3]) : null;
+			if (k == null) return Alert("No such item");
+			OwnedItem owned = a.Items.Find(i => i.Id == k.Id);
+			if (owned == null || owned.Count <= 0) return Alert("You have none of this item");
+			if (k.Use == "0") return Alert("This item can't be used here");
+			string[] use = k.Use.Split(':');
+			int n = int.Parse(use[1]);
+			string shown;
+			if (use[0] == "sp") {
+				Main.SpNow(a);
+				if (a.Sp >= a.SpMax) return Alert("Your SP is already full");
+				int before = a.Sp;
+				a.Sp = Math.Min(a.SpMax, a.Sp + n);
+				if (a.Sp >= a.SpMax) a.SpTime = 0;
+				shown = "[success_text]SP +" + (a.Sp - before) + "[/success_text]";
+			} else {
+				bool gold = use[0] == "gold";
+				if (gold) a.MoneyGold += n;
+				else a.MoneySilver += n;
+				shown = "[drew_items][drew_item]" + Main.F(k.Name, gold ? "Gold" : "Silver", "icon_item/money_" + use[0], n, use[0]) + "[/drew_item][/drew_items]";
+			}
+			owned.Count--;
+			store.Save();
+			return "[data][basic]" + main.PlayerBlock(a) + "[/basic][items]" + Bag(a) + "[/items]" + shown + "[/data]";
+		}
+
+		/// <summary>
+		/// "drawdata;&lt;ID&gt;;&lt;KEY&gt;": the pools but firstdraw: pool_data (typeId; name; desc; tab; silver; gold;
+		/// picture; VIP; start; end) and display ([obj]picture; pet|equip; rare; name[/obj] joined by SOB).
+		/// </summary>
+		public string Pools(string[] f)
+		{
+			Account a = main.Auth(f);
+			if (a == null) return Main.LoginAgain;
+			var pools = masters.Pools.Where(p => p.Id != FirstDraw).Select(p => "[pool][pool_data]"
+				+ Main.F(p.Id, p.Name, p.Desc, p.Tab, p.Silver, p.Gold, p.Pic, p.Vip, p.Start, p.End) + "[/pool_data]"
+				+ "[display]" + string.Join(SOB, p.Contents.Select(c => "[obj]" + Obj(c) + "[/obj]")) + "[/display][/pool]");
+			return "[data][pool_list]" + string.Join(Main.REC, pools) + "[/pool_list][/data]";
+		}
+
+		string Obj(string[] c)
+		{
+			if (c[0] == "pet") {
+				Species s = masters.Pet(c[1]);
+				return Main.F(s.Id, "pet", s.Rare, s.Name);
+			}
+			EquipKind k = masters.Equip(c[1]);
+			return Main.F(k.Id, "equip", k.Rare, k.Name);
+		}
+
+		/// <summary>
+		/// "drawsystem;&lt;ID&gt;;&lt;KEY&gt;;&lt;pool typeId|firstdraw&gt;;&lt;1|2|3&gt;": 1, 5 or 10 draws, each uniformly
+		/// from the pool's contents, for its cost each in gold (gold cost above 0) or silver. firstdraw only while
+		/// FirstDraw is "0", which it sets to "1". basic, draw_pets (PET segments) and draw_equips ([equip] records).
+		/// </summary>
+		public string Draw(string[] f)
+		{
+			Account a = main.Auth(f);
+			if (a == null) return Main.LoginAgain;
+			Pool pool = f.Length > 4 ? masters.Pool(f[3]) : null;
+			if (pool == null) return Alert("No such pool");
+			int count = f[4] == "1" ? 1 : f[4] == "2" ? 5 : f[4] == "3" ? 10 : 0;
+			if (count == 0) return Alert("No such draw");
+			if (a.VipType < pool.Vip) return Alert("This pool needs VIP " + pool.Vip);
+			if (pool.Id == FirstDraw && a.FirstDraw != "0") return Alert("The first draw is already done");
+			bool gold = pool.Gold > 0;
+			int cost = (gold ? pool.Gold : pool.Silver) * count;
+			if ((gold ? a.MoneyGold : a.MoneySilver) < cost) return Alert(gold ? "Not enough gold" : "Not enough silver");
+			if (gold) a.MoneyGold -= cost;
+			else a.MoneySilver -= cost;
+			var pets = new List<OwnedPet>();
+			var equips = new List<OwnedEquip>();
+			for (int i = 0; i < count; i++) {
+				string[] c = pool.Contents[random.Next(pool.Contents.Count)];
+				if (c[0] == "pet") {
+					var p = new OwnedPet { Uuid = store.NewUuid(), Species = c[1] };
+					a.Pets.Add(p);
+					pets.Add(p);
+				} else {
+					var e = new OwnedEquip { Uuid = store.NewUuid(), Kind = c[1] };
+					a.Equipment.Add(e);
+					equips.Add(e);
+				}
+			}
+			if (pool.Id == FirstDraw) a.FirstDraw = "1";
+			store.Save();
+			return "[data][basic]" + main.PlayerBlock(a) + "[/basic]"
+				+ "[draw_pets]" + string.Join(Main.REC, pets.Select(p => main.PetSegment(a, p))) + "[/draw_pets]"
+				+ "[draw_equips]" + string.Join(Main.REC, equips.Select(e => "[equip]" + main.EquipRecord(e) + "[/equip]")) + "[/draw_equips][/data]";
+		}
+	}
+}
