@@ -155,7 +155,7 @@ public static class Levels
 		MainPageUseTransferDataShow transfer = gfc.AddComponent<MainPageUseTransferDataShow>();
 		MainPageUseTeamShow team = gfc.AddComponent<MainPageUseTeamShow>();
 		gfc.AddComponent<MainPageUseTutorialShow>();
-		gfc.AddComponent<MainPageUseUpgradeShow>();
+		MainPageUseUpgradeShow upgrade = gfc.AddComponent<MainPageUseUpgradeShow>();
 		MainPageUseVipDetailShow vip = gfc.AddComponent<MainPageUseVipDetailShow>();
 		gfc.AddComponent<MainPageUseLoadingAnimText>();
 		gfc.AddComponent<MainPageUseRevolvingBar>();
@@ -189,6 +189,9 @@ public static class Levels
 		ProgressBar(flow.RaidGotPanel.transform.Find("FadeUsePanel").gameObject);
 		flow.UpgradePanel = Panel("UpgradePanel");
 		ProgressBar(flow.UpgradePanel.transform.Find("Scroll View").gameObject);
+		// The five feed slots, each a button named by its slot.
+		for(int i = 0; i < upgrade.FeedPetPic.Length; i++)
+			upgrade.FeedPetPic[i] = Child(flow.UpgradePanel.transform.Find("Scroll View/FeedBoard").gameObject, "FeedPet_" + i);
 		flow.PetDetailPanel = Panel("PetDetailPanel");
 		flow.PetDetailPanel.SetActive(false);
 
@@ -209,7 +212,7 @@ public static class Levels
 		team.Btn7 = Child(Child(Child(team.targetPanel1, "Scroll View"), "Grid"), "HeroButton_7");
 		team.recordSeed = Seed(team.targetPanel1, "HeroButton");
 		Child(team.recordSeed, "Texture").AddComponent<UITexture>();
-		team.targetPanel2 = Child(flow.TeamPanel, "CharPanel");
+		team.targetPanel2 = Child(flow.TeamPanel, "MiddleCharPanel");
 		team.Grid2 = Child(Child(team.targetPanel2, "Scroll View"), "Grid").AddComponent<UICenterOnChild>();
 		team.recordSeed2 = Seed(team.targetPanel2, "HeroButton");
 		team.recordSeed2.AddComponent<UITexture>();
