@@ -21,9 +21,7 @@ public class BattleTests
 	/// <summary>A player with the stages won, on the first chapter's map with a stage's detail open, who challenges a difficulty.</summary>
 	static GameServer.Account Challenge(string name, int stage, int difficulty, Action<GameServer.Account> change)
 	{
-		GameServer.Account account = Game.ToMainPage(name, change);
-		Game.Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction.MainFunctionMissionBtnClick");
-		Game.Until(() => Game.Pages.pageState == 14 && Game.Pages.checkNoSituation());
+		GameServer.Account account = Game.ToPage(name, change, "MainFunctionMissionBtnClick", 14);
 		Game.Run("call MainPageUseButtonAction.MissionListRecordBtnClick MissionPanel/Scroll View/Grid/recordSeed_0");
 		Game.Until(() => Game.Pages.pageState == 15 && Game.Pages.checkNoSituation());
 		Game.Run("call MainPageUseButtonAction.MissionMapPointerBtnClick MissionMapPanel/MapPointerPanel/MapPointer_c001_0_0_" + stage, "frames 30",

@@ -6,19 +6,11 @@ public class DrawTests
 {
 	const string Grid = "DrawPanel/Scroll View/Grid";
 
-	static string[] Rows()
-	{
-		Transform grid = Play.Find(Grid).transform;
-		return Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
-	}
-
 	/// <summary>The main page's draw pools, then the first pool of a tab on page 12.</summary>
 	static GameServer.Account ToPool(string name, int tab, System.Action<GameServer.Account> change = null)
 	{
-		GameServer.Account account = Game.ToMainPage(name, change);
-		Game.Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction.BaseDrawBtnClick");
-		Game.Until(() => Game.Pages.pageState == 11 && Game.Pages.checkNoSituation());
-		Game.Run("call MainPageUseButtonAction.DrawPanelTag" + tab + "BtnClick", "frames 2", "call MainPageUseButtonAction.DrawPoolRecordBtnClick " + Grid + "/" + Rows()[0]);
+		GameServer.Account account = Game.ToPage(name, change, "BaseDrawBtnClick", 11);
+		Game.Run("call MainPageUseButtonAction.DrawPanelTag" + tab + "BtnClick", "frames 2", "call MainPageUseButtonAction.DrawPoolRecordBtnClick " + Grid + "/" + Game.Rows(Grid)[0]);
 		Game.Until(() => Game.Pages.pageState == 12 && Game.Pages.checkNoSituation());
 		return account;
 	}
@@ -32,9 +24,9 @@ public class DrawTests
 		Game.Run("call MainPageUseButtonAction.BaseDrawBtnClick");
 		Game.Until(() => Game.Pages.pageState == 11 && Game.Pages.checkNoSituation());
 		Game.Run("frames 2");
-		Assert.Single(Rows());
+		Assert.Single(Game.Rows(Grid));
 		Game.Run("call MainPageUseButtonAction.DrawPanelTag3BtnClick", "frames 2");
-		Assert.Single(Rows());
+		Assert.Single(Game.Rows(Grid));
 	}
 
 	[Fact]

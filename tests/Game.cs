@@ -80,6 +80,8 @@ public static class Game
 		Until(() => Application.loadedLevel == 1 && Pages.pageState == LoginUseMainFlow.INTRO_PAGE);
 	}
 
+	public static MainPageUseMainFlow Flow { get { return GameObject.Find("GameFlowControl").GetComponent<MainPageUseMainFlow>(); } }
+
 	public static PageHandleMaster Pages { get { return GameObject.Find("GameFlowControl").GetComponent<PageHandleMaster>(); } }
 
 	public static string Run(params string[] commands)
@@ -138,6 +140,32 @@ public static class Game
 		Run("call LoginUseButtonAction.LoginButtonOnClick");
 		Until(() => Application.loadedLevel == 2 && Pages.pageState == 1);
 		return Server.Accounts().Find(account => account.ID == id);
+	}
+
+	/// <summary>From the main page's home, with the welcome pop-up closed, a button that loads a page, and that page.</summary>
+	public static GameServer.Account ToPage(string name, Action<GameServer.Account> change, string button, int page)
+	{
+		GameServer.Account account = ToMainPage(name, change);
+		Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction." + button);
+		Until(() => Pages.pageState == page && Pages.checkNoSituation());
+		return account;
+	}
+
+	/// <summary>The names of the active objects below path.</summary>
+	public static string[] Rows(string path)
+	{
+		Transform t = Play.Find(path).transform;
+		List<string> names = new List<string>();
+		for(int i = 0; i < t.childCount; i++)
+			if(t.GetChild(i).gameObject.activeSelf)
+				names.Add(t.GetChild(i).name);
+		return names.ToArray();
+	}
+
+	/// <summary>The path of the list row whose name ends with "_" and the id.</summary>
+	public static string Row(string path, string id)
+	{
+		return path + "/" + Array.Find(Rows(path), name => name.EndsWith("_" + id));
 	}
 
 	/// <summary>Taps Login on the intro page and waits for the level the game asks for next.</summary>

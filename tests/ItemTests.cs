@@ -6,20 +6,13 @@ public class ItemTests
 {
 	const string Grid = "ItemPanel/Scroll View/Grid";
 
-	static MainPageUseMainFlow Flow { get { return GameObject.Find("GameFlowControl").GetComponent<MainPageUseMainFlow>(); } }
 
 	/// <summary>The bag's row of an item type, by the type id at the end of its name.</summary>
-	static string Row(string typeId)
-	{
-		Transform grid = Play.Find(Grid).transform;
-		return Grid + "/" + Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name).Single(n => n.EndsWith("_" + typeId));
-	}
+	static string Row(string typeId) { return Game.Row(Grid, typeId); }
 
 	static GameServer.Account ToBag(string name, System.Action<GameServer.Account> change = null)
 	{
-		GameServer.Account account = Game.ToMainPage(name, change);
-		Game.Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction.MainFunctionBagBtnClick");
-		Game.Until(() => Game.Pages.pageState == 21 && Game.Pages.checkNoSituation());
+		GameServer.Account account = Game.ToPage(name, change, "MainFunctionBagBtnClick", 21);
 		Game.Run("frames 10");
 		return account;
 	}
@@ -62,7 +55,7 @@ public class ItemTests
 	{
 		GameServer.Account account = ToBag("Lucky");
 		Game.Run("call MainPageUseButtonAction.ItemPanelConsumeItemUseBtnClick " + Row("40"));
-		Game.Until(() => Flow.GotItemPanel.activeSelf);
+		Game.Until(() => Game.Flow.GotItemPanel.activeSelf);
 		Assert.Equal("Silver Pouch", Game.Text("GotItemPanel/FadeUsePanel/TitleLabel"));
 		Assert.Equal(account.MoneySilver + 1000, Server.Accounts().Single(a => a.ID == account.ID).MoneySilver);
 		Assert.Equal(0, Count(account.ID, "00040"));
@@ -71,7 +64,7 @@ public class ItemTests
 
 		Game.Until(() => Game.Pages.checkNoSituation());
 		Game.Run("call MainPageUseButtonAction.ItemPanelConsumeItemUseBtnClick " + Row("38"), "frames 1");
-		Assert.True(Flow.ChangeNamePanel.activeSelf);
+		Assert.True(Game.Flow.ChangeNamePanel.activeSelf);
 	}
 
 	[Fact]

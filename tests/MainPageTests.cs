@@ -7,7 +7,6 @@ public class MainPageTests
 {
 	const string Status = "BasePanel/TopPanel/";
 
-	static MainPageUseMainFlow Flow { get { return GameObject.Find("GameFlowControl").GetComponent<MainPageUseMainFlow>(); } }
 
 	static string[] Species(string id)
 	{
@@ -33,28 +32,28 @@ public class MainPageTests
 		Assert.Equal("Welcome to the stand-in server", GameObject.Find("GameFlowControl").GetComponent<MainPageUseRevolvingBar>().MovTarget.GetComponent<UILabel>().text);
 
 		Assert.Equal("Welcome gift", Game.Text("GotItemPanel/FadeUsePanel/TitleLabel"));
-		Assert.True(Flow.BlockPanel.activeSelf);
+		Assert.True(Game.Flow.BlockPanel.activeSelf);
 		Game.Run("frames 30", "call MainPageUsePopUpGiftMessageShow.finish", "frames 1");
 		Assert.Equal("Second gift", Game.Text("GotItemPanel/FadeUsePanel/TitleLabel"));
 		Assert.Equal("icon_gold_frame", Play.Find("GotItemPanel/FadeUsePanel/PlayerIconFrame").GetComponent<UISprite>().spriteName);
 		Game.Run("frames 30", "call MainPageUsePopUpGiftMessageShow.finish", "frames 1");
-		Assert.False(Flow.GotItemPanel.activeSelf);
-		Assert.False(Flow.BlockPanel.activeSelf);
+		Assert.False(Game.Flow.GotItemPanel.activeSelf);
+		Assert.False(Game.Flow.BlockPanel.activeSelf);
 	}
 
 	[Fact]
 	public void TheBottomBarMovesBetweenHomeAndTeam()
 	{
 		Game.ToMainPage("Walker");
-		Assert.True(Flow.MainFunctionPanel.activeSelf);
+		Assert.True(Game.Flow.MainFunctionPanel.activeSelf);
 		Game.Run("call MainPageUseButtonAction.BaseTeamBtnClick");
 		Game.Until(() => Game.Pages.pageState == (int)PAGE_CONTROL_TAG.PAGE_TEAM && Game.Pages.checkNoSituation());
-		Assert.True(Flow.TeamPanel.activeSelf);
-		Assert.False(Flow.MainFunctionPanel.activeSelf);
+		Assert.True(Game.Flow.TeamPanel.activeSelf);
+		Assert.False(Game.Flow.MainFunctionPanel.activeSelf);
 		Game.Run("call MainPageUseButtonAction.BaseIndexBtnClick", "frames 1");
 		Assert.Equal(1, Game.Pages.pageState);
-		Assert.True(Flow.MainFunctionPanel.activeSelf);
-		Assert.False(Flow.TeamPanel.activeSelf);
+		Assert.True(Game.Flow.MainFunctionPanel.activeSelf);
+		Assert.False(Game.Flow.TeamPanel.activeSelf);
 	}
 
 	[Fact]

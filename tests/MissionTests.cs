@@ -8,17 +8,9 @@ public class MissionTests
 	const string Detail = "MissionDetailPanel/FadeUsePanel/";
 	const string Raid = "MissionDetailPanel/FadeUsePanel/Scroll View/Grid/DiffChoosePanel_0/Raid_once_btn";
 
-	static string[] Shown(string path)
-	{
-		Transform t = Play.Find(path).transform;
-		return Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).gameObject).Where(g => g.activeSelf).Select(g => g.name).ToArray();
-	}
-
 	static void ToChapterList(string name, System.Action<GameServer.Account> change)
 	{
-		Game.ToMainPage(name, change);
-		Game.Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction.MainFunctionMissionBtnClick");
-		Game.Until(() => Game.Pages.pageState == 14 && Game.Pages.checkNoSituation());
+		Game.ToPage(name, change, "MainFunctionMissionBtnClick", 14);
 	}
 
 	static void ToMap()
@@ -40,10 +32,10 @@ public class MissionTests
 	{
 		ToChapterList("Explorer", a => a.Cleared.AddRange(new[] { "1011", "1021", "1031" }));
 		Assert.True(Play.Find("MissionPanel").activeSelf);
-		Assert.Equal(new[] { "recordSeed_0", "recordSeed_1" }, Shown(Grid));
+		Assert.Equal(new[] { "recordSeed_0", "recordSeed_1" }, Game.Rows(Grid));
 		Game.Run("call MainPageUseButtonAction.MissionListTag3BtnClick", "frames 2");
-		Assert.Equal(new[] { "recordSeed_0" }, Shown(Grid));
-		Assert.Equal("c201", Flow().class_mission.getMissionList(2).getPicNameList(0));
+		Assert.Equal(new[] { "recordSeed_0" }, Game.Rows(Grid));
+		Assert.Equal("c201", Game.Flow.class_mission.getMissionList(2).getPicNameList(0));
 	}
 
 	[Fact]
@@ -51,9 +43,9 @@ public class MissionTests
 	{
 		ToChapterList("Mapper", a => a.Cleared.AddRange(new[] { "1011", "1012" }));
 		ToMap();
-		Assert.Equal(new[] { "MapPointer_c001_0_0_0", "MapPointer_c001_0_0_1" }, Shown("MissionMapPanel/MapPointerPanel"));
-		Assert.Equal(new[] { "Star1", "Star2" }, Shown("MissionMapPanel/MapPointerPanel/MapPointer_c001_0_0_0/StarContainer"));
-		Assert.Empty(Shown("MissionMapPanel/MapPointerPanel/MapPointer_c001_0_0_1/StarContainer"));
+		Assert.Equal(new[] { "MapPointer_c001_0_0_0", "MapPointer_c001_0_0_1" }, Game.Rows("MissionMapPanel/MapPointerPanel"));
+		Assert.Equal(new[] { "Star1", "Star2" }, Game.Rows("MissionMapPanel/MapPointerPanel/MapPointer_c001_0_0_0/StarContainer"));
+		Assert.Empty(Game.Rows("MissionMapPanel/MapPointerPanel/MapPointer_c001_0_0_1/StarContainer"));
 		Assert.Equal("2/9", Game.Text("MissionMapPanel/BottomBgPanel/BottomBgSprite/Label"));
 
 		Game.Run("call MainPageUseButtonAction.MissionMapStarCounterDescBtnClick", "frames 1");
@@ -70,12 +62,12 @@ public class MissionTests
 		Assert.Equal("6", Game.Text(Detail + "Scroll View/Grid/DiffChoosePanel_0/DiffFrameBg/Label1_ans"));
 		Assert.Equal(new[] { "Copper Ore", "Wolf Fang" }, Enumerable.Range(0, 2).Select(i => Play.Find(Detail + "ItemScrollView/Grid").transform.GetChild(i).Find("Label").GetComponent<UILabel>().text));
 		Assert.False(Play.Find(Detail + "Scroll View/Grid/DiffChoosePanel_1/Challenge_btn").GetComponent<UIButton>().isEnabled);
-		Assert.True(Flow().BlockPanel.activeSelf);
+		Assert.True(Game.Flow.BlockPanel.activeSelf);
 
 		Game.Run("call MainPageUseMissionDetailShow.finish", "frames 1");
-		Assert.False(Flow().MissionDetailPanel.activeSelf);
-		Assert.False(Flow().BlockPanel.activeSelf);
-		Assert.Equal(0, Flow().mpumissionds.ItemDisplayPanel.transform.childCount);
+		Assert.False(Game.Flow.MissionDetailPanel.activeSelf);
+		Assert.False(Game.Flow.BlockPanel.activeSelf);
+		Assert.Equal(0, Game.Flow.mpumissionds.ItemDisplayPanel.transform.childCount);
 	}
 
 	[Fact]
@@ -83,7 +75,7 @@ public class MissionTests
 	{
 		ToStage("Raider", 0, a => a.Cleared.Add("1011"));
 		Game.Run("call MainPageUseButtonAction.MissionDetailPanelRaidOnceBtn " + Raid);
-		Game.Until(() => Flow().RaidGotPanel.activeSelf && Game.Pages.checkNoSituation());
+		Game.Until(() => Game.Flow.RaidGotPanel.activeSelf && Game.Pages.checkNoSituation());
 		Game.Run("frames 120");
 		Assert.Equal("Stage 1-1", Game.Text("RaidGotPanel/FadeUsePanel/Label"));
 		Assert.Equal("100", Game.Text("RaidGotPanel/FadeUsePanel/DescLabel/Money2/Label"));
@@ -98,7 +90,7 @@ public class MissionTests
 		Assert.Equal(1, account.Items.Single(i => i.Id == "00001").Count);
 
 		Game.Run("tap RaidGotPanel/FadeUsePanel/OkButton", "call MainPageUseButtonAction.RaidGotPanelCloseBtnClick", "frames 1");
-		Assert.False(Flow().RaidGotPanel.activeSelf);
+		Assert.False(Game.Flow.RaidGotPanel.activeSelf);
 		Assert.Equal("94 / 100", Game.Text("BasePanel/TopPanel/StatePanel/HpLabel"));
 	}
 
@@ -123,14 +115,8 @@ public class MissionTests
 		GameServer.Account account = Server.Accounts().Single(a => a.ID == id);
 		Assert.Equal(new[] { 2, 10, 0 }, new[] { account.Sp, account.Tickets, account.Exp });
 
-
 		ToStage("Tired", 0, a => { a.Cleared.Add("1011"); a.Sp = 2; a.SpTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(); });
 		Game.Run("call MainPageUseButtonAction.MissionDetailPanelRaidOnceBtn " + Raid, "frames 1");
 		Assert.Equal(LanguageSetting.getString("main_page_mission_desc_difficulty_asking_buy_stamina"), Game.Text("ConfirmPanel/Button/Label"));
-	}
-
-	static MainPageUseMainFlow Flow()
-	{
-		return GameObject.Find("GameFlowControl").GetComponent<MainPageUseMainFlow>();
 	}
 }

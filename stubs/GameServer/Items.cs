@@ -6,7 +6,8 @@ using System.Linq;
 namespace GameServer
 {
 	/// <summary>
-	/// The bag and draw commands (itemlist, itemuse, drawdata, drawsystem) over data/items.txt and data/pools.txt.
+	/// The bag, draw and shop commands (itemlist, itemuse, drawdata, drawsystem, purchaselist, purchaseitem) over
+	/// data/items.txt, data/pools.txt and data/shop.txt.
 	/// </summary>
 	public class Items
 	{
@@ -24,6 +25,53 @@ namespace GameServer
 		}
 
 		static string Alert(string message) { return "[data][/data][alert]" + message + "[/alert]"; }
+
+		/// <summary>SP up to the max, brought up to date first; the SP gained (0 when it was full).</summary>
+		static int GiveSp(Account a, int n)
+		{
+			Main.SpNow(a);
+			int before = a.Sp;
+			a.Sp = Math.Min(a.SpMax, a.Sp + n);
+			if (a.Sp >= a.SpMax) a.SpTime = 0;
+			return a.Sp - before;
+		}
+
+		/// <summary>
+		/// "purchaselist;&lt;ID&gt;;&lt;KEY&gt;": the shop of data/shop.txt, [purchase]id; category; name; desc; VIP; silver;
+		/// gold; real money; currency; icon; quantity; end date; limit[/purchase] joined by REC.
+		/// </summary>
+		public string ShopList(string[] f)
+		{
+			Account a = main.Auth(f);
+			if (a == null) return Main.LoginAgain;
+			return "[data][purchase_list]" + string.Join(Main.REC, masters.Shop.Select(i => "[purchase]" + Main.F(i.Id, i.Category, i.Name, i.Desc,
+				i.Vip, i.Silver, i.Gold, i.RealMoney, i.Currency, i.Icon, i.Quantity, "0000-00-00 00:00:00", 0) + "[/purchase]")) + "[/purchase_list][/data]";
+		}
+
+		/// <summary>
+		/// "purchaseitem;&lt;ID&gt;;&lt;KEY&gt;;&lt;shop item id&gt;": an item sold for game money, refused below its VIP level or
+		/// when the money is short; the price is taken and the items (or the SP) given. basic, success_text.
+		/// </summary>
+		public string Buy(string[] f)
+		{
+			Account a = main.Auth(f);
+			if (a == null) return Main.LoginAgain;
+			ShopItem item = f.Length > 3 ? masters.Shop.Find(i => i.Id == f[3]) : null;
+			if (item == null || item.Gives == "0") return Alert("This can't be bought here");
+			if (a.VipType < int.Parse(item.Vip)) return Alert("Your VIP level is too low");
+			int silver = int.Parse(item.Silver), gold = int.Parse(item.Gold), count = int.Parse(item.Quantity);
+			if (a.MoneySilver < silver || a.MoneyGold < gold) return Alert(a.MoneySilver < silver ? "Not enough silver" : "Not enough gold");
+			string[] gives = item.Gives.Split(':');
+			if (gives[0] == "sp") {
+				if (GiveSp(a, int.Parse(gives[1])) == 0) return Alert("Your SP is already full");
+			} else {
+				a.Give(gives[1], count);
+			}
+			a.MoneySilver -= silver;
+			a.MoneyGold -= gold;
+			store.Save();
+			return "[data][basic]" + main.PlayerBlock(a) + "[/basic][success_text]Bought " + item.Name + " x" + count + "[/success_text][/data]";
+		}
 
 		/// <summary>"itemlist;&lt;ID&gt;;&lt;KEY&gt;": the bag.</summary>
 		public string List(string[] f)
@@ -63,12 +111,9 @@ namespace GameServer
 			int n = int.Parse(use[1]);
 			string shown;
 			if (use[0] == "sp") {
-				Main.SpNow(a);
-				if (a.Sp >= a.SpMax) return Alert("Your SP is already full");
-				int before = a.Sp;
-				a.Sp = Math.Min(a.SpMax, a.Sp + n);
-				if (a.Sp >= a.SpMax) a.SpTime = 0;
-				shown = "[success_text]SP +" + (a.Sp - before) + "[/success_text]";
+				int gained = GiveSp(a, n);
+				if (gained == 0) return Alert("Your SP is already full");
+				shown = "[success_text]SP +" + gained + "[/success_text]";
 			} else {
 				bool gold = use[0] == "gold";
 				if (gold) a.MoneyGold += n;

@@ -97,6 +97,12 @@ namespace GameServer
 		public List<string[]> Contents = new List<string[]>();
 	}
 
+	/// <summary>A shop item: one line of data/shop.txt.</summary>
+	public class ShopItem
+	{
+		public string Id, Category, Name, Desc, Vip, Silver, Gold, RealMoney, Currency, Icon, Quantity, Gives;
+	}
+
 	/// <summary>
 	/// The master data, loaded at start from the data folder: text files of one record a line, ';' fields, lines
 	/// starting with '#' and blank lines skipped. announcement.txt is the announcement's whole text.
@@ -110,6 +116,7 @@ namespace GameServer
 		public readonly List<Chapter> Chapters = new List<Chapter>();
 		public readonly List<StageKind> Stages = new List<StageKind>();
 		public readonly List<ItemKind> Items = new List<ItemKind>();
+		public readonly List<ShopItem> Shop = new List<ShopItem>();
 		public readonly List<Wave> Waves = new List<Wave>();
 		public readonly List<Pool> Pools = new List<Pool>();
 		public readonly string Announcement;
@@ -165,6 +172,11 @@ namespace GameServer
 					Enemies = slots.Select(e => e.TrimEnd('*')).ToArray(), Boss = slots.Select(e => e.EndsWith("*")).ToArray()
 				});
 			}
+			foreach (string[] f in Records(folder, "shop.txt"))
+				Shop.Add(new ShopItem {
+					Id = f[0], Category = f[1], Name = f[2], Desc = f[3], Vip = f[4], Silver = f[5], Gold = f[6], RealMoney = f[7],
+					Currency = f[8], Icon = f[9], Quantity = f[10], Gives = f[11]
+				});
 			foreach (string line in Lines(folder, "messages.txt")) Messages.Add(line);
 			Announcement = File.ReadAllText(Path.Combine(folder, "announcement.txt"), Encoding.UTF8).Trim();
 		}

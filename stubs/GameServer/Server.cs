@@ -42,6 +42,8 @@ namespace GameServer
 				{ "itemuse", items.Use },
 				{ "drawdata", items.Pools },
 				{ "drawsystem", items.Draw },
+				{ "purchaselist", items.ShopList },
+				{ "purchaseitem", items.Buy },
 			};
 		}
 

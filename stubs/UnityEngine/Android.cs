@@ -47,6 +47,7 @@ namespace UnityEngine
 					break;
 				case "purchaseXiaoMi":
 					// billing: unpaid unless a test set Host.PurchasePaid
+					Host.PurchaseCode = (string)args[0];
 					Host.SendMessage("SDK_Xiaomi", "XiaoMi_Purchase_CallBackResult",
 						Host.PurchasePaid ? "MI_XIAOMI_PAYMENT_SUCCESS" : "MI_XIAOMI_PAYMENT_ERROR_PAY_FAILURE");
 					break;

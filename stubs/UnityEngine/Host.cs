@@ -28,6 +28,8 @@ namespace UnityEngine
 		static bool touchNext;
 
 		public static bool PurchasePaid;
+		/// <summary>The payment code of the last purchase asked of the billing stand-in.</summary>
+		public static string PurchaseCode { get; internal set; }
 		public static bool QuitRequested { get; internal set; }
 		public static bool WiFi { get; set; } = DefaultWiFi();
 		static bool DefaultWiFi() { return Environment.GetEnvironmentVariable("GAME_NETWORK") != "carrier"; }
@@ -57,6 +59,7 @@ namespace UnityEngine
 			built = new List<GameObject>();
 			deferred = new List<MonoBehaviour>();
 			building = inFixed = touchNow = touchNext = PurchasePaid = false;
+			PurchaseCode = null;
 			QuitRequested = false;
 			frame = loadedLevel = 0;
 			pendingLevel = targetFrameRate = -1;
