@@ -126,7 +126,7 @@ public static class Levels
 		gfc.AddComponent<MainPageRequestInterface>();
 		MainPageUseAchievementShow achievement = gfc.AddComponent<MainPageUseAchievementShow>();
 		MainPageUseAnnouncementShow announcement = gfc.AddComponent<MainPageUseAnnouncementShow>();
-		gfc.AddComponent<MainPageUseAtlasShow>();
+		MainPageUseAtlasShow atlas = gfc.AddComponent<MainPageUseAtlasShow>();
 		gfc.AddComponent<MainPageUseButtonAction>();
 		gfc.AddComponent<MainPageUseBaseDataShow>();
 		MainPageUseChangeNameShow changeName = gfc.AddComponent<MainPageUseChangeNameShow>();
@@ -194,6 +194,11 @@ public static class Levels
 			upgrade.FeedPetPic[i] = Child(flow.UpgradePanel.transform.Find("Scroll View/FeedBoard").gameObject, "FeedPet_" + i);
 		flow.PetDetailPanel = Panel("PetDetailPanel");
 		flow.PetDetailPanel.SetActive(false);
+
+		// The atlas's records are buttons; those of species never owned lose theirs.
+		flow.AtlasPanel = Panel("AtlasPanel");
+		atlas.recordSeed = Seed(flow.AtlasPanel, "AtlasRecord");
+		atlas.recordSeed.AddComponent<UIButton>();
 
 		// The inn's pet list is the page-31 panel.
 		flow.ShowAllPetPanel = Panel("ShowAllPetPanel");

@@ -35,8 +35,6 @@ namespace GameServer
 			public Main.Stats S;
 		}
 
-		static string Alert(string message) { return "[data][/data][alert]" + message + "[/alert]"; }
-
 		/// <summary>
 		/// "battle;&lt;ID&gt;;&lt;KEY&gt;;story;&lt;battle id&gt;;&lt;EASY|NORMAL|HARD&gt;" or
 		/// "battle;&lt;ID&gt;;&lt;KEY&gt;;vs;&lt;target ID&gt;;-1": the battle script, the outcome already applied.
@@ -47,7 +45,7 @@ namespace GameServer
 			if (a == null) return Main.LoginAgain;
 			if (f.Length > 4 && f[3] == "story") return Story(a, f[4]);
 			if (f.Length > 4 && f[3] == "vs") return Vs(a, f[4]);
-			return Alert("No such battle");
+			return Main.Alert("No such battle");
 		}
 
 		/// <summary>
@@ -58,18 +56,18 @@ namespace GameServer
 		{
 			StageKind stage = masters.Stages.Find(s => s.Difficulties.Exists(d => d.Id == id));
 			List<Wave> waves = masters.WavesOf(id);
-			if (stage == null || waves.Count == 0) return Alert("No such stage");
+			if (stage == null || waves.Count == 0) return Main.Alert("No such stage");
 			int k = stage.Difficulties.FindIndex(d => d.Id == id);
 			Difficulty diff = stage.Difficulties[k];
 			List<StageKind> map = masters.Stages.FindAll(s => s.Chapter == stage.Chapter);
 			int i = map.IndexOf(stage);
 			bool open = (i == 0 || a.Cleared.Contains(map[i - 1].Difficulties[0].Id))
 				&& (k == 0 || a.Cleared.Contains(stage.Difficulties[k - 1].Id));
-			if (!open) return Alert("This stage is not open yet");
-			if (Missions.RunsLeft(a, stage) <= 0) return Alert("No runs of this stage left today");
+			if (!open) return Main.Alert("This stage is not open yet");
+			if (Missions.RunsLeft(a, stage) <= 0) return Main.Alert("No runs of this stage left today");
 			Unit[] own = Side(a, 0);
-			if (own.All(u => u == null)) return Alert("Your team is empty");
-			if (!Main.Spend(a, diff.Sp, diff.Bp)) return Alert("Not enough stamina");
+			if (own.All(u => u == null)) return Main.Alert("Your team is empty");
+			if (!Main.Spend(a, diff.Sp, diff.Bp)) return Main.Alert("Not enough stamina");
 			a.Runs.Add(stage.Id);
 			var foes = waves.Select(w => new KeyValuePair<string, Unit[]>(w.Bg, Enemies(w))).ToList();
 			var pf = new StringBuilder();
@@ -94,10 +92,10 @@ namespace GameServer
 		string Vs(Account a, string id)
 		{
 			Account target = store.Find(id);
-			if (target == null || target == a) return Alert("No such player");
+			if (target == null || target == a) return Main.Alert("No such player");
 			Unit[] own = Side(a, 0), enemies = Side(target, 1);
-			if (own.All(u => u == null)) return Alert("Your team is empty");
-			if (enemies.All(u => u == null)) return Alert("That player has no team");
+			if (own.All(u => u == null)) return Main.Alert("Your team is empty");
+			if (enemies.All(u => u == null)) return Main.Alert("That player has no team");
 			var pf = new StringBuilder();
 			int outcome = Fight(own, new List<KeyValuePair<string, Unit[]>> { new KeyValuePair<string, Unit[]>(VsBg, enemies) }, pf);
 			string name = Clean(target.Name), result;

@@ -24,8 +24,6 @@ namespace GameServer
 			this.main = main;
 		}
 
-		static string Alert(string message) { return "[data][/data][alert]" + message + "[/alert]"; }
-
 		/// <summary>SP up to the max, brought up to date first; the SP gained (0 when it was full).</summary>
 		static int GiveSp(Account a, int n)
 		{
@@ -57,13 +55,13 @@ namespace GameServer
 			Account a = main.Auth(f);
 			if (a == null) return Main.LoginAgain;
 			ShopItem item = f.Length > 3 ? masters.Shop.Find(i => i.Id == f[3]) : null;
-			if (item == null || item.Gives == "0") return Alert("This can't be bought here");
-			if (a.VipType < int.Parse(item.Vip)) return Alert("Your VIP level is too low");
+			if (item == null || item.Gives == "0") return Main.Alert("This can't be bought here");
+			if (a.VipType < int.Parse(item.Vip)) return Main.Alert("Your VIP level is too low");
 			int silver = int.Parse(item.Silver), gold = int.Parse(item.Gold), count = int.Parse(item.Quantity);
-			if (a.MoneySilver < silver || a.MoneyGold < gold) return Alert(a.MoneySilver < silver ? "Not enough silver" : "Not enough gold");
+			if (a.MoneySilver < silver || a.MoneyGold < gold) return Main.Alert(a.MoneySilver < silver ? "Not enough silver" : "Not enough gold");
 			string[] gives = item.Gives.Split(':');
 			if (gives[0] == "sp") {
-				if (GiveSp(a, int.Parse(gives[1])) == 0) return Alert("Your SP is already full");
+				if (GiveSp(a, int.Parse(gives[1])) == 0) return Main.Alert("Your SP is already full");
 			} else {
 				a.Give(gives[1], count);
 			}
@@ -103,16 +101,16 @@ namespace GameServer
 			Account a = main.Auth(f);
 			if (a == null) return Main.LoginAgain;
 			ItemKind k = f.Length > 3 ? masters.Item(f[3]) : null;
-			if (k == null) return Alert("No such item");
+			if (k == null) return Main.Alert("No such item");
 			OwnedItem owned = a.Items.Find(i => i.Id == k.Id);
-			if (owned == null || owned.Count <= 0) return Alert("You have none of this item");
-			if (k.Use == "0") return Alert("This item can't be used here");
+			if (owned == null || owned.Count <= 0) return Main.Alert("You have none of this item");
+			if (k.Use == "0") return Main.Alert("This item can't be used here");
 			string[] use = k.Use.Split(':');
 			int n = int.Parse(use[1]);
 			string shown;
 			if (use[0] == "sp") {
 				int gained = GiveSp(a, n);
-				if (gained == 0) return Alert("Your SP is already full");
+				if (gained == 0) return Main.Alert("Your SP is already full");
 				shown = "[success_text]SP +" + gained + "[/success_text]";
 			} else {
 				bool gold = use[0] == "gold";
@@ -159,14 +157,14 @@ namespace GameServer
 			Account a = main.Auth(f);
 			if (a == null) return Main.LoginAgain;
 			Pool pool = f.Length > 4 ? masters.Pool(f[3]) : null;
-			if (pool == null) return Alert("No such pool");
+			if (pool == null) return Main.Alert("No such pool");
 			int count = f[4] == "1" ? 1 : f[4] == "2" ? 5 : f[4] == "3" ? 10 : 0;
-			if (count == 0) return Alert("No such draw");
-			if (a.VipType < pool.Vip) return Alert("This pool needs VIP " + pool.Vip);
-			if (pool.Id == FirstDraw && a.FirstDraw != "0") return Alert("The first draw is already done");
+			if (count == 0) return Main.Alert("No such draw");
+			if (a.VipType < pool.Vip) return Main.Alert("This pool needs VIP " + pool.Vip);
+			if (pool.Id == FirstDraw && a.FirstDraw != "0") return Main.Alert("The first draw is already done");
 			bool gold = pool.Gold > 0;
 			int cost = (gold ? pool.Gold : pool.Silver) * count;
-			if ((gold ? a.MoneyGold : a.MoneySilver) < cost) return Alert(gold ? "Not enough gold" : "Not enough silver");
+			if ((gold ? a.MoneyGold : a.MoneySilver) < cost) return Main.Alert(gold ? "Not enough gold" : "Not enough silver");
 			if (gold) a.MoneyGold -= cost;
 			else a.MoneySilver -= cost;
 			var pets = new List<OwnedPet>();
@@ -174,9 +172,7 @@ namespace GameServer
 			for (int i = 0; i < count; i++) {
 				string[] c = pool.Contents[random.Next(pool.Contents.Count)];
 				if (c[0] == "pet") {
-					var p = new OwnedPet { Uuid = store.NewUuid(), Species = c[1] };
-					a.Pets.Add(p);
-					pets.Add(p);
+					pets.Add(store.AddPet(a, c[1]));
 				} else {
 					var e = new OwnedEquip { Uuid = store.NewUuid(), Kind = c[1] };
 					a.Equipment.Add(e);

@@ -20,20 +20,18 @@ namespace GameServer
 		/// <summary>The client version this server serves; logincheck refuses any other.</summary>
 		const string AppVersion = "1.0.6";
 
-		static string Alert(string message) { return "[data][/data][alert]" + message + "[/alert]"; }
-
 		/// <summary>The client saves this reply whole as its account file.</summary>
 		static string AccountFile(Account a) { return "[data][rg]" + a.ID + ";" + a.KEY + "[/rg][se]1;1;1;1[/se][/data]"; }
 
 		/// <summary>"register;&lt;name&gt;;&lt;2|1&gt;;&lt;uuid|-1&gt;"; the name is what lies between the first and the last two fields.</summary>
 		public string Register(string[] f)
 		{
-			if (f.Length < 4) return Alert("Bad register request");
+			if (f.Length < 4) return Main.Alert("Bad register request");
 			string name = string.Join(";", f, 1, f.Length - 3).Trim();
-			if (name.Length == 0) return Alert("Please enter a name");
+			if (name.Length == 0) return Main.Alert("Please enter a name");
 			// The name goes back in ';'-separated replies and lists (logincheck, login's userinfo and rivals), so it
 			// cannot hold ';', tag brackets or the braces of the record separators.
-			if (name.IndexOfAny(new[] { ';', '[', ']', '{', '}' }) >= 0) return Alert("The name may not contain ; [ ] { or }");
+			if (name.IndexOfAny(new[] { ';', '[', ']', '{', '}' }) >= 0) return Main.Alert("The name may not contain ; [ ] { or }");
 			return AccountFile(store.Create(name, f[f.Length - 1]));
 		}
 
@@ -41,7 +39,7 @@ namespace GameServer
 		public string Transfer(string[] f)
 		{
 			Account a = f.Length >= 3 ? store.Find(f[1]) : null;
-			if (a == null || a.TransferCode != f[2]) return Alert("ID or transfer code is wrong");
+			if (a == null || a.TransferCode != f[2]) return Main.Alert("ID or transfer code is wrong");
 			return AccountFile(a);
 		}
 

@@ -21,6 +21,9 @@ namespace GameServer
 			this.masters = masters;
 		}
 
+		/// <summary>A refusal: the client shows the message.</summary>
+		public static string Alert(string message) { return "[data][/data][alert]" + message + "[/alert]"; }
+
 		public const string LoginAgain = "[data][/data][error]Please log in again[/error]";
 		public const string REC = "{#~|}", SEQ = "{|~#}", SPS = "{|#~}";
 		/// <summary>Seconds per SP or BP point.</summary>
@@ -50,11 +53,9 @@ namespace GameServer
 				// No mail exists yet: an empty list (the client parses mail only when [mail_text] is inside).
 				+ "[main_texts][/main_texts]"
 				+ "[announcement]" + masters.Announcement + "[/announcement]"
-				+ "[achieve]" + string.Join(REC, masters.Achievements.Select(k => "[a]" + F(k.Id, k.Name, k.Desc, k.RewardValue, k.RewardType,
-					Flag(a.Achieved.Contains(k.Id)), Flag(a.AchieveGifts.Contains(k.Id))) + "[/a]")) + "[/achieve]"
-				+ "[/data]";
+				+ AchieveBlock(a) + "[/data]";
 			a.Messages.Clear();
-			store.Save();	// the messages sent, and SP/BP brought up to date by PlayerBlock
+			store.Save();	// the messages sent, SP/BP and achievements brought up to date by PlayerBlock and AchieveBlock
 			return reply;
 		}
 
@@ -144,6 +145,40 @@ namespace GameServer
 				sum += t.Atk + t.Matk + t.Def + t.Mdef + t.Hp / 10;
 			}
 			return sum;
+		}
+
+		// ---- ACHIEVEMENT (3.7) ----
+
+		/// <summary>
+		/// [achieve]: [a]id; name; desc; reward value; reward type; achieved; gift taken[/a] joined by REC. Achieved is
+		/// brought up to date first (the caller saves).
+		/// </summary>
+		public string AchieveBlock(Account a)
+		{
+			Reach(a);
+			return "[achieve]" + string.Join(REC, masters.Achievements.Select(k => "[a]" + F(k.Id, k.Name, k.Desc, k.RewardValue, k.RewardType,
+				Flag(a.Achieved.Contains(k.Id)), Flag(a.AchieveGifts.Contains(k.Id))) + "[/a]")) + "[/achieve]";
+		}
+
+		/// <summary>
+		/// Adds to Achieved the achievements whose condition the account now meets: won:n stage difficulties won, pets:n
+		/// pets owned, species:n species ever owned, caravans:n caravan trips finished. None is removed.
+		/// </summary>
+		public void Reach(Account a)
+		{
+			foreach (AchievementKind k in masters.Achievements) {
+				if (a.Achieved.Contains(k.Id)) continue;
+				string[] c = k.Condition.Split(':');
+				int have = c[0] == "won" ? a.Cleared.Count : c[0] == "pets" ? a.Pets.Count : c[0] == "species" ? Seen(a).Count
+					: c[0] == "caravans" ? a.Caravans : -1;
+				if (have >= 0 && have >= int.Parse(c[1])) a.Achieved.Add(k.Id);
+			}
+		}
+
+		/// <summary>The species ever owned (Atlas) or owned now, in data/pets.txt order.</summary>
+		public List<Species> Seen(Account a)
+		{
+			return masters.Pets.FindAll(s => a.Atlas.Contains(s.Id) || a.Pets.Exists(p => p.Species == s.Id));
 		}
 
 		// ---- PVP (3.6) ----
@@ -254,21 +289,33 @@ namespace GameServer
 		{
 			Species s = masters.Pet(p.Species);
 			int level = s.Level(p.Exp);
-			Stats c = Current(s, level), t = Total(a, p);
-			string pd = F(s.Id, p.Uuid, s.Name, s.Race, s.AttackType, s.AttackRange, s.Element, s.Position, s.Desc, s.Rare,
-				p.Exp, s.MaxLv, s.MaxExp, s.LvPow.ToString(System.Globalization.CultureInfo.InvariantCulture),
-				c.Hp, c.Atk, c.Matk, c.Def, c.Mdef, c.Spd, s.CritFactor, s.CritRate,
-				0, Flag(a.InTeam(p.Uuid)), p.Lock, 100 * level);
+			Stats t = Total(a, p);
 			string equip = string.Join(SEQ, Slots(a, p).Select(e => "[equip]" + (e == null ? "0" : e.Kind) + "[/equip]"));
 			var sell = new object[17];
 			sell[0] = 100 * int.Parse(s.Rare) * level;
 			for (int i = 1; i < 17; i++) sell[i] = 0;
-			string passives = string.Join(SPS, s.Passives.Select(ps => "[passive_data]" + F(ps[0], ps[1], ps[2], ps[3], Flag(level >= int.Parse(ps[3]))) + "[/passive_data]"));
-			return "[is_pet]1[/is_pet][pet_data]" + pd + "[/pet_data][equip_data]" + equip + "[/equip_data]"
+			return "[is_pet]1[/is_pet][pet_data]" + PetData(s, p.Uuid, p.Exp, level, Flag(a.InTeam(p.Uuid)), p.Lock) + "[/pet_data]"
+				+ "[equip_data]" + equip + "[/equip_data]"
 				+ "[skill_data]" + F(s.SkillName, s.SkillDetail) + "[/skill_data]"
 				+ "[final_data]" + F(t.Hp, t.Atk, t.Matk, t.Def, t.Mdef, t.Spd, t.Crit) + "[/final_data]"
 				+ "[sell_data]" + F(sell) + "[/sell_data]"
-				+ "[passive_skill_data]" + passives + "[/passive_skill_data]";
+				+ "[passive_skill_data]" + Passives(s, level) + "[/passive_skill_data]";
+		}
+
+		/// <summary>The 26 pet_data fields of a pet of the species with that uuid, exp and level, team flag and lock.</summary>
+		public static string PetData(Species s, string uuid, int exp, int level, string inTeam, string locked)
+		{
+			Stats c = Current(s, level);
+			return F(s.Id, uuid, s.Name, s.Race, s.AttackType, s.AttackRange, s.Element, s.Position, s.Desc, s.Rare,
+				exp, s.MaxLv, s.MaxExp, s.LvPow.ToString(System.Globalization.CultureInfo.InvariantCulture),
+				c.Hp, c.Atk, c.Matk, c.Def, c.Mdef, c.Spd, s.CritFactor, s.CritRate,
+				0, inTeam, locked, 100 * level);
+		}
+
+		/// <summary>The species' passives joined by SPS, each reached (1) when the level is at least its needLv.</summary>
+		public static string Passives(Species s, int level)
+		{
+			return string.Join(SPS, s.Passives.Select(ps => "[passive_data]" + F(ps[0], ps[1], ps[2], ps[3], Flag(level >= int.Parse(ps[3]))) + "[/passive_data]"));
 		}
 
 		// ---- EQUIP (3.3) ----

@@ -47,6 +47,7 @@ namespace GameServer
 	public class AchievementKind
 	{
 		public string Id, Name, Desc, RewardValue, RewardType;
+		public string Condition;	// reached when: won:<n>, pets:<n>, species:<n> or caravans:<n> (see Main.Reach)
 	}
 
 	/// <summary>A mission chapter: one line of data/chapters.txt. Category 0 main, 1 special, 2 event.</summary>
@@ -142,7 +143,7 @@ namespace GameServer
 					Hp = Int(f[7]), Atk = Int(f[8]), Matk = Int(f[9]), Def = Int(f[10]), Mdef = Int(f[11]), Crit = Int(f[12])
 				});
 			foreach (string[] f in Records(folder, "achievements.txt"))
-				Achievements.Add(new AchievementKind { Id = f[0], Name = f[1], Desc = f[2], RewardValue = f[3], RewardType = f[4] });
+				Achievements.Add(new AchievementKind { Id = f[0], Name = f[1], Desc = f[2], RewardValue = f[3], RewardType = f[4], Condition = f[5] });
 			foreach (string[] f in Records(folder, "chapters.txt"))
 				Chapters.Add(new Chapter { Id = f[0], Category = Int(f[1]), Name = f[2], Bg = f[3] });
 			foreach (string[] f in Records(folder, "stages.txt")) {

@@ -23,8 +23,6 @@ namespace GameServer
 			this.main = main;
 		}
 
-		static string Alert(string message) { return "[data][/data][alert]" + message + "[/alert]"; }
-
 		/// <summary>"stage;&lt;ID&gt;;&lt;KEY&gt;": the open chapters of each category, all three tags.</summary>
 		public string Stage(string[] f)
 		{
@@ -46,7 +44,7 @@ namespace GameServer
 			Account a = main.Auth(f);
 			if (a == null) return Main.LoginAgain;
 			Chapter chapter = f.Length > 3 ? masters.Chapters.Find(ch => ch.Id == f[3]) : null;
-			if (chapter == null) return Alert("No such chapter");
+			if (chapter == null) return Main.Alert("No such chapter");
 			List<StageKind> stages = Stages(chapter);
 			var open = Open(stages, s => Won(a, s)).Select(s => "[stage][info]" + Main.F(s.X, s.Y, s.Name, s.PreferLevel, RunsLeft(a, s), s.Desc) + "[/info]"
 				+ (s.Drops.Count > 0 ? "[drop]" + string.Join(";", s.Drops.Select(d => "icon_item/" + d + ";" + masters.Item(d).Name)) + "[/drop]" : "")
@@ -68,13 +66,13 @@ namespace GameServer
 			if (a == null) return Main.LoginAgain;
 			int count = 0;
 			StageKind stage = f.Length > 5 && int.TryParse(f[5], out count) ? masters.Stages.Find(s => s.Difficulties.Exists(d => d.Id == f[3])) : null;
-			if (stage == null || count < 1) return Alert("No such stage");
+			if (stage == null || count < 1) return Main.Alert("No such stage");
 			Difficulty diff = stage.Difficulties.Find(d => d.Id == f[3]);
-			if (!a.Cleared.Contains(diff.Id)) return Alert("Win this stage before raiding it");
-			if (!diff.CanRaid) return Alert("This stage can't be raided");
-			if (a.Tickets < count) return Alert("No raid tickets left");
-			if (RunsLeft(a, stage) < count) return Alert("No runs of this stage left today");
-			if (!Main.Spend(a, diff.Sp * count, diff.Bp * count)) return Alert("Not enough stamina");
+			if (!a.Cleared.Contains(diff.Id)) return Main.Alert("Win this stage before raiding it");
+			if (!diff.CanRaid) return Main.Alert("This stage can't be raided");
+			if (a.Tickets < count) return Main.Alert("No raid tickets left");
+			if (RunsLeft(a, stage) < count) return Main.Alert("No runs of this stage left today");
+			if (!Main.Spend(a, diff.Sp * count, diff.Bp * count)) return Main.Alert("Not enough stamina");
 			a.Tickets -= count;
 			for (int i = 0; i < count; i++) a.Runs.Add(stage.Id);
 			int exp = a.Exp;

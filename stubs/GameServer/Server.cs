@@ -28,6 +28,7 @@ namespace GameServer
 			var missions = new Missions(store, masters, main);
 			var battle = new Battle(store, masters, main);
 			var items = new Items(store, masters, main);
+			var profile = new Profile(store, masters, main);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
@@ -44,6 +45,10 @@ namespace GameServer
 				{ "drawsystem", items.Draw },
 				{ "purchaselist", items.ShopList },
 				{ "purchaseitem", items.Buy },
+				{ "changename", profile.ChangeName },
+				{ "achievementrewardget", profile.RewardGet },
+				{ "achievementset", profile.Set },
+				{ "atlas", profile.Atlas },
 			};
 		}
 

@@ -33,6 +33,7 @@ namespace GameServer
 		public int PvpScore;
 		public List<string> Achieved = new List<string>();		// achievement ids reached
 		public List<string> AchieveGifts = new List<string>();	// achievement ids whose reward was taken
+		public int Caravans;		// caravan trips finished
 
 		public int Tickets = Store.Tickets;	// raid tickets
 		public List<string> Cleared = new List<string>();	// battle ids of the stage difficulties won
@@ -40,6 +41,7 @@ namespace GameServer
 		public List<string> Runs = new List<string>();	// a stage id for each run of it on RunDay
 
 		public List<OwnedPet> Pets = new List<OwnedPet>();
+		public List<string> Atlas = new List<string>();	// species ids ever owned (see Store.AddPet)
 		public List<OwnedItem> Items = new List<OwnedItem>();
 		public List<OwnedEquip> Equipment = new List<OwnedEquip>();
 		public List<Team> Teams = new List<Team>();
@@ -159,6 +161,15 @@ namespace GameServer
 
 		public string NewUuid() { return (State.NextUuid++).ToString(); }
 
+		/// <summary>A new pet of the species with a new uuid, added to the account's pets; the species goes into its Atlas.</summary>
+		public OwnedPet AddPet(Account a, string species)
+		{
+			var p = new OwnedPet { Uuid = NewUuid(), Species = species };
+			a.Pets.Add(p);
+			if (!a.Atlas.Contains(species)) a.Atlas.Add(species);
+			return p;
+		}
+
 		/// <summary>
 		/// The starter kit: pets 00001..00003 of data/pets.txt in team 1 (in use), empty teams 2 and 3, equipment 00001
 		/// (worn by the first pet) and 00002, 50 gold and 5000 silver (the welcome gift), items of data/items.txt: 2 Stamina
@@ -167,7 +178,7 @@ namespace GameServer
 		void GiveStarter(Account a)
 		{
 			foreach (string species in new[] { "00001", "00002", "00003" })
-				a.Pets.Add(new OwnedPet { Uuid = NewUuid(), Species = species });
+				AddPet(a, species);
 			a.Equipment.Add(new OwnedEquip { Uuid = NewUuid(), Kind = "00001", Owner = a.Pets[0].Uuid });
 			a.Equipment.Add(new OwnedEquip { Uuid = NewUuid(), Kind = "00002" });
 			for (int t = 1; t <= 3; t++) {
