@@ -38,6 +38,17 @@ public static class Server
 			return ((GameServer.State)new XmlSerializer(typeof(GameServer.State)).Deserialize(f)).Accounts;
 	}
 
+	/// <summary>Another player, made as the server makes a registered account (the server restarts to read it).</summary>
+	public static GameServer.Account Create(string name)
+	{
+		Start();
+		Stop();
+		GameServer.Store store = new GameServer.Store(StateFolder);
+		GameServer.Account account = store.Create(name, "-1");
+		Start();
+		return account;
+	}
+
 	/// <summary>Changes an account in the saved state and restarts the server on the same port to read it.</summary>
 	public static void Edit(string id, Action<GameServer.Account> change)
 	{
@@ -149,6 +160,18 @@ public static class Game
 		Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction." + button);
 		Until(() => Pages.pageState == page && Pages.checkNoSituation());
 		return account;
+	}
+
+	/// <summary>Runs the command, then closes the alert that answers it; returns the alert's text.</summary>
+	public static string Answered(string command)
+	{
+		Run(command);
+		Until(() => Pages.showAlertPanel);
+		string text = Text("AlertPanel/Button/Label");
+		Run("tap AlertPanel/Button");
+		Until(() => Pages.checkNoSituation());
+		Run("frames 5");
+		return text;
 	}
 
 	/// <summary>The names of the active objects below path.</summary>

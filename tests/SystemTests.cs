@@ -14,18 +14,6 @@ public class SystemTests
 		Game.Run("call MainPageUseButtonAction.SystemRecordBtnClick " + Grid + "/" + Game.Rows(Grid)[row], "frames 2");
 	}
 
-	/// <summary>Runs the command, then closes the alert that answers it; returns the alert's text.</summary>
-	static string Answered(string command)
-	{
-		Game.Run(command);
-		Game.Until(() => Game.Pages.showAlertPanel);
-		string text = Game.Text("AlertPanel/Button/Label");
-		Game.Run("tap AlertPanel/Button");
-		Game.Until(() => Game.Pages.checkNoSituation());
-		Game.Run("frames 5");
-		return text;
-	}
-
 	static GameServer.Account ToSystem(string name, System.Action<GameServer.Account> change = null)
 	{
 		GameServer.Account account = Game.ToPage(name, change, "BaseSystemBtnClick", 2);
@@ -124,15 +112,15 @@ public class SystemTests
 		const string List = "AchievementPanel/Scroll View/Grid";
 		string rookie = List + "/" + Game.Rows(List)[0];
 		Assert.Equal(LanguageSetting.getString("main_page_achievement_get_gift"), Game.Text(rookie + "/UseButton/Title"));
-		Assert.Equal("Reward received: 100 Silver", Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie));
+		Assert.Equal("Reward received: 100 Silver", Game.Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie));
 		Assert.Equal(account.MoneySilver + 100, Saved(account.ID).MoneySilver);
 
 		Assert.Equal(LanguageSetting.getString("main_page_achievement_use_this_neckname"), Game.Text(rookie + "/UseButton/Title"));
-		Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie);
+		Game.Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie);
 		Assert.Equal("Rookie", Saved(account.ID).AchieveName);
 		Assert.Contains("Rookie", Game.Text("BasePanel/TopPanel/NameLabel"));
 
-		Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie);
+		Game.Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie);
 		Assert.Equal("0", Saved(account.ID).AchieveName);
 		Assert.DoesNotContain("Rookie", Game.Text("BasePanel/TopPanel/NameLabel"));
 

@@ -28,7 +28,8 @@ namespace GameServer
 		public const string REC = "{#~|}", SEQ = "{|~#}", SPS = "{|#~}";
 		/// <summary>Seconds per SP or BP point.</summary>
 		public const int PointSeconds = 300;
-		const int FriendLimit = 30, Rivals = 5;
+		public const int FriendLimit = 30;
+		const int Rivals = 5;
 
 		/// <summary>The account named by "&lt;command&gt;;&lt;ID&gt;;&lt;KEY&gt;...", or null.</summary>
 		public Account Auth(string[] f)
@@ -37,21 +38,31 @@ namespace GameServer
 			return a != null && a.KEY == f[2] ? a : null;
 		}
 
-		static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+		public static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+
+		/// <summary>Unix seconds as the client's dates: yyyy-MM-dd HH:mm:ss, UTC.</summary>
+		public static string Date(long unix)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(unix).UtcDateTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+		}
 
 		/// <summary>
 		/// "login;&lt;ID&gt;;&lt;KEY&gt;": PLAYER, pvp, revolve, online_message, main_texts, announcement, achieve. The queued
-		/// pop-up messages go out once: the queue is emptied and the state saved.
+		/// pop-up messages go out once: the queue is emptied and the state saved. main_texts: the unexpired mails,
+		/// [mail_text]id; sender name; title; content; created; expires; sender ID or 0[/mail_text] joined by REC.
+		/// LastLogin is set.
 		/// </summary>
 		public string Login(string[] f)
 		{
 			Account a = Auth(f);
 			if (a == null) return LoginAgain;
+			long now = Now();
+			a.LastLogin = now;
 			string reply = "[data]" + PlayerBlock(a) + PvpBlock(a)
 				+ "[revolve]" + string.Join(";", masters.Messages) + "[/revolve]"
 				+ "[online_message]" + string.Join(REC, a.Messages.Select(m => "[message]" + F(m.Title, m.Name, m.ImgLink, m.ShowQuan, m.Frame) + "[/message]")) + "[/online_message]"
-				// No mail exists yet: an empty list (the client parses mail only when [mail_text] is inside).
-				+ "[main_texts][/main_texts]"
+				+ "[main_texts]" + string.Join(REC, a.Mails.Where(m => m.Expires > now)
+					.Select(m => "[mail_text]" + F(m.Id, m.FromName, m.Title, m.Content, Date(m.Created), Date(m.Expires), m.From) + "[/mail_text]")) + "[/main_texts]"
 				+ "[announcement]" + masters.Announcement + "[/announcement]"
 				+ AchieveBlock(a) + "[/data]";
 			a.Messages.Clear();
@@ -74,19 +85,20 @@ namespace GameServer
 		/// <summary>
 		/// userinfo (16 fields: id, silver, battle power, name, exp, gold, VIP level, VIP paid, 0, transfer code, title,
 		/// 0 x5), sp_info and bp_info (seconds per point, seconds to the next, current, max), count_notification (new
-		/// mail, new expiring gifts, new friend requests, new non-expiring gifts), friend_limit. SP and BP are brought up
-		/// to date first (the caller saves).
+		/// mail, new expiring gifts, new friend requests, new non-expiring gifts: the unexpired mails, the unexpired gifts
+		/// with an expiry, the requests waiting for the player, the gifts without expiry), friend_limit. SP and BP are
+		/// brought up to date first (the caller saves).
 		/// </summary>
 		public string PlayerBlock(Account a)
 		{
 			long now = Now();
 			string sp = Points(ref a.Sp, a.SpMax, ref a.SpTime, now);
 			string bp = Points(ref a.Bp, a.BpMax, ref a.BpTime, now);
-			// Mail, gifts and friends don't exist yet: their counts are 0.
 			return "[userinfo]" + F(a.ID, a.MoneySilver, BattlePower(a), a.Name, a.Exp, a.MoneyGold, a.VipType, a.VipPaid, 0,
 					a.TransferCode, a.AchieveName, 0, 0, 0, 0, 0) + "[/userinfo]"
 				+ "[sp_info]" + sp + "[/sp_info][bp_info]" + bp + "[/bp_info]"
-				+ "[count_notification]" + F(0, 0, 0, 0) + "[/count_notification]"
+				+ "[count_notification]" + F(a.Mails.Count(m => m.Expires > now), a.Gifts.Count(g => g.Expires > now),
+					a.Friends.Count(x => x.Status == "0"), a.Gifts.Count(g => g.Expires == 0)) + "[/count_notification]"
 				+ "[friend_limit]" + FriendLimit + "[/friend_limit]";
 		}
 
@@ -199,7 +211,8 @@ namespace GameServer
 			return "[pvp][info]" + F(a.PvpScore, rank) + "[/info][rs]" + string.Join(REC, rivals) + "[/rs][/pvp]";
 		}
 
-		static string Icon(Account a)
+		/// <summary>The species of the first pet of the team in use (00001 if none).</summary>
+		public static string Icon(Account a)
 		{
 			Team team = a.TeamInUse();
 			OwnedPet p = team == null ? null : team.Pets.Where(u => u != "0").Select(u => a.Pet(u)).FirstOrDefault(x => x != null);

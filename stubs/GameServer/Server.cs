@@ -9,8 +9,9 @@ namespace GameServer
 {
 	/// <summary>
 	/// HTTP on 127.0.0.1 with a TcpListener, one request per connection. Requests are dispatched on the path's last
-	/// segments whatever the host: ".../&lt;name&gt;.php" (encrypted form field "action"),
-	/// ".../download/version.txt" and ".../download/&lt;folder&gt;/&lt;name&gt;". Anything else is 404.
+	/// segments whatever the host: ".../&lt;name&gt;.php" (encrypted form field "action", then the encrypted values of
+	/// the array fields "&lt;field&gt;[]"), ".../download/version.txt" and ".../download/&lt;folder&gt;/&lt;name&gt;".
+	/// Anything else is 404.
 	/// </summary>
 	public class Server
 	{
@@ -29,6 +30,7 @@ namespace GameServer
 			var battle = new Battle(store, masters, main);
 			var items = new Items(store, masters, main);
 			var profile = new Profile(store, masters, main);
+			var social = new Social(store, masters, main);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
@@ -49,6 +51,14 @@ namespace GameServer
 				{ "achievementrewardget", profile.RewardGet },
 				{ "achievementset", profile.Set },
 				{ "atlas", profile.Atlas },
+				{ "sendmailtext", social.SendMail },
+				{ "maildelete", social.DeleteMail },
+				{ "giftbox", social.GiftBox },
+				{ "giftget", social.GiftGet },
+				{ "friendlist", social.FriendList },
+				{ "friendrequest", social.FriendRequest },
+				{ "friendaccept", social.FriendAccept },
+				{ "frienddelete", social.FriendDelete },
 			};
 		}
 
@@ -101,6 +111,18 @@ namespace GameServer
 				// Fields keep their positions (plain Split, not SplitUtility.SplitString, which drops empty fields).
 				string[] fields = plain == null ? null : plain.Split(';');
 				if (fields == null || fields[0] != name) return Response.Error(400);
+				// Array fields ("mail[]", "gift[]"...), each value encrypted, follow the action's fields, grouped by name in
+				// the order the names first appear (a Dictionary never removed from enumerates in insertion order).
+				var values = new List<string>(fields);
+				foreach (KeyValuePair<string, List<string>> field in r.Form) {
+					if (!field.Key.EndsWith("[]", StringComparison.Ordinal)) continue;
+					foreach (string v in field.Value) {
+						string value = Wire.Decrypt(v);
+						if (value == null) return Response.Error(400);
+						values.Add(value);
+					}
+				}
+				fields = values.ToArray();
 				what = " " + name;
 				return Response.Text(Wire.Encrypt(command(fields)));
 			}

@@ -47,6 +47,10 @@ namespace GameServer
 		public List<Team> Teams = new List<Team>();
 		/// <summary>Pop-up messages not shown yet; login sends them once and empties the queue.</summary>
 		public List<PopUp> Messages = new List<PopUp>();
+		public List<Mail> Mails = new List<Mail>();
+		public List<Gift> Gifts = new List<Gift>();
+		public List<Friend> Friends = new List<Friend>();
+		public long LastLogin;		// unix seconds of the last login command
 
 		public OwnedPet Pet(string uuid) { return Pets.Find(p => p.Uuid == uuid); }
 		public void Give(string item, int count)
@@ -100,11 +104,37 @@ namespace GameServer
 		public string Title, Name, ImgLink, ShowQuan = "0", Frame = "copper";
 	}
 
+	/// <summary>A mail in the player's box; From is the sender's account ID, "0" for the system.</summary>
+	public class Mail
+	{
+		public string Id, From, FromName, Title, Content;
+		public long Created, Expires;	// unix seconds
+	}
+
+	/// <summary>
+	/// A gift in the gift box: Kind "silver", "gold" or "item:&lt;items.txt id&gt;", Value of it; Img a full image path
+	/// such as icon_item/money_silver.
+	/// </summary>
+	public class Gift
+	{
+		public string Id, Title, Kind, Desc, Img;
+		public int Value;
+		public long Created, Expires;	// unix seconds, Expires 0 = never
+	}
+
+	/// <summary>A friend record; the other account holds the mirror record for this one.</summary>
+	public class Friend
+	{
+		public string Id;		// the record id
+		public string Other;	// the other account's ID
+		public string Status;	// "0" a request waiting for me, "1" friend, "2" my request waiting for them
+	}
+
 	/// <summary>Everything saved to accounts.xml.</summary>
 	public class State
 	{
 		public List<Account> Accounts = new List<Account>();
-		/// <summary>The next pet or equipment uuid; uuids are unique over all accounts.</summary>
+		/// <summary>The next uuid (pets, equipment, mails, gifts, friend records); uuids are unique over all accounts.</summary>
 		public int NextUuid = 100001;
 	}
 
@@ -152,12 +182,25 @@ namespace GameServer
 			};
 			GiveStarter(a);
 			a.Messages.Add(new PopUp { Title = "Welcome gift", Name = "Silver", ImgLink = "icon_item/money_silver", ShowQuan = WelcomeSilver.ToString(), Frame = "silver" });
+			long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			a.Mails.Add(new Mail {
+				Id = NewUuid(), From = "0", FromName = "System", Title = "Welcome",
+				Content = "Welcome, hero! Your gift box holds a few presents to start with.", Created = now, Expires = now + 30 * Day
+			});
+			a.Gifts.Add(new Gift {
+				Id = NewUuid(), Title = "Starter silver", Kind = "silver", Value = 500, Created = now,
+				Desc = "Silver for new players", Img = "icon_item/money_silver"
+			});
+			a.Gifts.Add(new Gift {
+				Id = NewUuid(), Title = "Weekend gold", Kind = "gold", Value = 10, Created = now, Expires = now + 7 * Day,
+				Desc = "Gold for this week", Img = "icon_item/money_gold"
+			});
 			State.Accounts.Add(a);
 			Save();
 			return a;
 		}
 
-		public const int SpMax = 100, BpMax = 10, WelcomeSilver = 5000, Tickets = 10;
+		public const int SpMax = 100, BpMax = 10, WelcomeSilver = 5000, Tickets = 10, Day = 86400;
 
 		public string NewUuid() { return (State.NextUuid++).ToString(); }
 
