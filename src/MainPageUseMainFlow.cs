@@ -197,8 +197,9 @@ public class MainPageUseMainFlow : MonoBehaviour
 			mpumissionls.updateData (int.Parse (back [2]), back [1] + "_" + back [3]);
 			break;
 		case "vs":
-			// The detail does not tell the rank list from the arena; the arena is reopened.
-			mpupvps.updateData ();
+			// The detail does not tell a ranked challenge from the arena's: the challenge ranking,
+			// where both show the new score, is reopened.
+			mpurs.updateData (2);
 			break;
 		case "12":
 			mpudraws.updateData (int.Parse (back [1]), true, int.Parse (back [2]), back [3]);

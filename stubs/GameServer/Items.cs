@@ -67,6 +67,7 @@ namespace GameServer
 			}
 			a.MoneySilver -= silver;
 			a.MoneyGold -= gold;
+			a.GoldUsed += gold;
 			store.Save();
 			return "[data][basic]" + main.PlayerBlock(a) + "[/basic][success_text]Bought " + item.Name + " x" + count + "[/success_text][/data]";
 		}
@@ -165,8 +166,12 @@ namespace GameServer
 			bool gold = pool.Gold > 0;
 			int cost = (gold ? pool.Gold : pool.Silver) * count;
 			if ((gold ? a.MoneyGold : a.MoneySilver) < cost) return Main.Alert(gold ? "Not enough gold" : "Not enough silver");
-			if (gold) a.MoneyGold -= cost;
-			else a.MoneySilver -= cost;
+			if (gold) {
+				a.MoneyGold -= cost;
+				a.GoldUsed += cost;
+			} else {
+				a.MoneySilver -= cost;
+			}
 			var pets = new List<OwnedPet>();
 			var equips = new List<OwnedEquip>();
 			for (int i = 0; i < count; i++) {

@@ -28,7 +28,7 @@ namespace GameServer
 		public const string REC = "{#~|}", SEQ = "{|~#}", SPS = "{|#~}";
 		/// <summary>Seconds per SP or BP point.</summary>
 		public const int PointSeconds = 300;
-		public const int FriendLimit = 30;
+		public const int RankSize = 20, FriendLimit = 30;
 		const int Rivals = 5;
 
 		/// <summary>The account named by "&lt;command&gt;;&lt;ID&gt;;&lt;KEY&gt;...", or null.</summary>
@@ -209,6 +209,27 @@ namespace GameServer
 				.OrderBy(r => Math.Abs(r.power - power)).ThenBy(r => r.o.ID, StringComparer.Ordinal).Take(Rivals)
 				.Select(r => "[r]" + F(r.o.ID, r.o.Name, r.o.ID, Icon(r.o), r.o.Exp, r.power, r.o.PvpScore, 1, r.o.AchieveName) + "[/r]");
 			return "[pvp][info]" + F(a.PvpScore, rank) + "[/info][rs]" + string.Join(REC, rivals) + "[/rs][/pvp]";
+		}
+
+		/// <summary>
+		/// "rank;&lt;ID&gt;;&lt;KEY&gt;": the top RankSize accounts by battle power, by gold used (only those who used some) and
+		/// by PvP score, each with [info]open; name; the player's place (0 = not ranked: no gold used, or a score of 0);
+		/// update time. The challenge ranking's records can be challenged (battle.php vs), except the player's own.
+		/// </summary>
+		public string Rank(string[] f)
+		{
+			Account a = Auth(f);
+			if (a == null) return LoginAgain;
+			string time = Date(Now());
+			var power = store.State.Accounts.OrderByDescending(o => BattlePower(o)).ThenBy(o => o.ID, StringComparer.Ordinal).ToList();
+			var gold = store.State.Accounts.Where(o => o.GoldUsed > 0).OrderByDescending(o => o.GoldUsed).ThenBy(o => o.ID, StringComparer.Ordinal).ToList();
+			var score = store.State.Accounts.OrderByDescending(o => o.PvpScore).ThenBy(o => o.ID, StringComparer.Ordinal).ToList();
+			return "[data][battle_r][info]" + F(1, "Battle Power", power.IndexOf(a) + 1, time) + "[/info][rs]"
+				+ string.Join(REC, power.Take(RankSize).Select(o => "[r]" + F(o.Name, o.ID, Icon(o), o.Exp, BattlePower(o), o.AchieveName) + "[/r]")) + "[/rs][/battle_r]"
+				+ "[money_r][info]" + F(1, "Gold Used", gold.IndexOf(a) + 1, time) + "[/info][rs]"
+				+ string.Join(REC, gold.Take(RankSize).Select(o => "[r]" + F(o.Name, o.ID, Icon(o), o.Exp, o.GoldUsed, o.AchieveName) + "[/r]")) + "[/rs][/money_r]"
+				+ "[challenge_r][info]" + F(1, "Challenge", a.PvpScore > 0 ? score.IndexOf(a) + 1 : 0, time) + "[/info][rs]"
+				+ string.Join(REC, score.Take(RankSize).Select(o => "[r]" + F(o.ID, o.Name, o.ID, Icon(o), o.Exp, BattlePower(o), o.PvpScore, Flag(o != a), o.AchieveName) + "[/r]")) + "[/rs][/challenge_r][/data]";
 		}
 
 		/// <summary>The species of the first pet of the team in use (00001 if none).</summary>

@@ -41,6 +41,7 @@ namespace GameServer
 				{ "stagemap", missions.StageMap },
 				{ "battleskip", missions.BattleSkip },
 				{ "battle", battle.Play },
+				{ "rank", main.Rank },
 				{ "itemlist", items.List },
 				{ "itemuse", items.Use },
 				{ "drawdata", items.Pools },

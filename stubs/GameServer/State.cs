@@ -31,6 +31,7 @@ namespace GameServer
 		public long BpTime;
 		public string AchieveName = "0";	// the title in use, "0" = none
 		public int PvpScore;
+		public int GoldUsed;		// gold spent in the shop and on draws (the money ranking)
 		public List<string> Achieved = new List<string>();		// achievement ids reached
 		public List<string> AchieveGifts = new List<string>();	// achievement ids whose reward was taken
 		public int Caravans;		// caravan trips finished
