@@ -131,7 +131,7 @@ public static class Levels
 		gfc.AddComponent<MainPageUseBaseDataShow>();
 		MainPageUseChangeNameShow changeName = gfc.AddComponent<MainPageUseChangeNameShow>();
 		gfc.AddComponent<MainPageUseDrawShow>();
-		gfc.AddComponent<MainPageUseEQUpgradeShow>();
+		MainPageUseEQUpgradeShow equipUpgrade = gfc.AddComponent<MainPageUseEQUpgradeShow>();
 		MainPageUseEconShow econ = gfc.AddComponent<MainPageUseEconShow>();
 		gfc.AddComponent<MainPageUseFriendListShow>();
 		gfc.AddComponent<MainPageUseGiftBoxShow>();
@@ -144,8 +144,8 @@ public static class Levels
 		gfc.AddComponent<MainPageUseMissionListShow>();
 		MainPageUseMissionMapShow missionMap = gfc.AddComponent<MainPageUseMissionMapShow>();
 		gfc.AddComponent<MainPageUsePetDetailShow>();
-		gfc.AddComponent<MainPageUsePetEvolveShow>();
-		gfc.AddComponent<MainPageUsePlanTeamShow>();
+		MainPageUsePetEvolveShow petEvolve = gfc.AddComponent<MainPageUsePetEvolveShow>();
+		MainPageUsePlanTeamShow plan = gfc.AddComponent<MainPageUsePlanTeamShow>();
 		MainPageUsePopUpGiftMessageShow gift = gfc.AddComponent<MainPageUsePopUpGiftMessageShow>();
 		gfc.AddComponent<MainPageUsePvpShow>();
 		MainPageUseRaidGotShow raid = gfc.AddComponent<MainPageUseRaidGotShow>();
@@ -200,6 +200,31 @@ public static class Levels
 		atlas.recordSeed = Seed(flow.AtlasPanel, "AtlasRecord");
 		atlas.recordSeed.AddComponent<UIButton>();
 
+		// The formation: the members' icons start in the pool (the seventh grid) and are dragged onto
+		// the six slots, each with the label that names the member on it.
+		flow.PlanTeamPanel = Panel("PlanTeamPanel");
+		for(int i = 0; i < plan.TeamMemberName.Length; i++)
+		{
+			plan.Grid[i] = Child(flow.PlanTeamPanel, "Slot" + i);
+			plan.TeamMemberName[i] = Child(flow.PlanTeamPanel, "SlotLabel" + i).AddComponent<UILabel>();
+		}
+		plan.GenGrid = Child(flow.PlanTeamPanel, "Pool");
+		plan.GenGrid.AddComponent<UIGrid>();
+		plan.Grid[plan.Grid.Length - 1] = plan.GenGrid;
+		plan.TeamMember = Seed(flow.PlanTeamPanel, "TeamMember");
+		Child(plan.TeamMember, "Texture").AddComponent<UITexture>();
+
+		// The materials an evolution needs: five places on the equipment and on the pet evolve page.
+		flow.EQUpgradePanel = Panel("EQUpgradePanel");
+		flow.PetEvolvePanel = Panel("PetEvolvePanel");
+		for(int i = 0; i < equipUpgrade.NeedItem.Length; i++)
+		{
+			equipUpgrade.NeedItem[i] = Child(flow.EQUpgradePanel, "NeedItem" + i);
+			petEvolve.ItemPic[i] = Child(flow.PetEvolvePanel, "NeedItem" + i);
+			petEvolve.ItemName[i] = Child(petEvolve.ItemPic[i], "ItemName");
+			petEvolve.ItemNum[i] = Child(petEvolve.ItemPic[i], "ItemNum");
+		}
+
 		// The inn's pet list is the page-31 panel.
 		flow.ShowAllPetPanel = Panel("ShowAllPetPanel");
 		hotel.targetPanel = flow.ShowAllPetPanel;
@@ -230,8 +255,9 @@ public static class Levels
 		team.MDEFLabel = Child(flow.TeamPanel, "MDEFLabel").AddComponent<UILabel>();
 		team.StarGrid = Child(flow.TeamPanel, "StarGrid");
 		team.star = Seed(flow.TeamPanel, "Star");
+		// The equipment slots, named by the type (1 to 4) they take.
 		for(int i = 0; i < team.EQTypePic.Length; i++)
-			team.EQTypePic[i] = Child(Child(flow.TeamPanel, "EQ" + i), "Pic");
+			team.EQTypePic[i] = Child(Child(flow.TeamPanel, "EQ_" + (i + 1)), "Pic");
 	}
 
 	/// <summary>An experience bar that animates itself.</summary>

@@ -46,6 +46,8 @@ public static class Play
 			return Call(words[1], words.Length > 2 ? Find(words[2]) : null);
 		case "type":
 			return Type(Find(words[1]), words.Length > 2 ? words[2] : string.Empty);
+		case "drag":
+			return Drag(Find(words[1]), words.Length > 2 ? Find(words[2]) : null);
 		case "show":
 			return Show();
 		}
@@ -75,6 +77,15 @@ public static class Play
 		}
 		foreach(UIEventTrigger trigger in target.GetComponents<UIEventTrigger>())
 			EventDelegate.Execute(trigger.onClick);
+		return string.Empty;
+	}
+
+	/// <summary>Drops the item on the target, which takes it in, as NGUI's drag and drop does.</summary>
+	static string Drag(GameObject item, GameObject target)
+	{
+		if(item == null || target == null)
+			return "nothing to drag there\n";
+		item.transform.parent = target.transform;
 		return string.Empty;
 	}
 

@@ -255,18 +255,21 @@ namespace GameServer
 
 		static int Grow(int value, int level) { return value + value * (level - 1) / 10; }
 
-		/// <summary>Equipment stats: types 1-2 grow like pets by their level; types 3-4 (HP flat, the rest per cent) don't.</summary>
-		Stats EquipStats(OwnedEquip e)
+		/// <summary>
+		/// Equipment stats: types 1-2 grow like pets by their level; types 3-4 (HP flat, the rest per cent) don't. An
+		/// evolved piece has double stats.
+		/// </summary>
+		public Stats EquipStats(OwnedEquip e)
 		{
 			EquipKind k = masters.Equip(e.Kind);
-			int level = Scaled(k) ? e.Level : 1;
+			int level = Scaled(k) ? e.Level : 1, x = e.Evolved == "1" ? 2 : 1;
 			return new Stats {
-				Hp = Grow(k.Hp, level), Atk = Grow(k.Atk, level), Matk = Grow(k.Matk, level), Def = Grow(k.Def, level),
-				Mdef = Grow(k.Mdef, level), Crit = k.Crit
+				Hp = x * Grow(k.Hp, level), Atk = x * Grow(k.Atk, level), Matk = x * Grow(k.Matk, level), Def = x * Grow(k.Def, level),
+				Mdef = x * Grow(k.Mdef, level), Crit = x * k.Crit
 			};
 		}
 
-		static bool Scaled(EquipKind k) { return k.Type == "1" || k.Type == "2"; }
+		public static bool Scaled(EquipKind k) { return k.Type == "1" || k.Type == "2"; }
 
 		/// <summary>The pet's worn equipment by slot (type - 1), null where none.</summary>
 		OwnedEquip[] Slots(Account a, OwnedPet p)

@@ -41,6 +41,15 @@ namespace GameServer
 	{
 		public string Id, Name, Type, Desc, Rare;
 		public int MaxLv, Price, Hp, Atk, Matk, Def, Mdef, Crit;
+		public List<string[]> EvolveItems = new List<string[]>();	// {items.txt id, count} pairs equipevolve takes
+	}
+
+	/// <summary>A pet evolution: one line of data/evolutions.txt.</summary>
+	public class Evolution
+	{
+		public string From, To;	// species ids of data/pets.txt
+		public int Silver;
+		public List<string[]> Items = new List<string[]>();	// {items.txt id, count} pairs
 	}
 
 	/// <summary>An achievement: one line of data/achievements.txt.</summary>
@@ -120,6 +129,7 @@ namespace GameServer
 		public readonly List<ShopItem> Shop = new List<ShopItem>();
 		public readonly List<Wave> Waves = new List<Wave>();
 		public readonly List<Pool> Pools = new List<Pool>();
+		public readonly List<Evolution> Evolutions = new List<Evolution>();
 		public readonly string Announcement;
 
 		public Masters(string folder)
@@ -140,8 +150,11 @@ namespace GameServer
 			foreach (string[] f in Records(folder, "equipment.txt"))
 				Equipment.Add(new EquipKind {
 					Id = f[0], Name = f[1], Type = f[2], Desc = f[3], Rare = f[4], MaxLv = Int(f[5]), Price = Int(f[6]),
-					Hp = Int(f[7]), Atk = Int(f[8]), Matk = Int(f[9]), Def = Int(f[10]), Mdef = Int(f[11]), Crit = Int(f[12])
+					Hp = Int(f[7]), Atk = Int(f[8]), Matk = Int(f[9]), Def = Int(f[10]), Mdef = Int(f[11]), Crit = Int(f[12]),
+					EvolveItems = Pairs(f[13])
 				});
+			foreach (string[] f in Records(folder, "evolutions.txt"))
+				Evolutions.Add(new Evolution { From = f[0], To = f[1], Silver = Int(f[2]), Items = Pairs(f[3]) });
 			foreach (string[] f in Records(folder, "achievements.txt"))
 				Achievements.Add(new AchievementKind { Id = f[0], Name = f[1], Desc = f[2], RewardValue = f[3], RewardType = f[4], Condition = f[5] });
 			foreach (string[] f in Records(folder, "chapters.txt"))
@@ -190,6 +203,9 @@ namespace GameServer
 		public List<Wave> WavesOf(string battle) { return Waves.FindAll(w => w.Battle == battle); }
 
 		static int Int(string s) { return int.Parse(s, CultureInfo.InvariantCulture); }
+
+		/// <summary>"id:count" pairs joined by ',', or "0" for none.</summary>
+		static List<string[]> Pairs(string s) { return s == "0" ? new List<string[]>() : s.Split(',').Select(p => p.Split(':')).ToList(); }
 
 		static IEnumerable<string> Lines(string folder, string name)
 		{

@@ -31,6 +31,7 @@ namespace GameServer
 			var items = new Items(store, masters, main);
 			var profile = new Profile(store, masters, main);
 			var social = new Social(store, masters, main);
+			var barracks = new Barracks(store, masters, main);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
@@ -60,6 +61,17 @@ namespace GameServer
 				{ "friendrequest", social.FriendRequest },
 				{ "friendaccept", social.FriendAccept },
 				{ "frienddelete", social.FriendDelete },
+				{ "petdata", barracks.PetData },
+				{ "equipdata", barracks.EquipData },
+				{ "teamdata", barracks.TeamData },
+				{ "teamupdate", barracks.TeamUpdate },
+				{ "petequip", barracks.PetEquip },
+				{ "petupgrade", barracks.PetUpgrade },
+				{ "petevolveneedsitem", barracks.EvolveNeeds },
+				{ "petevolve", barracks.Evolve },
+				{ "equipupgradeneeds", barracks.EquipNeeds },
+				{ "equipupgrade", barracks.EquipUpgrade },
+				{ "equipevolve", barracks.EquipEvolve },
 			};
 		}
 
