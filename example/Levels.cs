@@ -228,12 +228,15 @@ public static class Levels
 		// The inn's pet list is the page-31 panel.
 		flow.ShowAllPetPanel = Panel("ShowAllPetPanel");
 		hotel.targetPanel = flow.ShowAllPetPanel;
+		hotel.targetGrid = Child(Child(flow.ShowAllPetPanel, "Scroll View"), "Grid");
 
 		econ.recordSeed = Seed(Panel("EconPanel"), "CaravanRecord");
 		econ.recordSeed.AddComponent<CaravanCountDown>().gfc = flow;
 		flow.EconPanel = econ.recordSeed.transform.parent.gameObject;
 		econ.recordSeed2 = Seed(Panel("EconDetailPanel"), "CaravanLocation");
 		flow.EconDetailPanel = econ.recordSeed2.transform.parent.gameObject;
+		// The destinations' carousel centres one location at a time.
+		econ.targetGrid = Child(Child(flow.EconDetailPanel, "Scroll View"), "Grid").AddComponent<UICenterOnChild>();
 
 		// The team page: the icon list keeps its add-member button, HeroButton_7; the art list is
 		// centred on one member at a time.

@@ -864,7 +864,7 @@ public class MainPageIEnumAction : MonoBehaviour
                     gfc.phm.showPanel(false, true, false, false, "");
                     break;
                 case "success":
-                    // Here "success" only shows the alert. The pet panel is redrawn on "ok".
+                    // Here "success" only shows the alert. The inn opens on "ok".
                     gfc.phm.showPanel(false, true, false, false, "");
 
                     break;
@@ -872,7 +872,7 @@ public class MainPageIEnumAction : MonoBehaviour
                     break;
                 case "ok":
 
-                    gfc.mputs.updatePanel();
+                    gfc.mpuhs.OpenPanel();
 
                     goto default;
                 default:

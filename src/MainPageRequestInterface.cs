@@ -1172,6 +1172,12 @@ public class MainPageRequestInterface : MonoBehaviour {
                                                           count_info[3], 
                                                           count_info[2]);
 
+            // The top bar is redrawn after a collect, so the pay-out comes with the player data.
+            if (SplitUtility.isTagExist(tempdata, "basic"))
+            {
+                component_playerDataSplit(SplitUtility.GetStringFrom(tempdata, "basic"));
+            }
+
             //=== show text
             if (SplitUtility.isTagExist(tempdata, "success_text"))
             {

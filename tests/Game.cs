@@ -38,6 +38,12 @@ public static class Server
 			return ((GameServer.State)new XmlSerializer(typeof(GameServer.State)).Deserialize(f)).Accounts;
 	}
 
+	/// <summary>An account as the server has saved it.</summary>
+	public static GameServer.Account Saved(string id)
+	{
+		return Accounts().Find(account => account.ID == id);
+	}
+
 	/// <summary>Another player, made as the server makes a registered account (the server restarts to read it).</summary>
 	public static GameServer.Account Create(string name)
 	{

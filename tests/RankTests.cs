@@ -6,8 +6,6 @@ public class RankTests
 {
 	const string Grid = "RankPanel/Scroll View/Grid";
 
-	static GameServer.Account Saved(string id) { return Server.Accounts().Single(a => a.ID == id); }
-
 	/// <summary>Plays the challenge out and checks the result sprite the server's outcome names.</summary>
 	static string PlayOut()
 	{
@@ -49,7 +47,7 @@ public class RankTests
 		Game.Until(() => Application.loadedLevel == 4);
 		Assert.Equal("vs", GameObject.Find("GameFlowControl").GetComponent<BattleMaster>().BattleType);
 		string outcome = PlayOut();
-		Assert.Equal(outcome == "cwin" ? 10 : 0, Saved(me.ID).PvpScore);
+		Assert.Equal(outcome == "cwin" ? 10 : 0, Server.Saved(me.ID).PvpScore);
 		Game.Run("call BattleUseButtonAction.Lose_ok");
 		Game.Until(() => Application.loadedLevel == 2 && Game.Pages.pageState == 13);
 	}

@@ -19,8 +19,6 @@ public class ShopTests
 		return account;
 	}
 
-	static GameServer.Account Saved(string id) { return Server.Accounts().Single(a => a.ID == id); }
-
 	[Fact]
 	public void TheShopShowsItsFirstCategoryAndTheTabsSwitch()
 	{
@@ -42,14 +40,14 @@ public class ShopTests
 		Game.Run("call MainPageUseButtonAction.ShopPurchaseInGameItemClick " + Row("1"), "frames 1");
 		Assert.StartsWith(LanguageSetting.getString("main_page_shop_ask_buy_confirm_begin"), Game.Text("ConfirmPanel/Button/Label"));
 		Game.Run("tap ConfirmPanel/CancelButton", "frames 5");
-		Assert.Equal(account.MoneySilver, Saved(account.ID).MoneySilver);
+		Assert.Equal(account.MoneySilver, Server.Saved(account.ID).MoneySilver);
 
 		Game.Run("call MainPageUseButtonAction.ShopPurchaseInGameItemClick " + Row("1"), "frames 1", "tap ConfirmPanel/ConfirmButton");
 		Game.Until(() => Game.Pages.showAlertPanel);
 		Assert.Equal("Bought Stamina Potion x1", Game.Text("AlertPanel/Button/Label"));
 		Assert.Equal((account.MoneySilver - 200).ToString("n0"), Game.Text("BasePanel/TopPanel/SliverSprite/SliverCoinLabel"));
-		Assert.Equal(account.MoneySilver - 200, Saved(account.ID).MoneySilver);
-		Assert.Equal(3, Saved(account.ID).Items.Single(i => i.Id == "00033").Count);
+		Assert.Equal(account.MoneySilver - 200, Server.Saved(account.ID).MoneySilver);
+		Assert.Equal(3, Server.Saved(account.ID).Items.Single(i => i.Id == "00033").Count);
 	}
 
 	[Fact]
@@ -59,7 +57,7 @@ public class ShopTests
 		Game.Run("call MainPageUseButtonAction.ShopPurchaseInGameItemClick " + Row("1"), "frames 1", "tap ConfirmPanel/ConfirmButton");
 		Game.Until(() => Game.Pages.showAlertPanel);
 		Assert.Equal("Not enough silver", Game.Text("AlertPanel/Button/Label"));
-		Assert.Equal(2, Saved(account.ID).Items.Single(i => i.Id == "00033").Count);
+		Assert.Equal(2, Server.Saved(account.ID).Items.Single(i => i.Id == "00033").Count);
 	}
 
 	[Fact]
@@ -70,7 +68,7 @@ public class ShopTests
 		Game.Run("call MainPageUseButtonAction.ShopPurchaseInGameItemClick " + Row("25"), "frames 1");
 		Assert.Equal("cytc_gold_750", Host.PurchaseCode);
 		Assert.Equal(LanguageSetting.getString("xiaomi_payment_fail"), Game.Text("AlertPanel/Button/Label"));
-		Assert.Equal(account.MoneyGold, Saved(account.ID).MoneyGold);
+		Assert.Equal(account.MoneyGold, Server.Saved(account.ID).MoneyGold);
 	}
 
 	[Fact]

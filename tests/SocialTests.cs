@@ -8,8 +8,6 @@ public class SocialTests
 	const string Gifts = "GiftBoxPanel/Scroll View/Grid";
 	const string Friends = "FriendPanel/Scroll View/Grid";
 
-	static GameServer.Account Saved(string id) { return Server.Accounts().Single(a => a.ID == id); }
-
 	/// <summary>A mail the other player sent to this one, as the server keeps it.</summary>
 	static void MailFrom(GameServer.Account to, GameServer.Account from, string title)
 	{
@@ -45,7 +43,7 @@ public class SocialTests
 		Assert.Equal(LanguageSetting.getString("mail_write_reply_send_check_is_null"), Game.Answered("call MainPageUseButtonAction.MailWriteSendBtnClick"));
 		Game.Run("type MailWritePanel/ContentInput See you soon");
 		Assert.Equal("Mail sent", Game.Answered("call MainPageUseButtonAction.MailWriteSendBtnClick"));
-		GameServer.Mail mail = Saved(other.ID).Mails.Single(m => m.From == me.ID);
+		GameServer.Mail mail = Server.Saved(other.ID).Mails.Single(m => m.From == me.ID);
 		Assert.Equal(new[] { "Hi", "See you soon" }, new[] { mail.Title, mail.Content });
 	}
 
@@ -58,11 +56,11 @@ public class SocialTests
 		string first = Game.Rows(Mails).Single(r => Game.Text(Mails + "/" + r + "/DisplayHeader") == "First");
 		Game.Run("call MainPageUseButtonAction.MailRecordDelBtnClick " + Mails + "/" + first);
 		Game.Until(() => Game.Pages.checkNoSituation());
-		Assert.Equal(new[] { "Welcome", "Second" }, Saved(me.ID).Mails.Select(m => m.Title).OrderByDescending(t => t == "Welcome"));
+		Assert.Equal(new[] { "Welcome", "Second" }, Server.Saved(me.ID).Mails.Select(m => m.Title).OrderByDescending(t => t == "Welcome"));
 		Game.Run("call MainPageUseButtonAction.MailRecordDelAllBtnClick", "frames 1");
 		Assert.Equal(LanguageSetting.getString("mail_del_all_confirm_ask_confirm"), Game.Text("ConfirmPanel/Button/Label"));
 		Game.Run("tap ConfirmPanel/ConfirmButton");
-		Game.Until(() => Saved(me.ID).Mails.Count == 0 && Game.Pages.checkNoSituation());
+		Game.Until(() => Server.Saved(me.ID).Mails.Count == 0 && Game.Pages.checkNoSituation());
 	}
 
 	[Fact]
@@ -73,16 +71,16 @@ public class SocialTests
 		Assert.Equal("Starter silver", Game.Text(Gifts + "/" + Game.Rows(Gifts).Single() + "/DisplayTitleLabel"));
 		// The tab left empty says so.
 		Assert.Equal(LanguageSetting.getString("giftbox_retrieve_no_record"), Game.Answered("call MainPageUseButtonAction.GiftBoxTakeOneClick " + Gifts + "/" + Game.Rows(Gifts).Single()));
-		Assert.Equal(me.MoneySilver + 500, Saved(me.ID).MoneySilver);
-		Assert.Single(Saved(me.ID).Gifts);
+		Assert.Equal(me.MoneySilver + 500, Server.Saved(me.ID).MoneySilver);
+		Assert.Single(Server.Saved(me.ID).Gifts);
 
 		Game.Run("call MainPageUseButtonAction.GiftBoxLimitListClick", "frames 5");
 		Assert.Equal("Weekend gold", Game.Text(Gifts + "/" + Game.Rows(Gifts).Single() + "/DisplayTitleLabel"));
 		Game.Run("call MainPageUseButtonAction.GiftBoxTakeAllClick", "frames 1");
 		Assert.Equal(LanguageSetting.getString("giftbox_del_all_confirm_ask_confirm"), Game.Text("ConfirmPanel/Button/Label"));
 		Game.Answered("tap ConfirmPanel/ConfirmButton");
-		Assert.Empty(Saved(me.ID).Gifts);
-		Assert.Equal(me.MoneyGold + 10, Saved(me.ID).MoneyGold);
+		Assert.Empty(Server.Saved(me.ID).Gifts);
+		Assert.Equal(me.MoneyGold + 10, Server.Saved(me.ID).MoneyGold);
 	}
 
 	[Fact]
@@ -101,8 +99,8 @@ public class SocialTests
 		Assert.Equal("You can't add yourself", Game.Answered("call MainPageUseButtonAction.FriendPanelSearchFdBtnClick"));
 		Game.Run("type FriendPanel/Input " + other.ID);
 		Assert.Equal("Request sent", Game.Answered("call MainPageUseButtonAction.FriendPanelSearchFdBtnClick"));
-		Assert.Equal("0", Saved(other.ID).Friends.Single(f => f.Other == me.ID).Status);
-		Assert.Equal("2", Saved(me.ID).Friends.Single(f => f.Other == other.ID).Status);
+		Assert.Equal("0", Server.Saved(other.ID).Friends.Single(f => f.Other == me.ID).Status);
+		Assert.Equal("2", Server.Saved(me.ID).Friends.Single(f => f.Other == other.ID).Status);
 	}
 
 	[Fact]
@@ -121,15 +119,15 @@ public class SocialTests
 		Game.Run("frames 5");
 		Assert.Equal("Asker", Game.Text(Friends + "/" + Game.Rows(Friends).Single() + "/DisplayTitleLabel"));
 		Game.Run("call MainPageUseButtonAction.FriendRecordAcceptBtnClick " + Friends + "/" + Game.Rows(Friends).Single());
-		Game.Until(() => Game.Pages.checkNoSituation() && Saved(me.ID).Friends.Single().Status == "1");
-		Assert.Equal("1", Saved(other.ID).Friends.Single().Status);
+		Game.Until(() => Game.Pages.checkNoSituation() && Server.Saved(me.ID).Friends.Single().Status == "1");
+		Assert.Equal("1", Server.Saved(other.ID).Friends.Single().Status);
 
 		Game.Run("frames 5");
 		Game.Run("call MainPageUseButtonAction.FriendRecordDelBtnClick " + Friends + "/" + Game.Rows(Friends).Single(), "frames 1");
 		Assert.Contains("Asker", Game.Text("ConfirmPanel/Button/Label"));
 		// The list left empty says so.
 		Assert.Equal(LanguageSetting.getString("friend_retrieve_no_record"), Game.Answered("tap ConfirmPanel/ConfirmButton"));
-		Assert.Empty(Saved(me.ID).Friends);
-		Assert.Empty(Saved(other.ID).Friends);
+		Assert.Empty(Server.Saved(me.ID).Friends);
+		Assert.Empty(Server.Saved(other.ID).Friends);
 	}
 }

@@ -6,8 +6,6 @@ public class SystemTests
 {
 	const string Grid = "SystemPanel/Scroll View/Grid";
 
-	static GameServer.Account Saved(string id) { return Server.Accounts().Single(a => a.ID == id); }
-
 	/// <summary>A system menu row by its place.</summary>
 	static void Choose(int row)
 	{
@@ -82,7 +80,7 @@ public class SystemTests
 		Assert.True(Game.Flow.TransferPanel.activeSelf);
 		string shown = Play.Show();
 		Assert.Contains(id, shown);
-		Assert.Contains(Saved(id).TransferCode, shown);
+		Assert.Contains(Server.Saved(id).TransferCode, shown);
 	}
 
 	[Fact]
@@ -113,15 +111,15 @@ public class SystemTests
 		string rookie = List + "/" + Game.Rows(List)[0];
 		Assert.Equal(LanguageSetting.getString("main_page_achievement_get_gift"), Game.Text(rookie + "/UseButton/Title"));
 		Assert.Equal("Reward received: 100 Silver", Game.Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie));
-		Assert.Equal(account.MoneySilver + 100, Saved(account.ID).MoneySilver);
+		Assert.Equal(account.MoneySilver + 100, Server.Saved(account.ID).MoneySilver);
 
 		Assert.Equal(LanguageSetting.getString("main_page_achievement_use_this_neckname"), Game.Text(rookie + "/UseButton/Title"));
 		Game.Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie);
-		Assert.Equal("Rookie", Saved(account.ID).AchieveName);
+		Assert.Equal("Rookie", Server.Saved(account.ID).AchieveName);
 		Assert.Contains("Rookie", Game.Text("BasePanel/TopPanel/NameLabel"));
 
 		Game.Answered("call MainPageUseButtonAction.AchievementPanelRecordBtnClick " + rookie);
-		Assert.Equal("0", Saved(account.ID).AchieveName);
+		Assert.Equal("0", Server.Saved(account.ID).AchieveName);
 		Assert.DoesNotContain("Rookie", Game.Text("BasePanel/TopPanel/NameLabel"));
 
 		Game.Run("call MainPageUseButtonAction.AchievementPanelTagShowNotFinish", "frames 5");
@@ -155,14 +153,14 @@ public class SystemTests
 		string card = Game.Row("ItemPanel/Scroll View/Grid", "38");
 		Game.Run("call MainPageUseButtonAction.ItemPanelConsumeItemUseBtnClick " + card, "frames 30", "type ChangeNamePanel/FadeUsePanel/Input  ", "call MainPageUseButtonAction.SystemChangeNameConfirmBtnClick");
 		Game.Until(() => Game.Pages.showAlertPanel);
-		Assert.Equal("Oldname", Saved(account.ID).Name);
+		Assert.Equal("Oldname", Server.Saved(account.ID).Name);
 		Game.Run("tap AlertPanel/Button");
 		Game.Until(() => Game.Pages.checkNoSituation());
 
 		Game.Run("call MainPageUseButtonAction.ItemPanelConsumeItemUseBtnClick " + card, "frames 30", "type ChangeNamePanel/FadeUsePanel/Input Newname", "call MainPageUseButtonAction.SystemChangeNameConfirmBtnClick");
-		Game.Until(() => Saved(account.ID).Name == "Newname" && Game.Pages.checkNoSituation());
+		Game.Until(() => Server.Saved(account.ID).Name == "Newname" && Game.Pages.checkNoSituation());
 		Game.Run("frames 5");
 		Assert.Equal("Newname", Game.Text("BasePanel/TopPanel/NameLabel"));
-		Assert.Equal(0, Saved(account.ID).Items.Single(i => i.Id == "00038").Count);
+		Assert.Equal(0, Server.Saved(account.ID).Items.Single(i => i.Id == "00038").Count);
 	}
 }

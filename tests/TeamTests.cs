@@ -6,8 +6,6 @@ public class TeamTests
 {
 	const string List = "ListPanel/Scroll View/Grid";
 
-	static GameServer.Account Saved(string id) { return Server.Accounts().Single(a => a.ID == id); }
-
 	static GameServer.Account ToTeam(string name, System.Action<GameServer.Account> change = null)
 	{
 		GameServer.Account account = Game.ToPage(name, change, "BaseTeamBtnClick", 8);
@@ -48,7 +46,7 @@ public class TeamTests
 		ToList("AddNewMemberBtn", 17);
 		Assert.False(Play.Find(Named("Swordsman") + "/ChangePet_btn").activeSelf);
 		Assert.Equal("Team saved", Game.Answered("call MainPageUseButtonAction.PetChangeBtn " + Named("Priest")));
-		Assert.Equal(new[] { "p4" }, Saved(account.ID).Teams[0].Pets.Skip(3).Take(1));
+		Assert.Equal(new[] { "p4" }, Server.Saved(account.ID).Teams[0].Pets.Skip(3).Take(1));
 		Game.Until(() => Game.Pages.pageState == 8 && Game.Pages.checkNoSituation());
 		Game.Run("frames 70");
 		Assert.Equal(4, Game.Flow.mputs.TeamPetID.Count(id => id != "0"));
@@ -63,7 +61,7 @@ public class TeamTests
 		Game.Run("drag PlanTeamPanel/Pool/TeamMember_2 PlanTeamPanel/Slot0", "drag PlanTeamPanel/Pool/TeamMember_0 PlanTeamPanel/Slot4", "frames 2");
 		Assert.StartsWith("Mage", Game.Text("PlanTeamPanel/SlotLabel0"));
 		Assert.Equal("Team saved", Game.Answered("call MainPageUseButtonAction.PlanTeamOkBtn"));
-		GameServer.Account saved = Saved(account.ID);
+		GameServer.Account saved = Server.Saved(account.ID);
 		Assert.Equal(new[] { account.Pets[2].Uuid, "0", "0", "0", account.Pets[0].Uuid, "0" }, saved.Teams[0].Pets);
 	}
 
@@ -74,7 +72,7 @@ public class TeamTests
 		string before = Game.Text("TeamPanel/HPLabel");
 		ToList("OpenEQListBtn TeamPanel/EQ_2", 18);
 		Assert.Equal("Equipment changed", Game.Answered("call MainPageUseButtonAction.PetChangeEQBtn " + Named("Leather Armour")));
-		Assert.Equal(account.Pets[0].Uuid, Saved(account.ID).Equipment.Single(e => e.Kind == "00002").Owner);
+		Assert.Equal(account.Pets[0].Uuid, Server.Saved(account.ID).Equipment.Single(e => e.Kind == "00002").Owner);
 		Game.Until(() => Game.Pages.pageState == 8 && Game.Pages.checkNoSituation());
 		Game.Run("frames 70");
 		Assert.NotEqual(before, Game.Text("TeamPanel/HPLabel"));
@@ -90,7 +88,7 @@ public class TeamTests
 		Game.Run("call MainPageUseButtonAction.PetChangeBtn " + Named("Priest"), "frames 5");
 		Assert.Equal(19, Game.Pages.pageState);
 		Assert.Equal("Upgrade done", Game.Answered("call MainPageUseButtonAction.UpgradeBtnClick"));
-		GameServer.Account saved = Saved(account.ID);
+		GameServer.Account saved = Server.Saved(account.ID);
 		Assert.Null(saved.Pet("food"));
 		Assert.Equal(100, saved.Pets[0].Exp);
 	}
@@ -106,7 +104,7 @@ public class TeamTests
 		Assert.Equal("Not enough items", Game.Answered("call MainPageUseButtonAction.PetEvolveOkBtn"));
 		Server.Edit(account.ID, a => a.Give("00003", 1));
 		Assert.Equal("Evolved!", Game.Answered("call MainPageUseButtonAction.PetEvolveOkBtn"));
-		GameServer.Account saved = Saved(account.ID);
+		GameServer.Account saved = Server.Saved(account.ID);
 		Assert.Equal("00006", saved.Pets[0].Species);
 		Assert.Equal(account.MoneySilver - 500, saved.MoneySilver);
 		Assert.DoesNotContain(saved.Items, i => i.Count > 0 && (i.Id == "00050" || i.Id == "00003"));
@@ -124,9 +122,9 @@ public class TeamTests
 		Game.Until(() => Game.Pages.pageState == 22 && Game.Pages.checkNoSituation());
 		Assert.StartsWith("1", Game.Flow.mpuequgs.State1Label.text);
 		Game.Answered("call MainPageUseButtonAction.EQUpgradeBtn");
-		Assert.Equal(2, Saved(account.ID).Equipment.Single(e => e.Kind == "00001").Level);
+		Assert.Equal(2, Server.Saved(account.ID).Equipment.Single(e => e.Kind == "00001").Level);
 		Assert.StartsWith("2", Game.Flow.mpuequgs.State1Label.text);
 		Assert.Equal("Not enough silver", Game.Answered("call MainPageUseButtonAction.EQUpgradeBtn"));
-		Assert.Equal(50, Saved(account.ID).MoneySilver);
+		Assert.Equal(50, Server.Saved(account.ID).MoneySilver);
 	}
 }

@@ -97,9 +97,19 @@ namespace GameServer
 			return "[userinfo]" + F(a.ID, a.MoneySilver, BattlePower(a), a.Name, a.Exp, a.MoneyGold, a.VipType, a.VipPaid, 0,
 					a.TransferCode, a.AchieveName, 0, 0, 0, 0, 0) + "[/userinfo]"
 				+ "[sp_info]" + sp + "[/sp_info][bp_info]" + bp + "[/bp_info]"
-				+ "[count_notification]" + F(a.Mails.Count(m => m.Expires > now), a.Gifts.Count(g => g.Expires > now),
-					a.Friends.Count(x => x.Status == "0"), a.Gifts.Count(g => g.Expires == 0)) + "[/count_notification]"
+				+ "[count_notification]" + Counts(a) + "[/count_notification]"
 				+ "[friend_limit]" + FriendLimit + "[/friend_limit]";
+		}
+
+		/// <summary>
+		/// count_notification's 4 counts: the unexpired mails, the unexpired gifts with an expiry, the friend requests
+		/// waiting for the player, the gifts without expiry.
+		/// </summary>
+		public static string Counts(Account a)
+		{
+			long now = Now();
+			return F(a.Mails.Count(m => m.Expires > now), a.Gifts.Count(g => g.Expires > now),
+				a.Friends.Count(x => x.Status == "0"), a.Gifts.Count(g => g.Expires == 0));
 		}
 
 		/// <summary>Takes SP and BP, brought up to date first; false, and nothing taken, when either is short.</summary>
@@ -319,7 +329,7 @@ namespace GameServer
 		/// <summary>
 		/// is_pet, pet_data (26 fields: species fields, current stats at the pet's level, 22 feed flag 0, 23 team flag,
 		/// 24 lock, 25 feed exp = 100 x level), equip_data (4 slots: picture id or 0), skill_data, final_data (totals:
-		/// HP, ATK, MATK, DEF, MDEF, SPD, crit %), sell_data (17: silver = 100 x rare x level, no souls),
+		/// HP, ATK, MATK, DEF, MDEF, SPD, crit %), sell_data (SellData),
 		/// passive_skill_data (name; desc; grade; needLv; 1 when the level reaches needLv).
 		/// </summary>
 		public string PetSegment(Account a, OwnedPet p)
@@ -328,16 +338,30 @@ namespace GameServer
 			int level = s.Level(p.Exp);
 			Stats t = Total(a, p);
 			string equip = string.Join(SEQ, Slots(a, p).Select(e => "[equip]" + (e == null ? "0" : e.Kind) + "[/equip]"));
-			var sell = new object[17];
-			sell[0] = 100 * int.Parse(s.Rare) * level;
-			for (int i = 1; i < 17; i++) sell[i] = 0;
 			return "[is_pet]1[/is_pet][pet_data]" + PetData(s, p.Uuid, p.Exp, level, Flag(a.InTeam(p.Uuid)), p.Lock) + "[/pet_data]"
 				+ "[equip_data]" + equip + "[/equip_data]"
 				+ "[skill_data]" + F(s.SkillName, s.SkillDetail) + "[/skill_data]"
 				+ "[final_data]" + F(t.Hp, t.Atk, t.Matk, t.Def, t.Mdef, t.Spd, t.Crit) + "[/final_data]"
-				+ "[sell_data]" + F(sell) + "[/sell_data]"
+				+ "[sell_data]" + F(SellData(p).Cast<object>().ToArray()) + "[/sell_data]"
 				+ "[passive_skill_data]" + Passives(s, level) + "[/passive_skill_data]";
 		}
+
+		/// <summary>
+		/// What selling the pet fetches, sell_data's 17 values: [0] silver = 100 x rare x level, [kind] souls = level, where
+		/// kind is its element e (1-5) for rare up to 2, e + 5 for rare 3, e + 10 above, 16 for element 6; the rest 0.
+		/// </summary>
+		public int[] SellData(OwnedPet p)
+		{
+			Species s = masters.Pet(p.Species);
+			int level = s.Level(p.Exp), rare = int.Parse(s.Rare), e = int.Parse(s.Element);
+			var sell = new int[17];
+			sell[0] = 100 * rare * level;
+			sell[e == 6 ? 16 : rare <= 2 ? e : rare == 3 ? e + 5 : e + 10] = level;
+			return sell;
+		}
+
+		/// <summary>The items.txt id of the souls of sell_data's kind 1-16: 00101-00116.</summary>
+		public static string SoulItem(int kind) { return (100 + kind).ToString("D5"); }
 
 		/// <summary>The 26 pet_data fields of a pet of the species with that uuid, exp and level, team flag and lock.</summary>
 		public static string PetData(Species s, string uuid, int exp, int level, string inTeam, string locked)

@@ -113,6 +113,13 @@ namespace GameServer
 		public string Id, Category, Name, Desc, Vip, Silver, Gold, RealMoney, Currency, Icon, Quantity, Gives;
 	}
 
+	/// <summary>A caravan trip: one line of data/merchants.txt.</summary>
+	public class Merchant
+	{
+		public string Uuid, Destination, Item;	// Item: an items.txt id brought back, or 0
+		public int Seconds, Level, Rate, Silver, Stones;	// Rate: success %; Stones: Evolve Stones 00050 brought back
+	}
+
 	/// <summary>
 	/// The master data, loaded at start from the data folder: text files of one record a line, ';' fields, lines
 	/// starting with '#' and blank lines skipped. announcement.txt is the announcement's whole text.
@@ -130,6 +137,7 @@ namespace GameServer
 		public readonly List<Wave> Waves = new List<Wave>();
 		public readonly List<Pool> Pools = new List<Pool>();
 		public readonly List<Evolution> Evolutions = new List<Evolution>();
+		public readonly List<Merchant> Merchants = new List<Merchant>();
 		public readonly string Announcement;
 
 		public Masters(string folder)
@@ -191,6 +199,11 @@ namespace GameServer
 					Id = f[0], Category = f[1], Name = f[2], Desc = f[3], Vip = f[4], Silver = f[5], Gold = f[6], RealMoney = f[7],
 					Currency = f[8], Icon = f[9], Quantity = f[10], Gives = f[11]
 				});
+			foreach (string[] f in Records(folder, "merchants.txt"))
+				Merchants.Add(new Merchant {
+					Uuid = f[0], Destination = f[1], Seconds = Int(f[2]), Item = f[3], Level = Int(f[4]), Rate = Int(f[5]),
+					Silver = Int(f[6]), Stones = Int(f[7])
+				});
 			foreach (string line in Lines(folder, "messages.txt")) Messages.Add(line);
 			Announcement = File.ReadAllText(Path.Combine(folder, "announcement.txt"), Encoding.UTF8).Trim();
 		}
@@ -199,6 +212,7 @@ namespace GameServer
 		public EquipKind Equip(string id) { return Equipment.Find(e => e.Id == id); }
 		public ItemKind Item(string id) { return Items.Find(i => i.Id == id); }
 		public Pool Pool(string id) { return Pools.Find(p => p.Id == id); }
+		public Merchant Merchant(string uuid) { return Merchants.Find(m => m.Uuid == uuid); }
 		/// <summary>The waves of a battle id in file order (none for an unknown id).</summary>
 		public List<Wave> WavesOf(string battle) { return Waves.FindAll(w => w.Battle == battle); }
 

@@ -32,6 +32,7 @@ namespace GameServer
 			var profile = new Profile(store, masters, main);
 			var social = new Social(store, masters, main);
 			var barracks = new Barracks(store, masters, main);
+			var merchants = new Merchants(store, masters, main);
 			commands = new Dictionary<string, Func<string[], string>> {
 				{ "register", login.Register },
 				{ "transfer", login.Transfer },
@@ -72,6 +73,12 @@ namespace GameServer
 				{ "equipupgradeneeds", barracks.EquipNeeds },
 				{ "equipupgrade", barracks.EquipUpgrade },
 				{ "equipevolve", barracks.EquipEvolve },
+				{ "sellthings", barracks.Sell },
+				{ "merchant", merchants.List },
+				{ "merchantteam", merchants.List },
+				{ "merchantstart", merchants.Start },
+				{ "merchantcancel", merchants.Cancel },
+				{ "merchantconfirm", merchants.Confirm },
 			};
 		}
 

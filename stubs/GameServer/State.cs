@@ -35,6 +35,7 @@ namespace GameServer
 		public List<string> Achieved = new List<string>();		// achievement ids reached
 		public List<string> AchieveGifts = new List<string>();	// achievement ids whose reward was taken
 		public int Caravans;		// caravan trips finished
+		public List<CaravanTeam> CaravanTeams = new List<CaravanTeam>();	// 4 slots once Merchants.Slots has run
 
 		public int Tickets = Store.Tickets;	// raid tickets
 		public List<string> Cleared = new List<string>();	// battle ids of the stage difficulties won
@@ -82,6 +83,15 @@ namespace GameServer
 		public int Level = 1;
 		public string Evolved = "0";
 		public string Owner = "0";	// uuid of the pet wearing it, or "0"
+	}
+
+	/// <summary>A caravan slot: the merchant on the road ("0" while free), its guard pet and whether it comes back.</summary>
+	public class CaravanTeam
+	{
+		public string Merchant = "0";	// uuid of data/merchants.txt, or "0"
+		public string Guard = "0";		// pet uuid, or "0"
+		public long Start, End;			// unix seconds
+		public bool Success;			// decided at the start by the merchant's success rate
 	}
 
 	/// <summary>Items of one kind of data/items.txt in the bag.</summary>

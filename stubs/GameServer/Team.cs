@@ -6,8 +6,8 @@ namespace GameServer
 {
 	/// <summary>
 	/// The team page's commands (petdata, equipdata, teamdata, teamupdate, petequip, petupgrade, petevolveneedsitem,
-	/// petevolve, equipupgradeneeds, equipupgrade, equipevolve) over the account's pets, equipment and teams and
-	/// data/evolutions.txt.
+	/// petevolve, equipupgradeneeds, equipupgrade, equipevolve) and the inn's sellthings over the account's pets,
+	/// equipment and teams and data/evolutions.txt.
 	/// </summary>
 	public class Barracks
 	{
@@ -125,6 +125,39 @@ namespace GameServer
 			}
 			store.Save();
 			return "[data][/data][success]Upgrade done[/success]";
+		}
+
+		/// <summary>
+		/// "sellthings;&lt;ID&gt;;&lt;KEY&gt;" + N sell_type[] (0 = pet) then N sell_uuid[]: the pets are removed, their
+		/// equipment taken off, and what they fetch (Main.SellData) added: silver and soul items. Refused for no pet, a
+		/// pet not the account's or in a team, or every pet the account has.
+		/// </summary>
+		public string Sell(string[] f)
+		{
+			Account a = main.Auth(f);
+			if (a == null) return Main.LoginAgain;
+			List<string> rest = f.Skip(3).ToList();
+			List<string> types = rest.Take(rest.Count / 2).ToList(), uuids = rest.Skip(rest.Count / 2).Distinct().ToList();
+			if (uuids.Count == 0 || rest.Count % 2 != 0) return Main.Alert("Choose pets to sell");
+			if (types.Any(t => t != "0")) return Main.Alert("Only pets can be sold");
+			var sold = new List<OwnedPet>();
+			foreach (string u in uuids) {
+				OwnedPet p = a.Pet(u);
+				if (p == null) return Main.Alert("No such pet");
+				if (a.InTeam(u)) return Main.Alert("A pet in a team can't be sold");
+				sold.Add(p);
+			}
+			if (sold.Count >= a.Pets.Count) return Main.Alert("You can't sell all your pets");
+			foreach (OwnedPet p in sold) {
+				int[] fetch = main.SellData(p);
+				a.MoneySilver += fetch[0];
+				for (int kind = 1; kind < fetch.Length; kind++)
+					if (fetch[kind] > 0) a.Give(Main.SoulItem(kind), fetch[kind]);
+				a.Pets.Remove(p);
+				foreach (OwnedEquip e in a.Equipment.Where(x => x.Owner == p.Uuid)) e.Owner = "0";
+			}
+			store.Save();
+			return "[data][/data][success]Sold[/success]";
 		}
 
 		/// <summary>
