@@ -159,12 +159,13 @@ public static class Game
 		return Server.Accounts().Find(account => account.ID == id);
 	}
 
-	/// <summary>From the main page's home, with the welcome pop-up closed, a button that loads a page, and that page.</summary>
+	/// <summary>From the main page's home, with the welcome pop-up closed, a button that loads a page, and that page, built.</summary>
 	public static GameServer.Account ToPage(string name, Action<GameServer.Account> change, string button, int page)
 	{
 		GameServer.Account account = ToMainPage(name, change);
 		Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction." + button);
 		Until(() => Pages.pageState == page && Pages.checkNoSituation());
+		Run("frames 5");
 		return account;
 	}
 

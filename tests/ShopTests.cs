@@ -12,12 +12,7 @@ public class ShopTests
 
 	static string Row(string id) { return Game.Row(Grid, id); }
 
-	static GameServer.Account ToShop(string name, System.Action<GameServer.Account> change = null)
-	{
-		GameServer.Account account = Game.ToPage(name, change, "BaseShopBtnClick", 3);
-		Game.Run("frames 5");
-		return account;
-	}
+	static GameServer.Account ToShop(string name, System.Action<GameServer.Account> change = null) { return Game.ToPage(name, change, "BaseShopBtnClick", 3); }
 
 	[Fact]
 	public void TheShopShowsItsFirstCategoryAndTheTabsSwitch()

@@ -12,12 +12,7 @@ public class SystemTests
 		Game.Run("call MainPageUseButtonAction.SystemRecordBtnClick " + Grid + "/" + Game.Rows(Grid)[row], "frames 2");
 	}
 
-	static GameServer.Account ToSystem(string name, System.Action<GameServer.Account> change = null)
-	{
-		GameServer.Account account = Game.ToPage(name, change, "BaseSystemBtnClick", 2);
-		Game.Run("frames 5");
-		return account;
-	}
+	static GameServer.Account ToSystem(string name, System.Action<GameServer.Account> change = null) { return Game.ToPage(name, change, "BaseSystemBtnClick", 2); }
 
 	[Fact]
 	public void TheMenuShowsItsRowsAndTheAnnouncementOpensAndCloses()
