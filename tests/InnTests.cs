@@ -12,12 +12,14 @@ public class InnTests
 	}
 
 	[Fact]
-	public void TheInnShowsThePets()
+	public void TheInnShowsThePetsAndTheFeedTrainersApart()
 	{
-		ToInn("Guest");
+		ToInn("Guest", a => a.Pets.Add(new GameServer.OwnedPet { Uuid = "dummy", Species = "00008" }));
 		Game.Run("call MainPageUseButtonAction.InnPanelCheckBtn", "frames 10");
 		Assert.Equal(31, Game.Pages.pageState);
 		Assert.Equal(3, Game.Rows(Pets).Length);
+		Game.Run("call MainPageUseButtonAction.InnBtn ShowAllPetPanel/RButton", "frames 10", "call MainPageUseButtonAction.InnPanelCheckFeedBtn", "frames 10");
+		Assert.Equal("Training Dummy", Game.Text(Pets + "/" + Game.Rows(Pets).Single() + "/Name"));
 	}
 
 	[Fact]

@@ -81,10 +81,15 @@ public class TeamTests
 	[Fact]
 	public void FeedingAPetGivesItTheFedPetsExperience()
 	{
-		GameServer.Account account = ToTeam("Feeder", a => a.Pets.Add(new GameServer.OwnedPet { Uuid = "food", Species = "00004" }));
+		GameServer.Account account = ToTeam("Feeder", a =>
+		{
+			a.Pets.Add(new GameServer.OwnedPet { Uuid = "food", Species = "00004" });
+			a.Pets.Add(new GameServer.OwnedPet { Uuid = "dummy", Species = "00008" });
+		});
 		Game.Run("call MainPageUseButtonAction.PetUpgradeBtn", "frames 5");
 		Assert.Equal(19, Game.Pages.pageState);
 		ToList("PetDataUpgradeBtn UpgradePanel/Scroll View/FeedBoard/FeedPet_0", 20);
+		Assert.Equal("LV:Max", Game.Text(Named("Training Dummy") + "/LVLabel"));
 		Game.Run("call MainPageUseButtonAction.PetChangeBtn " + Named("Priest"), "frames 5");
 		Assert.Equal(19, Game.Pages.pageState);
 		Assert.Equal("Upgrade done", Game.Answered("call MainPageUseButtonAction.UpgradeBtnClick"));

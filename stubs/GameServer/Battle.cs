@@ -8,7 +8,7 @@ namespace GameServer
 {
 	/// <summary>
 	/// The battle command: the whole fight is played here, without chance, and sent as the battle script the client
-	/// plays back (battle.md 2.2). Each round every living unit, fastest first (ties: own side, then slot), hits the
+	/// plays back (BattleRetrieveData reads it). Each round every living unit, fastest first (ties: own side, then slot), hits the
 	/// first living opposing unit by slot for max(1, ATK - DEF/2), or MATK - MDEF/2 for magic species.
 	/// </summary>
 	public class Battle

@@ -32,6 +32,9 @@ namespace GameServer
 			return a.CaravanTeams;
 		}
 
+		/// <summary>The name of the item the merchant brings back, shown as it is; "-" for none.</summary>
+		string ItemName(Merchant m) { return m.Item == "0" ? "-" : masters.Item(m.Item).Name; }
+
 		/// <summary>FREE, START while on the road, then SUCCESS or FAIL.</summary>
 		static string Status(CaravanTeam t, long now)
 		{
@@ -39,9 +42,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The CARAVAN block (protocol.md 3.5): [merchanting]team name; merchant; destination; trip seconds; seconds left;
-		/// item; level needed; success %; start; end; status; guard pet[/merchanting] for each slot, then
-		/// [merchant]uuid; destination; seconds; item; level needed; success %; silver; stones[/merchant] for each merchant.
+		/// The caravan block every merchant command sends: [merchanting]team name; merchant; destination; trip seconds;
+		/// seconds left; item name; level needed; success %; start; end; status; guard pet[/merchanting] for each slot, then
+		/// [merchant]uuid; destination; seconds; item name; level needed; success %; silver; stones[/merchant] for each merchant.
 		/// </summary>
 		public string Block(Account a)
 		{
@@ -50,12 +53,12 @@ namespace GameServer
 				Merchant m = t.Merchant == "0" ? null : masters.Merchant(t.Merchant);
 				string name = "Caravan " + (i + 1);
 				if (m == null) return "[merchanting]" + Main.F(name, 0, "-", 0, 0, 0, 0, 0, NoDate, NoDate, "FREE", 0) + "[/merchanting]";
-				return "[merchanting]" + Main.F(name, m.Uuid, m.Destination, m.Seconds, Math.Max(0, t.End - now), m.Item, m.Level, m.Rate,
+				return "[merchanting]" + Main.F(name, m.Uuid, m.Destination, m.Seconds, Math.Max(0, t.End - now), ItemName(m), m.Level, m.Rate,
 					Main.Date(t.Start), Main.Date(t.End), Status(t, now), t.Guard) + "[/merchanting]";
 			});
 			return "[merchanting_team]" + string.Join(Main.REC, teams) + "[/merchanting_team][merchants]"
 				+ string.Join(Main.REC, masters.Merchants.Select(m => "[merchant]"
-					+ Main.F(m.Uuid, m.Destination, m.Seconds, m.Item, m.Level, m.Rate, m.Silver, m.Stones) + "[/merchant]")) + "[/merchants]";
+					+ Main.F(m.Uuid, m.Destination, m.Seconds, ItemName(m), m.Level, m.Rate, m.Silver, m.Stones) + "[/merchant]")) + "[/merchants]";
 		}
 
 		/// <summary>"merchant;&lt;ID&gt;;&lt;KEY&gt;" and "merchantteam;&lt;ID&gt;;&lt;KEY&gt;": the caravans.</summary>

@@ -69,7 +69,7 @@ namespace GameServer
 			a.MoneyGold -= gold;
 			a.GoldUsed += gold;
 			store.Save();
-			return "[data][basic]" + main.PlayerBlock(a) + "[/basic][success_text]Bought " + item.Name + " x" + count + "[/success_text][/data]";
+			return "[data][basic]" + main.PlayerBlock(a) + "[/basic][success_text]Bought " + (gives[0] == "item" ? masters.Item(gives[1]).Name + " x" + count : item.Name) + "[/success_text][/data]";
 		}
 
 		/// <summary>"itemlist;&lt;ID&gt;;&lt;KEY&gt;": the bag.</summary>

@@ -6,9 +6,9 @@ using System.Linq;
 namespace GameServer
 {
 	/// <summary>
-	/// The main page's commands (login, alldata) and the record builders they share (protocol.md 3.1 to 3.7).
-	/// Each command takes the request's fields and returns the plain reply. Records follow protocol.md 1.6: every tag
-	/// the client reads is sent, no field is empty, records of a list are joined by their separator.
+	/// The main page's commands (login, alldata) and the record builders they share: player, pets, equipment, teams,
+	/// PvP and achievements. Each command takes the request's fields and returns the plain reply. In a record every
+	/// tag the client reads is sent, no field is empty, and the records of a list are joined by their separator.
 	/// </summary>
 	public class Main
 	{
@@ -80,7 +80,7 @@ namespace GameServer
 				+ TeamBlock(a) + "[/data]";
 		}
 
-		// ---- PLAYER (3.1) ----
+		// ---- PLAYER ----
 
 		/// <summary>
 		/// userinfo (16 fields: id, silver, battle power, name, exp, gold, VIP level, VIP paid, 0, transfer code, title,
@@ -169,7 +169,7 @@ namespace GameServer
 			return sum;
 		}
 
-		// ---- ACHIEVEMENT (3.7) ----
+		// ---- ACHIEVEMENT ----
 
 		/// <summary>
 		/// [achieve]: [a]id; name; desc; reward value; reward type; achieved; gift taken[/a] joined by REC. Achieved is
@@ -203,7 +203,7 @@ namespace GameServer
 			return masters.Pets.FindAll(s => a.Atlas.Contains(s.Id) || a.Pets.Exists(p => p.Species == s.Id));
 		}
 
-		// ---- PVP (3.6) ----
+		// ---- PVP ----
 
 		/// <summary>
 		/// info: score; rank (0 = none: rank only with a score above 0). rs: up to 5 other accounts, nearest in battle
@@ -250,7 +250,7 @@ namespace GameServer
 			return p == null ? "00001" : p.Species;
 		}
 
-		// ---- PET (3.2) ----
+		// ---- PET ----
 
 		public struct Stats { public int Hp, Atk, Matk, Def, Mdef, Spd, Crit; }
 
@@ -327,7 +327,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// is_pet, pet_data (26 fields: species fields, current stats at the pet's level, 22 feed flag 0, 23 team flag,
+		/// is_pet, pet_data (26 fields: species fields, current stats at the pet's level, 22 feed trainer flag, 23 team flag,
 		/// 24 lock, 25 feed exp = 100 x level), equip_data (4 slots: picture id or 0), skill_data, final_data (totals:
 		/// HP, ATK, MATK, DEF, MDEF, SPD, crit %), sell_data (SellData),
 		/// passive_skill_data (name; desc; grade; needLv; 1 when the level reaches needLv).
@@ -370,7 +370,7 @@ namespace GameServer
 			return F(s.Id, uuid, s.Name, s.Race, s.AttackType, s.AttackRange, s.Element, s.Position, s.Desc, s.Rare,
 				exp, s.MaxLv, s.MaxExp, s.LvPow.ToString(System.Globalization.CultureInfo.InvariantCulture),
 				c.Hp, c.Atk, c.Matk, c.Def, c.Mdef, c.Spd, s.CritFactor, s.CritRate,
-				0, inTeam, locked, 100 * level);
+				Flag(s.Trainer), inTeam, locked, 100 * level);
 		}
 
 		/// <summary>The species' passives joined by SPS, each reached (1) when the level is at least its needLv.</summary>
@@ -379,7 +379,7 @@ namespace GameServer
 			return string.Join(SPS, s.Passives.Select(ps => "[passive_data]" + F(ps[0], ps[1], ps[2], ps[3], Flag(level >= int.Parse(ps[3]))) + "[/passive_data]"));
 		}
 
-		// ---- EQUIP (3.3) ----
+		// ---- EQUIP ----
 
 		public string EquipList(Account a)
 		{
@@ -399,7 +399,7 @@ namespace GameServer
 				q.Hp, q.Atk, q.Matk, q.Def, q.Mdef, q.Crit, e.Evolved, e.Owner);
 		}
 
-		// ---- TEAM (3.4) ----
+		// ---- TEAM ----
 
 		/// <summary>[all_team]: teams joined by REC; team_data lastUse; row (1-based); name; team_pet 6 slots.</summary>
 		public string TeamBlock(Account a)

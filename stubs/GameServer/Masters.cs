@@ -16,6 +16,7 @@ namespace GameServer
 		public float LvPow;
 		public int Hp, Atk, Matk, Def, Mdef, Spd, CritFactor, CritRate;
 		public string SkillName, SkillDetail;
+		public bool Trainer;
 		public List<string[]> Passives = new List<string[]>();	// name, desc, grade, needLv
 
 		/// <summary>
@@ -148,7 +149,7 @@ namespace GameServer
 					Desc = f[7], Rare = f[8], MaxLv = Int(f[9]), MaxExp = Int(f[10]),
 					LvPow = float.Parse(f[11], CultureInfo.InvariantCulture),
 					Hp = Int(f[12]), Atk = Int(f[13]), Matk = Int(f[14]), Def = Int(f[15]), Mdef = Int(f[16]), Spd = Int(f[17]),
-					CritFactor = Int(f[18]), CritRate = Int(f[19]), SkillName = f[20], SkillDetail = f[21]
+					CritFactor = Int(f[18]), CritRate = Int(f[19]), SkillName = f[20], SkillDetail = f[21], Trainer = f[23] == "1"
 				};
 				if (f[22] != "0")
 					foreach (string p in f[22].Split('|'))
