@@ -130,7 +130,7 @@ public static class Levels
 		gfc.AddComponent<MainPageUseButtonAction>();
 		gfc.AddComponent<MainPageUseBaseDataShow>();
 		MainPageUseChangeNameShow changeName = gfc.AddComponent<MainPageUseChangeNameShow>();
-		gfc.AddComponent<MainPageUseDrawShow>();
+		MainPageUseDrawShow draw = gfc.AddComponent<MainPageUseDrawShow>();
 		MainPageUseEQUpgradeShow equipUpgrade = gfc.AddComponent<MainPageUseEQUpgradeShow>();
 		MainPageUseEconShow econ = gfc.AddComponent<MainPageUseEconShow>();
 		gfc.AddComponent<MainPageUseFriendListShow>();
@@ -158,13 +158,26 @@ public static class Levels
 		MainPageUseUpgradeShow upgrade = gfc.AddComponent<MainPageUseUpgradeShow>();
 		MainPageUseVipDetailShow vip = gfc.AddComponent<MainPageUseVipDetailShow>();
 		gfc.AddComponent<MainPageUseLoadingAnimText>();
-		gfc.AddComponent<MainPageUseRevolvingBar>();
+		MainPageUseRevolvingBar ticker = gfc.AddComponent<MainPageUseRevolvingBar>();
 		// Last, so that the scripts it hands the first request to have started.
 		MainPageUseMainFlow flow = gfc.AddComponent<MainPageUseMainFlow>();
 		flow.phm = phm;
 		// The loading label's dots are animated.
 		phm.LoadPanel = Panel("LoadPanel");
 		Child(phm.LoadPanel, "LoadingLabel").AddComponent<UILabel>().text = "Loading...";
+
+		// The ticker's label moves in world units: it sits under the UI root's scale, 2 / screen height a pixel.
+		GameObject uiRoot = Root("UI Root");
+		uiRoot.transform.localScale = Vector3.one * 2f / Screen.height;
+		ticker.MovTarget = Child(uiRoot, "RevolvingLabel");
+
+		// A pool's possible prizes: a carousel centred on one prize at a time, with that prize's stars.
+		flow.DrawDetailPanel = Panel("DrawDetailPanel");
+		draw.PossibleDrawOutputTextureTargetPanel = Child(Child(Child(flow.DrawDetailPanel, "MiddleCharPanel"), "CharScrollView"), "Grid");
+		draw.PossibleDrawOutputTextureTargetPanel.AddComponent<UICenterOnChild>();
+		draw.PossibleDrawOutputTextureSeed = Seed(flow.DrawDetailPanel, "PossibleOutput");
+		draw.PossibleDrawOutputStarTargetPanel = Child(flow.DrawDetailPanel, "StarGrid");
+		draw.PossibleDrawOutputStarSeed = Seed(flow.DrawDetailPanel, "Star");
 
 		// Hidden until the login answer is in.
 		flow.ScriptPanel = Panel("ScriptPanel");
@@ -230,13 +243,20 @@ public static class Levels
 		hotel.targetPanel = flow.ShowAllPetPanel;
 		hotel.targetGrid = Child(Child(flow.ShowAllPetPanel, "Scroll View"), "Grid");
 
+		// Each caravan row counts down on its own time label.
 		econ.recordSeed = Seed(Panel("EconPanel"), "CaravanRecord");
-		econ.recordSeed.AddComponent<CaravanCountDown>().gfc = flow;
+		CaravanCountDown countDown = econ.recordSeed.AddComponent<CaravanCountDown>();
+		countDown.gfc = flow;
+		countDown.RemainTime = Child(econ.recordSeed, "CaravanTimeLeft").AddComponent<UILabel>();
+		countDown.Status = Child(econ.recordSeed, "CaravanState").AddComponent<UILabel>();
 		flow.EconPanel = econ.recordSeed.transform.parent.gameObject;
 		econ.recordSeed2 = Seed(Panel("EconDetailPanel"), "CaravanLocation");
 		flow.EconDetailPanel = econ.recordSeed2.transform.parent.gameObject;
-		// The destinations' carousel centres one location at a time.
+		// The destinations' carousel centres one location at a time; a tap on a location centres it.
 		econ.targetGrid = Child(Child(flow.EconDetailPanel, "Scroll View"), "Grid").AddComponent<UICenterOnChild>();
+		EventDelegate centre = new EventDelegate(econ.targetGrid, "CenterOn");
+		centre.parameters[0].obj = econ.recordSeed2.transform;
+		econ.recordSeed2.AddComponent<UIButton>().onClick.Add(centre);
 
 		// The team page: the icon list keeps its add-member button, HeroButton_7; the art list is
 		// centred on one member at a time.

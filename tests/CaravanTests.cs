@@ -17,12 +17,22 @@ public class CaravanTests
 	}
 
 	[Fact]
-	public void TheCaravanPageListsTheCaravansAndTheirCountDowns()
+	public void TheCaravanPageListsTheCaravansEachWithItsOwnCountDown()
 	{
-		Game.ToPage("Trader", a => { }, "MainFunctionEconBtnClick", 7);
+		long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		Game.ToPage("Trader", a =>
+		{
+			a.CaravanTeams.Add(new GameServer.CaravanTeam { Merchant = "m02", Start = now, End = now + 300 });
+			a.CaravanTeams.Add(new GameServer.CaravanTeam { Merchant = "m03", Start = now, End = now + 900 });
+		}, "MainFunctionEconBtnClick", 7);
 		Game.Run("frames 10");
-		Assert.Equal(4, Game.Rows(Caravans).Length);
-		Assert.Equal("Caravan 1", Game.Text(Caravans + "/" + Game.Rows(Caravans)[0] + "/CaravanName"));
+		string[] rows = Game.Rows(Caravans);
+		Assert.Equal(4, rows.Length);
+		Assert.Equal("Caravan 1", Game.Text(Caravans + "/" + rows[0] + "/CaravanName"));
+		string left = LanguageSetting.getString("caravan_timeleft");
+		Assert.StartsWith(left + "4" + LanguageSetting.getString("DATE_MINUTE"), Game.Text(Caravans + "/" + rows[0] + "/CaravanTimeLeft"));
+		Assert.StartsWith(left + "14" + LanguageSetting.getString("DATE_MINUTE"), Game.Text(Caravans + "/" + rows[1] + "/CaravanTimeLeft"));
+		Assert.Equal("", Game.Text(Caravans + "/" + rows[2] + "/CaravanTimeLeft"));
 		Assert.Equal(10, Game.Flow.class_car.getmerchantLength());
 	}
 
@@ -31,10 +41,13 @@ public class CaravanTests
 	{
 		GameServer.Account account = Game.ToPage("Merchant", null, "MainFunctionEconBtnClick", 7);
 		ToFirstCaravan();
-		string destination = Econ.SelectedLoctionUuid;
+		// A tap brings the second destination to the centre.
+		Game.Run("tap EconDetailPanel/Scroll View/Grid/CaravanLocation_01", "frames 2");
+		Assert.Equal("Pine Village", Game.Text("EconDetailPanel/Caravan_Location"));
+		Assert.Equal("Copper Ore", Game.Text("EconDetailPanel/Caravan_Item"));
 		Game.Run("call MainPageUseButtonAction.CaravanBtn");
 		Game.Until(() => Game.Pages.checkNoSituation() && Game.Flow.class_cd.getCaravanTeamDetailList(0).getStatus() == "START");
-		Assert.Equal(destination, Server.Saved(account.ID).CaravanTeams[0].Merchant);
+		Assert.Equal("m02", Server.Saved(account.ID).CaravanTeams[0].Merchant);
 		// Back on the caravan page, the count-down runs.
 		Game.Until(() => Game.Pages.pageState == 7 && Game.Pages.checkNoSituation());
 		float left = Econ.RemainTime[0];
@@ -45,6 +58,9 @@ public class CaravanTests
 		Game.Run("call MainPageUseButtonAction.CaravanBtn");
 		Game.Until(() => Game.Pages.checkNoSituation() && Game.Flow.class_cd.getCaravanTeamDetailList(0).getStatus() == "FREE");
 		Assert.Equal("0", Server.Saved(account.ID).CaravanTeams[0].Merchant);
+		Game.Until(() => Game.Pages.pageState == 7 && Game.Pages.checkNoSituation());
+		Game.Run("frames 5");
+		Assert.Equal("", Game.Text(Caravans + "/" + Game.Rows(Caravans)[0] + "/CaravanTimeLeft"));
 
 		// Started again, and back: the server's clock says the trip is over.
 		ToFirstCaravan();

@@ -21,6 +21,13 @@ public class DrawTests
 		ToPool("Browser", 2);
 		Assert.Equal("Equipment Pool", Game.Text("DrawDetailPanel/TopBgSprite/TitleLabel"));
 		Assert.Equal(new[] { "150", "750", "1,500" }, new[] { 1, 5, 10 }.Select(n => Game.Text("DrawDetailPanel/CostPanel/Cost" + n + "/Label")));
+		// The possible prizes, the centred one named with its stars; the carousel moves on by itself.
+		Game.Run("frames 5");
+		Assert.Equal(5, Game.Rows("DrawDetailPanel/MiddleCharPanel/CharScrollView/Grid").Length);
+		Assert.Equal("Iron Sword", Game.Text("DrawDetailPanel/MiddleCharPanel/Char_Name_BG/Char_Name"));
+		Assert.Equal(2, Game.Rows("DrawDetailPanel/StarGrid").Length);
+		Game.Run("frames 200");
+		Assert.Equal("Leather Armour", Game.Text("DrawDetailPanel/MiddleCharPanel/Char_Name_BG/Char_Name"));
 		Game.Run("call MainPageUseButtonAction.BaseDrawBtnClick");
 		Game.Until(() => Game.Pages.pageState == 11 && Game.Pages.checkNoSituation());
 		Game.Run("frames 2");

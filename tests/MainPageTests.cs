@@ -29,7 +29,8 @@ public class MainPageTests
 		Assert.Equal(account.Sp + " / " + account.SpMax, Game.Text(Status + "StatePanel/HpLabel"));
 		Assert.Equal(account.Bp + " / " + account.BpMax, Game.Text(Status + "StatePanel/SpLabel"));
 		Assert.Equal(0f, Play.Find(Status + "StatePanel/ExpBar").GetComponent<UISlider>().value);
-		Assert.Equal("Welcome to the stand-in server", GameObject.Find("GameFlowControl").GetComponent<MainPageUseRevolvingBar>().MovTarget.GetComponent<UILabel>().text);
+		UILabel ticker = GameObject.Find("GameFlowControl").GetComponent<MainPageUseRevolvingBar>().MovTarget.GetComponent<UILabel>();
+		Assert.Equal("Welcome to the stand-in server", ticker.text);
 
 		Assert.Equal("Welcome gift", Game.Text("GotItemPanel/FadeUsePanel/TitleLabel"));
 		Assert.True(Game.Flow.BlockPanel.activeSelf);
@@ -39,6 +40,7 @@ public class MainPageTests
 		Game.Run("frames 30", "call MainPageUsePopUpGiftMessageShow.finish", "frames 1");
 		Assert.False(Game.Flow.GotItemPanel.activeSelf);
 		Assert.False(Game.Flow.BlockPanel.activeSelf);
+		Game.Until(() => ticker.text == "Have fun and good luck");
 	}
 
 	[Fact]
