@@ -96,12 +96,12 @@ public class Friend
 	}
 	
 	/// <summary>
-	/// Lowers the count for any status other than "0". Calling this twice on the same record lowers
-	/// it twice.
+	/// Lowers the count when the record is a waiting one, status "0" or "2", as the loader counts
+	/// them.
 	/// </summary>
 	private void reduceWaitingAcceptRecordCountWhenUpdate(int index)
 	{
-		if(!getFriendList(index).getStatus().Equals("0")){
+		if(getFriendList(index).getStatus().Equals("0") || getFriendList(index).getStatus().Equals("2")){
 			WaitingAcceptRecordCount--;
 		}
 	}

@@ -238,14 +238,12 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	
 	public void MailWriteBackBtnClick () {
 		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(5)) {
-			this.gfc.mpumls.MailWriteProcessSend();
+			MailPanelTagShowAllBtnClick();
 		}
 	}
 
 	public void MailReadBackBtnClick () {
 		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(6)) {
-			// Same check and call as the send button, so backing out of the write page runs
-			// MailWriteProcessSend exactly as sending does.
 			this.gfc.phm.gotoPage(4, false);
 			this.gfc.BaseButtonToggle(true);
 		}

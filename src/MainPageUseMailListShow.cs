@@ -113,19 +113,20 @@ public class MainPageUseMailListShow : MonoBehaviour {
 
 		gfc.class_mb.initMailReadList( LoadExternalDataUtility.getReadMailRecordId() ) ;
 		List<string> tmpList = gfc.class_mb.getMailReadWholeList () ;
+		int readCount = 0 ;
 
 		for (int i=0; i<gfc.class_mb.getMailBoxListLength(); i++) {
 			for( int j=0; j<tmpList.Count; j++ ){
-				// Each matched read ID is removed, so the IDs left over are those with no mail.
-				// The new count is the mailbox length minus that leftover count, for example 10
-				// mails - 3 leftovers = 7.
-				if ((gfc.class_mb.getMailBoxList(i)).Equals(tmpList[j])) {
-					tmpList.RemoveAt(j) ;
+				// A mail whose record ID is among the stored read IDs is read; read IDs of deleted
+				// mails match nothing. The list is the stored one, so it is left as it is: for
+				// example 10 mails with 3 of them read give 7.
+				if ((gfc.class_mb.getMailBoxList(i)).getRecordID().Equals(tmpList[j])) {
+					readCount ++ ;
 					break ;
 				}
 			}
 		}
-		gfc.class_mb.setNumberOfNewMail(gfc.class_mb.getMailBoxListLength() - tmpList.Count) ;
+		gfc.class_mb.setNumberOfNewMail(gfc.class_mb.getMailBoxListLength() - readCount) ;
 		displayNewMailNotification() ;
 	}
 

@@ -42,7 +42,13 @@ public class SaveAndLoadUtility
         content += Master.DLC_VERSION;
         content += "[/dlc]";
 
-        // extra lets callers append tags such as readmail inside the data block.
+        // extra lets callers append tags such as readmail inside the data block. Without it the
+        // read mail IDs already saved are kept.
+        string saved = Load();
+        if (extra.Equals(string.Empty) && saved != null && SplitUtility.isTagExist(saved, "readmail"))
+        {
+            extra = "[readmail]" + SplitUtility.GetStringFrom(saved, "readmail") + "[/readmail]";
+        }
         content += extra;
         content += "[/data]";
         Debug.Log("Master.DLC_VERSION: " + Master.DLC_VERSION);

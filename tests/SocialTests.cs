@@ -19,7 +19,7 @@ public class SocialTests
 	public void TheInboxMarksNewMailAndOpeningOneReadsItAndRemembersIt()
 	{
 		GameServer.Account friend = Server.Create("Penpal");
-		Game.ToPage("Reader", a => MailFrom(a, friend, "Greetings"), "BaseUpMailBtnClick", 4);
+		Game.ToPage("Reader", a => { MailFrom(a, friend, "Greetings"); MailFrom(a, friend, "Old news"); }, "BaseUpMailBtnClick", 4);
 		Game.Run("frames 5");
 		string greeting = Game.Rows(Mails).Single(r => Game.Text(Mails + "/" + r + "/DisplayHeader") == "Greetings");
 		Assert.True(Play.Find(Mails + "/" + greeting + "/MainStatusNewSprite").GetComponent<UISprite>().enabled);
@@ -30,6 +30,33 @@ public class SocialTests
 		Game.Run("call MainPageUseButtonAction.MailReadBackBtnClick", "frames 2");
 		Assert.Equal(4, Game.Pages.pageState);
 		Assert.False(Play.Find(Mails + "/" + greeting + "/MainStatusNewSprite").GetComponent<UISprite>().enabled);
+		Assert.Equal("2", Badge());
+
+		// Another mail read, then deleted; a sound toggle saves the settings; on the next launch the
+		// badge counts the one unread mail and the greeting is still read.
+		string old = Game.Rows(Mails).Single(r => Game.Text(Mails + "/" + r + "/DisplayHeader") == "Old news");
+		Game.Run("call MainPageUseButtonAction.MailRecordBtnClick " + Mails + "/" + old, "frames 2", "call MainPageUseButtonAction.MailReadBackBtnClick", "frames 2");
+		Assert.Equal("1", Badge());
+		Game.Run("call MainPageUseButtonAction.MailRecordDelBtnClick " + Mails + "/" + old);
+		Game.Until(() => Game.Pages.checkNoSituation());
+		Game.Run("call MainPageUseButtonAction.BaseSystemBtnClick");
+		Game.Until(() => Game.Pages.pageState == 2 && Game.Pages.checkNoSituation());
+		Game.Run("frames 5", "call MainPageUseButtonAction.SystemRecordBtnClick SystemPanel/Scroll View/Grid/" + Game.Rows("SystemPanel/Scroll View/Grid")[3], "frames 2");
+		Game.ToLoginPage(Game.DataPath);
+		Game.Run("call LoginUseButtonAction.LoginButtonOnClick");
+		Game.Until(() => Application.loadedLevel == 2 && Game.Pages.pageState == 1);
+		Assert.Equal("1", Badge());
+		Game.Run("call MainPageUsePopUpGiftMessageShow.finish", "frames 1", "call MainPageUseButtonAction.BaseUpMailBtnClick");
+		Game.Until(() => Game.Pages.pageState == 4 && Game.Pages.checkNoSituation());
+		Game.Run("frames 5");
+		greeting = Game.Rows(Mails).Single(r => Game.Text(Mails + "/" + r + "/DisplayHeader") == "Greetings");
+		Assert.False(Play.Find(Mails + "/" + greeting + "/MainStatusNewSprite").GetComponent<UISprite>().enabled);
+	}
+
+	/// <summary>The new-mail count on the main page's mail button.</summary>
+	static string Badge()
+	{
+		return Game.Flow.mpumls.MailBtn.transform.Find("NewSprite/Label").GetComponent<UILabel>().text;
 	}
 
 	[Fact]
@@ -45,6 +72,12 @@ public class SocialTests
 		Assert.Equal("Mail sent", Game.Answered("call MainPageUseButtonAction.MailWriteSendBtnClick"));
 		GameServer.Mail mail = Server.Saved(other.ID).Mails.Single(m => m.From == me.ID);
 		Assert.Equal(new[] { "Hi", "See you soon" }, new[] { mail.Title, mail.Content });
+
+		// Back goes back to the inbox and leaves a filled form unsent.
+		Game.Run("call MainPageUseButtonAction.MailPanelTagWriteMailBtnClick", "frames 2", "type MailWritePanel/SenderInput " + other.ID,
+			"type MailWritePanel/TitleInput Again", "type MailWritePanel/ContentInput Not sent", "call MainPageUseButtonAction.MailWriteBackBtnClick", "frames 5");
+		Assert.Equal(4, Game.Pages.pageState);
+		Assert.Single(Server.Saved(other.ID).Mails, m => m.From == me.ID);
 	}
 
 	[Fact]
@@ -118,11 +151,14 @@ public class SocialTests
 		Game.Until(() => Game.Pages.pageState == 10 && Game.Pages.checkNoSituation());
 		Game.Run("frames 5");
 		Assert.Equal("Asker", Game.Text(Friends + "/" + Game.Rows(Friends).Single() + "/DisplayTitleLabel"));
+		Assert.EndsWith(" (1)", Game.Text("FriendPanel/BottomSprite/QuanLabel"));
 		Game.Run("call MainPageUseButtonAction.FriendRecordAcceptBtnClick " + Friends + "/" + Game.Rows(Friends).Single());
 		Game.Until(() => Game.Pages.checkNoSituation() && Server.Saved(me.ID).Friends.Single().Status == "1");
 		Assert.Equal("1", Server.Saved(other.ID).Friends.Single().Status);
 
 		Game.Run("frames 5");
+		// No request waits any more.
+		Assert.DoesNotContain("(", Game.Text("FriendPanel/BottomSprite/QuanLabel"));
 		Game.Run("call MainPageUseButtonAction.FriendRecordDelBtnClick " + Friends + "/" + Game.Rows(Friends).Single(), "frames 1");
 		Assert.Contains("Asker", Game.Text("ConfirmPanel/Button/Label"));
 		// The list left empty says so.
