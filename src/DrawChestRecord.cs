@@ -120,18 +120,14 @@ public class DrawPoolRecord
 		return PicPath;
 	}
 	
-	/// <summary>
-	/// The cost is returned with thousands separators for display. The raw value is not exposed, so
-	/// do not parse this result as a number.
-	/// </summary>
 	public string getReqMoneyCoin()
 	{
-		return StringUtility.addCommaToString(ReqMoneyCoin);
+		return ReqMoneyCoin;
 	}
 	
 	public string getReqMoneyIngot()
 	{
-		return StringUtility.addCommaToString(ReqMoneyIngot);
+		return ReqMoneyIngot;
 	}
 	
 	public string getReqVipType()

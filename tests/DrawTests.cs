@@ -18,9 +18,9 @@ public class DrawTests
 	[Fact]
 	public void ThePoolsAreListedByTabAndAPoolShowsItsDetailAndCosts()
 	{
-		ToPool("Browser", 2);
+		GameServer.Account account = ToPool("Browser", 2);
 		Assert.Equal("Equipment Pool", Game.Text("DrawDetailPanel/TopBgSprite/TitleLabel"));
-		Assert.Equal(new[] { "150", "750", "1,500" }, new[] { 1, 5, 10 }.Select(n => Game.Text("DrawDetailPanel/CostPanel/Cost" + n + "/Label")));
+		Assert.Equal(new[] { "1,200", "6,000", "12,000" }, new[] { 1, 5, 10 }.Select(n => Game.Text("DrawDetailPanel/CostPanel/Cost" + n + "/Label")));
 		// The possible prizes, the centred one named with its stars; the carousel moves on by itself.
 		Game.Run("frames 5");
 		Assert.Equal(5, Game.Rows("DrawDetailPanel/MiddleCharPanel/CharScrollView/Grid").Length);
@@ -34,6 +34,13 @@ public class DrawTests
 		Assert.Single(Game.Rows(Grid));
 		Game.Run("call MainPageUseButtonAction.DrawPanelTag3BtnClick", "frames 2");
 		Assert.Single(Game.Rows(Grid));
+
+		// A pool costing 1,000 or more opens again and draws.
+		Game.Run("call MainPageUseButtonAction.DrawPanelTag2BtnClick", "frames 2", "call MainPageUseButtonAction.DrawPoolRecordBtnClick " + Grid + "/" + Game.Rows(Grid)[0]);
+		Game.Until(() => Game.Pages.pageState == 12 && Game.Pages.checkNoSituation());
+		Game.Run("call MainPageUseButtonAction.Draw1BtnClick");
+		Game.Until(() => Application.loadedLevel == 3);
+		Assert.Equal(account.MoneySilver - 1200, Server.Saved(account.ID).MoneySilver);
 	}
 
 	[Fact]
