@@ -122,8 +122,8 @@ public class MainPageUseHotelShow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A row counts as selected when its "Block" child is inactive. Row i is matched to pet detail
-	/// i, so this depends on the grid children keeping the pet-list order.
+	/// A row counts as selected when its "Block" child is inactive. Its pet detail index is read
+	/// from the row's name, as InnDetailBtn does, since the rows of feed trainers are destroyed.
 	/// </summary>
 	public void SentSellPet()
 	{
@@ -143,15 +143,16 @@ public class MainPageUseHotelShow : MonoBehaviour
 		{
 			if(!targetGrid.transform.GetChild(i).Find("Block").gameObject.activeSelf)
 			{
+				int pet = int.Parse(SplitUtility.SplitString(targetGrid.transform.GetChild(i).name, "_")[1]);
 				Type[k] = "0";
-				Uuid[k] = gfc.class_pd.getPetDetail(i).getPetUuid();
+				Uuid[k] = gfc.class_pd.getPetDetail(pet).getPetUuid();
 				k ++;
 
 				for(int j = 0 ; j < WhatGet.Length ; j ++)
 				{
-					if(gfc.class_pd.getPetDetail(i).getSell(j) > 0)
+					if(gfc.class_pd.getPetDetail(pet).getSell(j) > 0)
 					{
-						WhatGet[j] = WhatGet[j] + gfc.class_pd.getPetDetail(i).getSell(j);
+						WhatGet[j] = WhatGet[j] + gfc.class_pd.getPetDetail(pet).getSell(j);
 					}
 				}
 			}

@@ -25,7 +25,12 @@ public class InnTests
 	[Fact]
 	public void SoldPetsLeaveAndWhatTheyFetchIsAddedButTeamMembersCantBeSold()
 	{
-		GameServer.Account account = ToInn("Seller", a => a.Pets.Add(new GameServer.OwnedPet { Uuid = "spare", Species = "00004" }));
+		// A feed trainer before it in the list has no row here.
+		GameServer.Account account = ToInn("Seller", a =>
+		{
+			a.Pets.Add(new GameServer.OwnedPet { Uuid = "dummy", Species = "00008" });
+			a.Pets.Add(new GameServer.OwnedPet { Uuid = "spare", Species = "00004" });
+		});
 		Game.Run("call MainPageUseButtonAction.InnPanelSellBtn", "frames 10");
 		Assert.Equal(LanguageSetting.getString("SellUse_SelectTeam"), Game.Answered("call MainPageUseButtonAction.InnDetailBtn " + Pets + "/" + Game.Rows(Pets)[0]));
 		Game.Run("call MainPageUseButtonAction.InnDetailBtn " + Pets + "/" + Game.Rows(Pets)[3], "call MainPageUseButtonAction.InnBtn ShowAllPetPanel/LButton", "frames 30");
@@ -35,6 +40,7 @@ public class InnTests
 		Assert.Equal("Sold", Game.Answered("tap ConfirmPanel/ConfirmButton"));
 		GameServer.Account saved = Server.Saved(account.ID);
 		Assert.Null(saved.Pet("spare"));
+		Assert.NotNull(saved.Pet("dummy"));
 		Assert.Equal(account.MoneySilver + 200, saved.MoneySilver);
 		Assert.Equal(1, saved.Items.Single(i => i.Id == "00104").Count);
 	}
