@@ -110,12 +110,15 @@ public static class Levels
 		return panel;
 	}
 
-	/// <summary>A list row's seed; its clones are named after it, so the name holds no "_".</summary>
-	static GameObject Seed(GameObject parent, string name)
+	/// <summary>
+	/// A hidden child: a panel the code shows, or a list row's seed, whose clones are named after it,
+	/// so the name holds no "_".
+	/// </summary>
+	static GameObject Hidden(GameObject parent, string name)
 	{
-		GameObject seed = Child(parent, name);
-		seed.SetActive(false);
-		return seed;
+		GameObject child = Child(parent, name);
+		child.SetActive(false);
+		return child;
 	}
 
 	static void MainPage()
@@ -175,9 +178,9 @@ public static class Levels
 		flow.DrawDetailPanel = Panel("DrawDetailPanel");
 		draw.PossibleDrawOutputTextureTargetPanel = Child(Child(Child(flow.DrawDetailPanel, "MiddleCharPanel"), "CharScrollView"), "Grid");
 		draw.PossibleDrawOutputTextureTargetPanel.AddComponent<UICenterOnChild>();
-		draw.PossibleDrawOutputTextureSeed = Seed(flow.DrawDetailPanel, "PossibleOutput");
+		draw.PossibleDrawOutputTextureSeed = Hidden(flow.DrawDetailPanel, "PossibleOutput");
 		draw.PossibleDrawOutputStarTargetPanel = Child(flow.DrawDetailPanel, "StarGrid");
-		draw.PossibleDrawOutputStarSeed = Seed(flow.DrawDetailPanel, "Star");
+		draw.PossibleDrawOutputStarSeed = Hidden(flow.DrawDetailPanel, "Star");
 
 		// Hidden until the login answer is in.
 		flow.ScriptPanel = Panel("ScriptPanel");
@@ -210,7 +213,7 @@ public static class Levels
 
 		// The atlas's records are buttons; those of species never owned lose theirs.
 		flow.AtlasPanel = Panel("AtlasPanel");
-		atlas.recordSeed = Seed(flow.AtlasPanel, "AtlasRecord");
+		atlas.recordSeed = Hidden(flow.AtlasPanel, "AtlasRecord");
 		atlas.recordSeed.AddComponent<UIButton>();
 
 		// The formation: the members' icons start in the pool (the seventh grid) and are dragged onto
@@ -224,7 +227,7 @@ public static class Levels
 		plan.GenGrid = Child(flow.PlanTeamPanel, "Pool");
 		plan.GenGrid.AddComponent<UIGrid>();
 		plan.Grid[plan.Grid.Length - 1] = plan.GenGrid;
-		plan.TeamMember = Seed(flow.PlanTeamPanel, "TeamMember");
+		plan.TeamMember = Hidden(flow.PlanTeamPanel, "TeamMember");
 		Child(plan.TeamMember, "Texture").AddComponent<UITexture>();
 
 		// The materials an evolution needs: five places on the equipment and on the pet evolve page.
@@ -244,13 +247,13 @@ public static class Levels
 		hotel.targetGrid = Child(Child(flow.ShowAllPetPanel, "Scroll View"), "Grid");
 
 		// Each caravan row counts down on its own time label.
-		econ.recordSeed = Seed(Panel("EconPanel"), "CaravanRecord");
+		econ.recordSeed = Hidden(Panel("EconPanel"), "CaravanRecord");
 		CaravanCountDown countDown = econ.recordSeed.AddComponent<CaravanCountDown>();
 		countDown.gfc = flow;
 		countDown.RemainTime = Child(econ.recordSeed, "CaravanTimeLeft").AddComponent<UILabel>();
 		countDown.Status = Child(econ.recordSeed, "CaravanState").AddComponent<UILabel>();
 		flow.EconPanel = econ.recordSeed.transform.parent.gameObject;
-		econ.recordSeed2 = Seed(Panel("EconDetailPanel"), "CaravanLocation");
+		econ.recordSeed2 = Hidden(Panel("EconDetailPanel"), "CaravanLocation");
 		flow.EconDetailPanel = econ.recordSeed2.transform.parent.gameObject;
 		// The destinations' carousel centres one location at a time; a tap on a location centres it.
 		econ.targetGrid = Child(Child(flow.EconDetailPanel, "Scroll View"), "Grid").AddComponent<UICenterOnChild>();
@@ -263,11 +266,11 @@ public static class Levels
 		flow.TeamPanel = Panel("TeamPanel");
 		team.targetPanel1 = Child(flow.TeamPanel, "IconPanel");
 		team.Btn7 = Child(Child(Child(team.targetPanel1, "Scroll View"), "Grid"), "HeroButton_7");
-		team.recordSeed = Seed(team.targetPanel1, "HeroButton");
+		team.recordSeed = Hidden(team.targetPanel1, "HeroButton");
 		Child(team.recordSeed, "Texture").AddComponent<UITexture>();
 		team.targetPanel2 = Child(flow.TeamPanel, "MiddleCharPanel");
 		team.Grid2 = Child(Child(team.targetPanel2, "Scroll View"), "Grid").AddComponent<UICenterOnChild>();
-		team.recordSeed2 = Seed(team.targetPanel2, "HeroButton");
+		team.recordSeed2 = Hidden(team.targetPanel2, "HeroButton");
 		team.recordSeed2.AddComponent<UITexture>();
 		team.NameLabel = Child(flow.TeamPanel, "NameLabel").AddComponent<UILabel>();
 		team.LVLabel = Child(flow.TeamPanel, "LVLabel").AddComponent<UILabel>();
@@ -277,7 +280,7 @@ public static class Levels
 		team.DEFLabel = Child(flow.TeamPanel, "DEFLabel").AddComponent<UILabel>();
 		team.MDEFLabel = Child(flow.TeamPanel, "MDEFLabel").AddComponent<UILabel>();
 		team.StarGrid = Child(flow.TeamPanel, "StarGrid");
-		team.star = Seed(flow.TeamPanel, "Star");
+		team.star = Hidden(flow.TeamPanel, "Star");
 		// The equipment slots, named by the type (1 to 4) they take.
 		for(int i = 0; i < team.EQTypePic.Length; i++)
 			team.EQTypePic[i] = Child(Child(flow.TeamPanel, "EQ_" + (i + 1)), "Pic");
@@ -322,13 +325,6 @@ public static class Levels
 		EventDelegate release = new EventDelegate(target, method);
 		release.parameters[0].obj = effect;
 		tween.onFinished.Add(release);
-	}
-
-	static GameObject Hidden(GameObject parent, string name)
-	{
-		GameObject child = Child(parent, name);
-		child.SetActive(false);
-		return child;
 	}
 
 	static void Battle()

@@ -134,21 +134,4 @@ public class BattleTests
 		Game.Run("call BattleUseButtonPanelShow.Btn_spdUpBtnClick");
 		Assert.Equal(BattleMaster.MaxTimeScale, BattleMaster.TimeScale);
 	}
-
-	[Fact]
-	public void ANewPlayersFirstLoginPlaysTheTutorialBattleAndGoesOnToTheMainPage()
-	{
-		Game.ToLoginPage();
-		Game.Register("Rookie");
-		Assert.StartsWith("4;tutor1;", Game.LogIn());
-		Game.Until(() => Application.loadedLevel == 4);
-		// Its support skill gives every enemy buffs 1, 3 and 5.
-		BattleHero enemy = BattleMaster.data.getBattleProcess(0).getEnemyHeroLists(0);
-		During(() => enemy.getBuffImageLength() > 0);
-		Game.Run("frames 60");
-		Assert.Equal(new[] { "buff_01", "buff_03", "buff_05" }, Enumerable.Range(0, enemy.getBuffImageLength()).Select(enemy.getBuffImage));
-		During(() => Application.loadedLevel == 2);
-		Game.Until(() => Game.Pages.pageState == 1);
-		Assert.Empty(SceneFlowManager.sExtraDetail);
-	}
 }

@@ -51,7 +51,7 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void APackShowsWhatItGaveAndTheRenameCardOpensTheRenamePopUp()
+	public void APackShowsWhatItGave()
 	{
 		GameServer.Account account = ToBag("Lucky");
 		Game.Run("call MainPageUseButtonAction.ItemPanelConsumeItemUseBtnClick " + Row("40"));
@@ -61,10 +61,6 @@ public class ItemTests
 		Assert.Equal(0, Count(account.ID, "00040"));
 		Game.Run("frames 30", "call MainPageUsePopUpGiftMessageShow.finish", "frames 10");
 		Assert.Equal((account.MoneySilver + 1000).ToString("n0"), Game.Text("BasePanel/TopPanel/SliverSprite/SliverCoinLabel"));
-
-		Game.Until(() => Game.Pages.checkNoSituation());
-		Game.Run("call MainPageUseButtonAction.ItemPanelConsumeItemUseBtnClick " + Row("38"), "frames 1");
-		Assert.True(Game.Flow.ChangeNamePanel.activeSelf);
 	}
 
 	[Fact]

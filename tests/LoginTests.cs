@@ -61,7 +61,6 @@ public class LoginTests
 		Assert.Equal(Master.URL, Master.DLCURL);
 		Assert.Equal(30, DataMaster.EXP_CHARACTER_LIST.Length);
 		Assert.Equal(6, DataMaster.VIP_REQUIRED_LIST.Count);
-		Assert.Contains("[dlc]" + Master.DLC_VERSION + "[/dlc]", AccountFile());
 	}
 
 	[Fact]

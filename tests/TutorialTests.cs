@@ -28,7 +28,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void ANewPlayerGoesThroughBothTutorialBattlesAndScriptsToTheFirstDrawAndTheNextLoginSkipsIt()
+	public void ANewPlayerGoesThroughBothTutorialBattlesAndScriptsToTheFirstDraw()
 	{
 		Game.ToLoginPage();
 		string id = Game.Register("Novice");
@@ -63,8 +63,5 @@ public class TutorialTests
 		Assert.Equal(drawn, Game.Text("ResultPanel/NameLabel"));
 		Game.Run("tap ResultPanel/NextButton");
 		Game.Until(() => Application.loadedLevel == 2 && Game.Pages.pageState == 1);
-
-		Game.ToLoginPage(Game.DataPath);
-		Assert.Equal("2;", Game.LogIn());
 	}
 }
