@@ -329,7 +329,7 @@ public class MainPageUseMainFlow : MonoBehaviour
 		pageOnOff (GiftBoxPanel, 9);
 		pageOnOff (FriendPanel, 10);
 		pageOnOff (DrawPanel, 11);
-		pageOnOff (DrawDetailPanel, 12);
+		phm.checkPanelOnOff (DrawDetailPanel, phm.pageState == 12, mpudraws.DrawDetailPanelDel, null);
 		pageOnOff (RankPanel, 13);
 		pageOnOff (MissionPanel, 14);
 		pageOnOff (MissionMapPanel, 15);

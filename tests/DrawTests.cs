@@ -38,6 +38,8 @@ public class DrawTests
 		// A pool costing 1,000 or more opens again and draws.
 		Game.Run("call MainPageUseButtonAction.DrawPanelTag2BtnClick", "frames 2", "call MainPageUseButtonAction.DrawPoolRecordBtnClick " + Grid + "/" + Game.Rows(Grid)[0]);
 		Game.Until(() => Game.Pages.pageState == 12 && Game.Pages.checkNoSituation());
+		Game.Run("frames 5");
+		Assert.Equal(5, Game.Rows("DrawDetailPanel/MiddleCharPanel/CharScrollView/Grid").Length);
 		Game.Run("call MainPageUseButtonAction.Draw1BtnClick");
 		Game.Until(() => Application.loadedLevel == 3);
 		Assert.Equal(account.MoneySilver - 1200, Server.Saved(account.ID).MoneySilver);
