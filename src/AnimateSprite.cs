@@ -56,9 +56,9 @@ public class AnimateSprite : MonoBehaviour
         prev = curr;
         curr = (int)index;
 
-        // Index 0 after another frame marks one full loop. The first frame does not count, since
-        // prev equals curr at 0.
-        if (index == 0f && prev != curr)
+        // An index below the last one marks one full loop, even when a slow frame skips cell 0.
+        // The first frame does not count, since prev equals curr at 0.
+        if (curr < prev)
         {
             prev = curr;
             loopCount++;

@@ -11,10 +11,10 @@ public class AttackRecoil : MonoBehaviour
 	public IEnumerator init(System.Action callback)
 	{
 		int Pos = 25;//受擊震動距離
-		gameObject.AddComponent<MoveToTarget>().init(gameObject.transform.localPosition,new Vector3(gameObject.transform.localPosition.x,gameObject.transform.localPosition.y + (gameObject.CompareTag("BattleHeroEnemyTeam")? Pos : -Pos), gameObject.transform.localPosition.z),callback, false, false, false);
+		gameObject.AddComponent<MoveToTarget>().init(gameObject.transform.localPosition,new Vector3(gameObject.transform.localPosition.x,gameObject.transform.localPosition.y + (gameObject.CompareTag("BattleHeroEnemyTeam")? Pos : -Pos), gameObject.transform.localPosition.z),null, false, false, false);
 	
 		yield return new WaitForSeconds(0.2f * BattleMaster.TimeScale);
-		// The callback is passed to both moves, so it runs twice.
+		// The callback runs once, when the move back ends.
 		gameObject.AddComponent<MoveToTarget>().init(gameObject.transform.localPosition,new Vector3(gameObject.transform.localPosition.x,gameObject.transform.localPosition.y - (gameObject.CompareTag("BattleHeroEnemyTeam")? Pos : -Pos), gameObject.transform.localPosition.z),callback, false, false, false);
 		Destroy(this);
 	}

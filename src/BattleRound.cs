@@ -45,7 +45,7 @@ public class BattleRound {
 		ArrayList tmp=(HeroBuffs[ppl] as ArrayList);
 		// The defaults of "-1" give a damage of 1 and a health of -1; a bad number throws before
 		// anything is added.
-		tmp.Add(new BattleBuff(int.Parse(buff_index),int.Parse(value1)*-1,float.Parse(value2)));
+		tmp.Add(new BattleBuff(int.Parse(buff_index),int.Parse(value1)*-1,float.Parse(value2, System.Globalization.CultureInfo.InvariantCulture)));
 		
 	}
 

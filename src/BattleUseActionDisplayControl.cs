@@ -93,7 +93,7 @@ public class BattleUseActionDisplayControl : MonoBehaviour {
 			BattleDamageTarget target = action.getTarget(i);
 			is_down_side_team[i] = target.getTargetTeam().Equals("0");
 			target_pos[i] = int.Parse(target.getTargetPos());
-			health[i] = float.Parse(target.getTargetHealthLeft());
+			health[i] = float.Parse(target.getTargetHealthLeft(), System.Globalization.CultureInfo.InvariantCulture);
 			Transform hero = heroObject(target.getTargetTeam(), target.getTargetPos());
 			end_pos[i] = hero == null ? Vector3.zero : hero.localPosition;
 			value[i] = target.getTargetDamageValueInt();

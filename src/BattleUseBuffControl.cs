@@ -98,13 +98,13 @@ public class BattleUseBuffControl : MonoBehaviour {
 		if (b_count == 11) {
 			string[] lr = SplitUtility.SplitString(value, "_");
 			gfc.code_effect_creater.initAttackValue(new Vector2(targetPos.x, targetPos.y - displayOffsetCount*BattleMaster.TALENT_SKILL_SHOW_ALERT_OFFSET), int.Parse(lr[0]), false);
-			gfc.health_bar_control.initChange(targetName, float.Parse(lr[1]));
+			gfc.health_bar_control.initChange(targetName, float.Parse(lr[1], System.Globalization.CultureInfo.InvariantCulture));
 			displayOffsetCount++;
 		}
 		else if (b_count == 12) {
 			string[] lr = SplitUtility.SplitString(value, "_");
 			gfc.code_effect_creater.initAttackValue(new Vector2(targetPos.x, targetPos.y - displayOffsetCount*BattleMaster.TALENT_SKILL_SHOW_ALERT_OFFSET), -(int.Parse(lr[0])), false);
-			gfc.health_bar_control.initChange(targetName, float.Parse(lr[1]));
+			gfc.health_bar_control.initChange(targetName, float.Parse(lr[1], System.Globalization.CultureInfo.InvariantCulture));
 			displayOffsetCount++;
 		}
 	}

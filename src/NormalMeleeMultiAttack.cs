@@ -70,7 +70,7 @@ public class NormalMeleeMultiAttack : MonoBehaviour {
                 _image, _isSkill, _soundName, callback));
 
             //( 給予目標一個圖示，告知角色紅色為debuff，綠色為buff)
-            gfc.code_effect_creater.initAlertBuffAtTarget(target_count, _EndPos);
+            gfc.code_effect_creater.initAlertBuffAtTarget(target_count, All_Targets_Final_Pos);
             //( * 此時才真正加給角色數值的資料，畫面上的所有數值改變都是在這裡 )
             gfc.health_bar_control.initChange(_is_down_side_team[target_count], _target_pos[target_count], _health[target_count]);
 

@@ -78,6 +78,22 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARecoilCallsBackOnceAndAtALowFrameRateEachEffectIsGoneByTheWin()
+	{
+		Challenge("Slow", 0, 0, null);
+		During(() => GameObject.Find("Hero_SELF_0") != null);
+		int calls = 0;
+		Battle.StartCoroutine(GameObject.Find("Hero_SELF_0").AddComponent<AttackRecoil>().init(() => calls++));
+		Game.Run("frames 60");
+		Assert.Equal(1, calls);
+
+		Application.targetFrameRate = 7;
+		During(() => Battle.WinPanel.activeSelf);
+		// Each one-shot effect is gone, though the slow frames step past its first cell.
+		Assert.Equal(0, Battle.GetComponent<SpecialEffectCreater>().target_effect_panel.transform.childCount);
+	}
+
+	[Fact]
 	public void ReplayPlaysTheSameScriptAgainWithoutAskingTheServer()
 	{
 		Challenge("Again", 0, 0, null);
