@@ -179,6 +179,7 @@ public static class LoadWWWUtility
             result(tmp);
         }
 
+        w.Dispose();
         finish = true;
     }
 }

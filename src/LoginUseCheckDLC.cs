@@ -307,8 +307,9 @@ public class LoginUseCheckDLC : MonoBehaviour
 					}
 				}
 			}
-			// Local files the server no longer lists are deleted.
-			if (!fileExistAtServer) {
+			// Local files the server no longer lists are deleted; those in a deleted folder are gone
+			// already.
+			if (!fileExistAtServer && folderList.Contains (oldFileList [a, 0])) {
 				File.Delete (SaveAndLoadUtility.pathForFileSteamUse ((oldFileList [a, 0] + "/" + oldFileList [a, 1]), true));
 
 			}

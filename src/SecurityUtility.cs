@@ -92,7 +92,10 @@ public static class SecurityUtility
 		
 		MemoryStream memoryStream = new MemoryStream( encryptedData );
 		CryptoStream cryptoStream = new CryptoStream( memoryStream, Decryptor, CryptoStreamMode.Read );
-		cryptoStream.Read( plainText, 0, plainText.Length );
+		int length = cryptoStream.Read( plainText, 0, plainText.Length );
+		// The zero padding is dropped.
+		while( length > 0 && plainText[ length - 1 ] == 0 ) length--;
+		System.Array.Resize( ref plainText, length );
 		
     	return plainText;
 	}

@@ -26,7 +26,7 @@ public class LoginTests
 
 		GameServer.Account account = Server.Accounts().Last();
 		Assert.Equal("Tester", account.Name);
-		Assert.Equal("[data][rg]" + account.ID + ";" + account.KEY + "[/rg][se]1;1;1;1[/se][/data]", AccountFile().TrimEnd('\0', ' '));
+		Assert.Equal("[data][rg]" + account.ID + ";" + account.KEY + "[/rg][se]1;1;1;1[/se][/data]", AccountFile());
 	}
 
 	[Fact]

@@ -8,12 +8,12 @@ namespace GameServer
 	/// <summary>The wire format, through the game's own SecurityUtility (never a copy of it).</summary>
 	public static class Wire
 	{
-		/// <summary>A request field: SecurityUtility.decrypt, then the zero padding stripped. Null if it is not valid.</summary>
+		/// <summary>A request field: SecurityUtility.decrypt. Null if it is not valid.</summary>
 		public static string Decrypt(string field)
 		{
 			if (string.IsNullOrEmpty(field)) return null;
 			try {
-				return SecurityUtility.decrypt(field).TrimEnd('\0');
+				return SecurityUtility.decrypt(field);
 			} catch (FormatException) {
 				return null;
 			} catch (System.Security.Cryptography.CryptographicException) {
