@@ -88,6 +88,7 @@ public static class SoundSetting
 				// directly.
 				bgm.pitch = random ? UnityEngine.Random.Range(0.8f, 1f) : speed;
 				bgm.playOnAwake = false;
+				bgm.volume = getBGMVolume();
                 handleBgm();
 			}
 		}

@@ -33,6 +33,7 @@ public class SystemTests
 	public void SoundAndMusicTurnOffAndStayOffAfterARestart()
 	{
 		ToSystem("Quiet");
+		SoundSetting.setBGMVolume(0.5f);
 		Choose(3);
 		Choose(4);
 		Assert.False(SoundSetting.getSEEnable());
@@ -42,6 +43,7 @@ public class SystemTests
 		Game.ToLoginPage(Game.DataPath);
 		Assert.False(SoundSetting.getSEEnable());
 		Assert.False(SoundSetting.getBGMEnable());
+		Assert.Equal(0.5f, SoundSetting.bgm.volume);
 	}
 
 	[Fact]
