@@ -200,11 +200,10 @@ public class CheckNotCenter : MonoBehaviour {
 				}
 			}
 			
-			// Children right of the centre are reset here, including the adjacent one, and only
-			// when at least two follow the centre.
+			// Every child more than one place right of the centre is held the same way.
 			if (Centeri < CheckGrid.transform.childCount - 2)
 			{
-				for (int i = Centeri+1; i < CheckGrid.transform.childCount; i++)
+				for (int i = Centeri+2; i < CheckGrid.transform.childCount; i++)
 				{
 					CheckGrid.transform.GetChild(i).localScale = new Vector3(0.8f, 0.8f, 0);
 					CheckGrid.transform.GetChild(i).localPosition = new Vector3(CheckGrid.transform.GetChild(i).localPosition.x, 80,

@@ -531,6 +531,7 @@ public class SpecialEffectCreater : MonoBehaviour
 		tween.from = target_bright_from;
 		tween.to = target_bright_to;
 		tween.duration = fadeDuration;
+		tween.delay = delay;
 		tween.ignoreTimeScale = false;
 		
 		EventDelegate functionListener2 = new EventDelegate (this, "releaseBgDark");

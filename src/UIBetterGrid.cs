@@ -37,6 +37,7 @@ public class UIBetterGrid : MonoBehaviour
 	{
 		// Runs once before onClipMove is hooked, while mFirstTime is still true, so every item
 		// gets UpdateItem on the first pass.
+		CacheScrollView();
 		WrapContent();
 		if (mScroll != null) mScroll.GetComponent<UIPanel>().onClipMove = OnMove;
 		mFirstTime = false;

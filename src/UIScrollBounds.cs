@@ -12,9 +12,9 @@ public class UIScrollBounds : MonoBehaviour
         if (widget == null)
             widget = gameObject.AddComponent<UIWidget>();
 
-        // Integer division drops a partial last row. For 9 children, 3 columns and itemSizeY 100,
-        // the height is 300 minus the grid's local y.
-        widget.height = wrapContent.itemSizeY * (wrapContent.transform.childCount / colCount) - (int)wrapContent.transform.localPosition.y;
+        // A partial last row counts as a row. For 10 children, 3 columns and itemSizeY 100, the
+        // height is 400 minus the grid's local y.
+        widget.height = wrapContent.itemSizeY * ((wrapContent.transform.childCount + colCount - 1) / colCount) - (int)wrapContent.transform.localPosition.y;
         widget.pivot = UIWidget.Pivot.Top;
 
         transform.localPosition = new Vector3(0, wrapContent.itemSizeY/2f, 0f);

@@ -18,6 +18,9 @@ public class InnTests
 		Game.Run("call MainPageUseButtonAction.InnPanelCheckBtn", "frames 10");
 		Assert.Equal(31, Game.Pages.pageState);
 		Assert.Equal(3, Game.Rows(Pets).Length);
+		// The scroll bounds take in the one row of four that the three pets fill in part.
+		UIBetterGrid grid = Play.Find(Pets).GetComponent<UIBetterGrid>();
+		Assert.Equal(grid.itemSizeY, grid.GetComponent<UIWidget>().height);
 		Game.Run("call MainPageUseButtonAction.InnBtn ShowAllPetPanel/RButton", "frames 10", "call MainPageUseButtonAction.InnPanelCheckFeedBtn", "frames 10");
 		Assert.Equal("Training Dummy", Game.Text(Pets + "/" + Game.Rows(Pets).Single() + "/Name"));
 	}
