@@ -56,6 +56,7 @@ public class MainPageUsePlanTeamShow : MonoBehaviour {
 			{
 				for ( int j = 0 ; j < Grid[i].transform.childCount;j++)
 				{
+					Destroy(Grid[i].transform.GetChild(j).Find("Texture").GetComponent<UITexture>().mainTexture);
 					Destroy(Grid[i].transform.GetChild(j).gameObject);
 				}
 			}
@@ -63,6 +64,9 @@ public class MainPageUsePlanTeamShow : MonoBehaviour {
 		
 		for ( int j = 0 ; j < GenGrid.transform.childCount;j++)
 		{
+			Destroy(GenGrid.transform.GetChild(j).Find("Texture").GetComponent<UITexture>().mainTexture);
+			// Hidden at once, so the grid lays out only the new icons.
+			GenGrid.transform.GetChild(j).gameObject.SetActive(false);
 			Destroy(GenGrid.transform.GetChild(j).gameObject);
 		}
 		
@@ -113,7 +117,7 @@ public class MainPageUsePlanTeamShow : MonoBehaviour {
 			= LanguageSetting.getString("main_page_plan_team_confirm_btn_text");
 		
 		// delRecord destroys the old icons only at the end of the frame, so they still sit in the
-		// grids while the new ones are added.
+		// grids, hidden in the pool, while the new ones are added.
 		StartCoroutine(delRecord());
 		
 		gfc.phm.gotoPage(24,true);
@@ -171,7 +175,7 @@ public class MainPageUsePlanTeamShow : MonoBehaviour {
 	{
 		GameObject tmp = NGUITools.AddChild( targetGrid,seed );
 		tmp.name = seed.name+"_"+no;
-		StartCoroutine(loadImgCharIcon(PetID[PC],tmp.transform.Find("Texture").gameObject));
+		StartCoroutine(loadImgCharIcon(PetID[no],tmp.transform.Find("Texture").gameObject));
 		
 		yield return 0;
 	}

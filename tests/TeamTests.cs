@@ -63,6 +63,11 @@ public class TeamTests
 		Assert.Equal("Team saved", Game.Answered("call MainPageUseButtonAction.PlanTeamOkBtn"));
 		GameServer.Account saved = Server.Saved(account.ID);
 		Assert.Equal(new[] { account.Pets[2].Uuid, "0", "0", "0", account.Pets[0].Uuid, "0" }, saved.Teams[0].Pets);
+
+		Game.Until(() => Game.Pages.pageState == 8 && Game.Pages.checkNoSituation());
+		Game.Run("frames 70", "call MainPageUseButtonAction.PlanTeamBtn", "frames 5");
+		// Opened again, the pool lays the team's two members side by side.
+		Assert.Equal(new[] { 0f, 200f }, Game.Rows("PlanTeamPanel/Pool").Select(row => Play.Find("PlanTeamPanel/Pool/" + row).transform.localPosition.x));
 	}
 
 	[Fact]
