@@ -581,9 +581,8 @@ public class MainPageRequestInterface : MonoBehaviour {
         finish = false;
 
         string url = Master.URL + "sendmailtext.php";
-        // The title and content are joined with ';'. A semicolon typed in either adds fields to
-        // the payload.
-        string send_data = "sendmailtext;" + DataMaster.ID + ";" + DataMaster.KEY + ";" + receiver_id + ";" + mail_title + ";" + mail_content;
+        // The title and content are joined with ';', so a semicolon typed in either is sent as ','.
+        string send_data = "sendmailtext;" + DataMaster.ID + ";" + DataMaster.KEY + ";" + receiver_id + ";" + mail_title.Replace(";", ",") + ";" + mail_content.Replace(";", ",");
 
         WWWForm form = new WWWForm();
         form.AddField("action", SecurityUtility.encrypt(send_data));

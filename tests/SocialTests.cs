@@ -68,10 +68,10 @@ public class SocialTests
 		Assert.Equal(5, Game.Pages.pageState);
 		Game.Run("type MailWritePanel/SenderInput " + other.ID, "type MailWritePanel/TitleInput Hi");
 		Assert.Equal(LanguageSetting.getString("mail_write_reply_send_check_is_null"), Game.Answered("call MainPageUseButtonAction.MailWriteSendBtnClick"));
-		Game.Run("type MailWritePanel/ContentInput See you soon");
+		Game.Run("type MailWritePanel/TitleInput Hi; you", "type MailWritePanel/ContentInput See you soon");
 		Assert.Equal("Mail sent", Game.Answered("call MainPageUseButtonAction.MailWriteSendBtnClick"));
 		GameServer.Mail mail = Server.Saved(other.ID).Mails.Single(m => m.From == me.ID);
-		Assert.Equal(new[] { "Hi", "See you soon" }, new[] { mail.Title, mail.Content });
+		Assert.Equal(new[] { "Hi, you", "See you soon" }, new[] { mail.Title, mail.Content });
 
 		// Back goes back to the inbox and leaves a filled form unsent.
 		Game.Run("call MainPageUseButtonAction.MailPanelTagWriteMailBtnClick", "frames 2", "type MailWritePanel/SenderInput " + other.ID,

@@ -27,8 +27,7 @@ namespace GameServer
 		// ---- mail ----
 
 		/// <summary>
-		/// "sendmailtext;&lt;ID&gt;;&lt;KEY&gt;;&lt;receiver ID&gt;;&lt;title&gt;;&lt;content&gt;": the content is every field after
-		/// the title, its ';' stored as ','. Refused for an unknown receiver, oneself, a blank title or content, '[' or ']'.
+		/// "sendmailtext;&lt;ID&gt;;&lt;KEY&gt;;&lt;receiver ID&gt;;&lt;title&gt;;&lt;content&gt;". Refused for an unknown receiver, oneself, a blank title or content, '[' or ']'.
 		/// </summary>
 		public string SendMail(string[] f)
 		{
@@ -38,13 +37,13 @@ namespace GameServer
 			if (to == null) return Main.Alert("No player has this ID");
 			if (to == a) return Main.Alert("You can't send mail to yourself");
 			string title = f.Length > 4 ? f[4].Trim() : "";
-			string content = f.Length > 5 ? string.Join(";", f.Skip(5)).Trim() : "";
+			string content = f.Length > 5 ? f[5].Trim() : "";
 			if (title.Length == 0) return Main.Alert("Please enter a title");
 			if (content.Length == 0) return Main.Alert("Please enter a message");
 			if ((title + content).IndexOfAny(new[] { '[', ']' }) >= 0) return Main.Alert("A mail can't hold [ or ]");
 			long now = Main.Now();
 			to.Mails.Add(new Mail {
-				Id = store.NewUuid(), From = a.ID, FromName = a.Name, Title = title, Content = content.Replace(';', ','),
+				Id = store.NewUuid(), From = a.ID, FromName = a.Name, Title = title, Content = content,
 				Created = now, Expires = now + MailDays * Store.Day
 			});
 			store.Save();
