@@ -55,8 +55,8 @@ public class MainPageUseListShow : MonoBehaviour {
 
     public void updateData()
     {
-        // Page 25 is checked first and rebuilt through gotoPage; every page other than 17 takes
-        // the general panel path, so the later branch for page 18 is never reached.
+        // Page 25 is checked first and rebuilt through gotoPage; pages 17 and 18 reload their data
+        // and every other page takes the general panel path.
         if (gfc.phm.checkIsTargetPage(25))
         {
 
@@ -64,7 +64,7 @@ public class MainPageUseListShow : MonoBehaviour {
             gfc.phm.gotoPage(25, true);
             Debug.Log("evolvedata update");
         } else
-		if (!gfc.phm.checkIsTargetPage(17)) //mean all other pages
+		if (!gfc.phm.checkIsTargetPage(17) && !gfc.phm.checkIsTargetPage(18)) //mean all other pages
 		{
 			updatePanel();		
 			Debug.Log("update panel");

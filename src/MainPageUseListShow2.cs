@@ -42,7 +42,7 @@ public class MainPageUseListShow2 : MonoBehaviour {
 		// not rebuilt here.
 		if (gfc.phm.checkIsTargetPage(25)) {
 			StartCoroutine(gfc.ienum_action.WaitToPetEvolveNeedsItem(gfc.class_pd.getPetDetail(gfc.mputs.GenWhichPet[gfc.mputs.ShowWhichPet]).getPetUuid())) ;
-		} else if (!gfc.phm.checkIsTargetPage(17) ) {
+		} else if (!gfc.phm.checkIsTargetPage(17) && !gfc.phm.checkIsTargetPage(18) ) {
 			updatePanel() ;
 		} else if( gfc.phm.checkIsTargetPage(17) ) {
 			StartCoroutine(gfc.ienum_action.WaitToPetData()) ;
