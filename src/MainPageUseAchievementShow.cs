@@ -54,7 +54,7 @@ public class MainPageUseAchievementShow : MonoBehaviour
 		if(category.Equals(0) && gfc.class_ach.getHasAchieveListLength() > 0)
 		{
 			//Generate
-			StartCoroutine(gfc.phm.RecordGenerator(recordSeed, targetPanel, ScrollViewOriginalPos, gfc.class_ach.getHasAchieveListLength(), applyDataToRecord, true, fadeAvailableQuan, "right", recordSeedHeight, false, true, 1, 200));
+			StartCoroutine(gfc.phm.RecordGenerator(recordSeed, targetPanel, ScrollViewOriginalPos, gfc.class_ach.getHasAchieveListLength(), applyDataToRecord, true, fadeAvailableQuan, "right", recordSeedHeight, false, needReposition, 1, 200));
 			emptyRecordAlert(false);
 			//Need Reset ScrollView Position
 			needReposition = true;
@@ -64,7 +64,7 @@ public class MainPageUseAchievementShow : MonoBehaviour
 		}else if(category.Equals(1) && gfc.class_ach.getHasNotAchieveListLength() > 0)
 		{
 			//Generate
-			StartCoroutine(gfc.phm.RecordGenerator(recordSeed, targetPanel, ScrollViewOriginalPos, gfc.class_ach.getHasNotAchieveListLength(), applyDataToRecord, true, fadeAvailableQuan, "right", recordSeedHeight, false, true, 1, 200));
+			StartCoroutine(gfc.phm.RecordGenerator(recordSeed, targetPanel, ScrollViewOriginalPos, gfc.class_ach.getHasNotAchieveListLength(), applyDataToRecord, true, fadeAvailableQuan, "right", recordSeedHeight, false, needReposition, 1, 200));
 			emptyRecordAlert(false);
 			//Need Reset ScrollView Position
 			needReposition = true;

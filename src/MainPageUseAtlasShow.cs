@@ -57,7 +57,7 @@ public class MainPageUseAtlasShow : MonoBehaviour
 		// empty grid with the alert cleared.
 		StartCoroutine(gfc.phm.RecordGenerator(recordSeed, targetPanel, ScrollViewOriginalPos, 
 							category == 0 ? gfc.class_atlas.getTotalPet() : gfc.class_atlas.getAtlasDetailLength(), 
-							applyDataToRecord, false, fadeAvailableQuan, "bottom", recordSeedHeight, true, true, 4, recordSeedWidth));
+							applyDataToRecord, false, fadeAvailableQuan, "bottom", recordSeedHeight, true, needReposition, 4, recordSeedWidth));
 		emptyRecordAlert(false);
 		//Need Reset ScrollView Position
 		needReposition = true;

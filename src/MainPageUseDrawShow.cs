@@ -96,6 +96,7 @@ public class MainPageUseDrawShow : MonoBehaviour
 			updateFinish();
 		}
 		else {
+			needReposition = true;
 			emptyRecordAlert(true);
 			updateFinish();
 			gfc.phm.showPanel(false , true , false , false , LanguageSetting.getString("draw_retrieve_no_record"));

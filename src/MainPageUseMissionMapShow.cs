@@ -115,18 +115,18 @@ public class MainPageUseMissionMapShow : MonoBehaviour {
 		}
 		
 		// Max stars counts every stage at all three difficulties, even if a stage lacks some; with
-		// 0 stages this divides by zero, giving a NaN progress value.
+		// 0 stages the progress is 0 and no chest opens.
 		int totalStar = int.Parse(this.gfc.class_map.getMapStageCount())*DIFF_TYPE_QUAN;
 		this.targetPanel.transform.Find("BottomBgPanel/BottomBgSprite/Label")
 				.GetComponent<UILabel>().text = totalCurrStar + "/" + totalStar;
 		
 		this.targetPanel.transform.Find("BottomBgPanel/BottomBgSprite/Progress Bar")
-				.GetComponent<UIProgressBar>().value = (float)totalCurrStar/(float)totalStar;
+				.GetComponent<UIProgressBar>().value = totalStar > 0 ? (float)totalCurrStar/(float)totalStar : 0;
 		
 		for(int i = 0; i < DIFF_TYPE_QUAN; i++){
 			// Chest i opens at (i+1) stars per stage: with 10 stages the goals are 10, 20 and 30.
 			int requireStar = (i+1) * int.Parse(this.gfc.class_map.getMapStageCount());
-			if(totalCurrStar >= requireStar){
+			if(requireStar > 0 && totalCurrStar >= requireStar){
 				this.targetPanel.transform.Find("BottomBgPanel/Chest"+(i+1))
 					.GetComponent<UISprite>().spriteName = "mission_map_chest_open";
 			}else{

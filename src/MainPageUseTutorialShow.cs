@@ -326,8 +326,8 @@ public class MainPageUseTutorialShow : MonoBehaviour
 				string[] mask_index = SplitUtility.SplitString (tmp_mask_pos [curr_sentence_count], "_");
 				int block_target_x = int.Parse (mask_index [0]);
 				int block_target_y = int.Parse (mask_index [1]);
-				float block_target_scale_x = float.Parse (mask_index [2]);
-				float block_target_scale_y = float.Parse (mask_index [3]);
+				float block_target_scale_x = float.Parse (mask_index [2], System.Globalization.CultureInfo.InvariantCulture);
+				float block_target_scale_y = float.Parse (mask_index [3], System.Globalization.CultureInfo.InvariantCulture);
 		
 				gfc.ScriptPanel.transform.Find ("BackPanel/BgTexture").localPosition = new Vector2 (block_target_x, block_target_y);
 				gfc.ScriptPanel.transform.Find ("BackPanel/BgTexture").localScale = new Vector3 (block_target_scale_x, block_target_scale_y, 1);
