@@ -87,20 +87,18 @@ public class BattleUseHealthBarControl : MonoBehaviour {
 
 	public void checkAllSelfTeamDead()
 	{
-		bool is_teammate_all_dead = false;
+		bool is_any_teammate_alive = false;
 
 		for(int i = 0 ; i < gfc.health_monitor.HealthSelf.Length ; i++)
 		{
-			// Despite its name, the flag turns true when any active teammate still has health
-			// above zero.
 			if(gfc.health_monitor.HealthSelf[i] > 0 && BattleMaster.data.getSelfHeroList(i).getIsActive())
 			{
-				is_teammate_all_dead = true;
+				is_any_teammate_alive = true;
 				break;
 			}
 		}
 
-		if(!is_teammate_all_dead && gfc.BgPanel.transform.Find("Texture").GetComponent< UITexture >().mainTexture != null)
+		if(!is_any_teammate_alive && gfc.BgPanel.transform.Find("Texture").GetComponent< UITexture >().mainTexture != null)
 		{
 			GrayScale.process(gfc.BgPanel.transform.Find("Texture").GetComponent< UITexture >().mainTexture as Texture2D);
 		}
