@@ -262,15 +262,15 @@ public class BattleMaster : MonoBehaviour {
 		
 		StatusShow = false;
 		
-		(MaskPanel.transform.Find("LoadingLabel").GetComponent<UILabel>() as UILabel).text = LanguageSetting.getString("battle_data_retrieving");
+		MaskPanel.transform.Find("LoadingLabel").GetComponent<UILabel>().text = LanguageSetting.getString("battle_data_retrieving");
 		
-		(ButtonPanel.transform.Find("ButtonFrontPanel/SpeedUpButton/Label").GetComponent<UILabel>() as UILabel).text = LanguageSetting.getString("battle_btn_spd_up_text");
+		ButtonPanel.transform.Find("ButtonFrontPanel/SpeedUpButton/Label").GetComponent<UILabel>().text = LanguageSetting.getString("battle_btn_spd_up_text");
 	}
 	
 	IEnumerator preload() {
 		yield return StartCoroutine(preloadImg());
 		yield return StartCoroutine(loadImgBg());
-		(MaskPanel.transform.Find("LoadingLabel").gameObject as GameObject).SetActive(false);
+		MaskPanel.transform.Find("LoadingLabel").gameObject.SetActive(false);
 		yield return StartCoroutine(cover_panel_control.BattleStartProcess());
 	}
 
@@ -284,7 +284,7 @@ public class BattleMaster : MonoBehaviour {
 			if (finished_cover_panel_control == false) {
 				// The tutorial foreground is shown only in the tutor1 battle.
 				if (BattleType.Equals("tutor1") == false) {
-					(CoverPanel.transform.Find("ForegroundTutorial").gameObject as GameObject).SetActive(false);
+					CoverPanel.transform.Find("ForegroundTutorial").gameObject.SetActive(false);
 				}
 				// The gate is set before MateCount and preload start, so this step cannot start
 				// again on a later frame while they run.
@@ -550,14 +550,14 @@ if (BattleType.Equals("tutor1")) {
 	public void ToggleHideHeroInfoDisplay() {
 		GameObject[] hero_lists = GameObject.FindGameObjectsWithTag(TagNameSelfTeam);
 		foreach (GameObject __gm in hero_lists) {
-			(__gm.transform.Find("Progress Bar").gameObject as GameObject).SetActive(StatusShow);
-			(__gm.transform.Find("BuffPanel").gameObject as GameObject).SetActive(StatusShow);
+			__gm.transform.Find("Progress Bar").gameObject.SetActive(StatusShow);
+			__gm.transform.Find("BuffPanel").gameObject.SetActive(StatusShow);
 		}
 		
 		hero_lists = GameObject.FindGameObjectsWithTag(TagNameEnemyTeam);
 		foreach (GameObject __gm in hero_lists) {
-			(__gm.transform.Find("Progress Bar").gameObject as GameObject).SetActive(StatusShow);
-			(__gm.transform.Find("BuffPanel").gameObject as GameObject).SetActive(StatusShow);
+			__gm.transform.Find("Progress Bar").gameObject.SetActive(StatusShow);
+			__gm.transform.Find("BuffPanel").gameObject.SetActive(StatusShow);
 		}
 	}
 	
@@ -605,7 +605,7 @@ if (BattleType.Equals("tutor1")) {
 	}
 	
 	public IEnumerator loadImgBg() {
-		yield return StartCoroutine(LoadWWWUtility.loadImg("battle_bg/"+data.getBattleProcess(CurrentWave).getBgImage(), (BgPanel.transform.Find("Texture").GetComponent<UITexture>() as UITexture)));
+		yield return StartCoroutine(LoadWWWUtility.loadImg("battle_bg/"+data.getBattleProcess(CurrentWave).getBgImage(), BgPanel.transform.Find("Texture").GetComponent<UITexture>()));
 	}
 	
 	public void ClearScene() {
@@ -620,12 +620,12 @@ if (BattleType.Equals("tutor1")) {
 	/// for the UI to keep drawing.
 	/// </summary>
 	void ReleaseBackground() {
-		Destroy((BgPanel.transform.Find("Texture").GetComponent<UITexture>() as UITexture).mainTexture);
-		(BgPanel.transform.Find("Texture").GetComponent<UITexture>() as UITexture).mainTexture = null;
+		Destroy(BgPanel.transform.Find("Texture").GetComponent<UITexture>().mainTexture);
+		BgPanel.transform.Find("Texture").GetComponent<UITexture>().mainTexture = null;
 	}
 	
 	public void RemoveHero(GameObject obj) {
-		(obj.transform.Find("Texture").GetComponent<UITexture>() as UITexture).mainTexture = null;
+		obj.transform.Find("Texture").GetComponent<UITexture>().mainTexture = null;
 		Destroy(obj);
 	}
 }

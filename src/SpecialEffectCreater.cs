@@ -362,7 +362,7 @@ public class SpecialEffectCreater : MonoBehaviour
 			
 			// In the teens, '_' stands for the "Round_10" sprite plus the ones digit. 13 becomes
 			// "_3", and 10 becomes just "_".
-			if((int)(round/10) == 1) //10 ~ 19
+			if(round/10 == 1) //10 ~ 19
 			{
 				if(roundString[1].Equals('0'))
 				{
@@ -378,7 +378,7 @@ public class SpecialEffectCreater : MonoBehaviour
 				if(round%10 == 0) // 20, 30, 40..
 				{
 					// Whole tens become the tens digit plus '_', so 30 becomes "3_".
-					spriteNameGroup = (int)round/10 + "_";
+					spriteNameGroup = round/10 + "_";
 				}
 				else         // 其它部分
 				{
