@@ -534,11 +534,11 @@ public class SpecialEffectCreater : MonoBehaviour
 		tween.delay = delay;
 		tween.ignoreTimeScale = false;
 		
-		EventDelegate functionListener2 = new EventDelegate (this, "releaseBgDark");
-		tween.onFinished.Add (functionListener2);
+		EventDelegate functionListener = new EventDelegate (this, "releaseBgDark");
+		tween.onFinished.Add (functionListener);
 		// The parameter is filled after Add because EventDelegate builds its parameter list from
 		// releaseBgDark's signature.
-		functionListener2.parameters [0].obj = target;
+		functionListener.parameters [0].obj = target;
 	}
 	
 	public void releaseBgDark(GameObject obj)

@@ -52,21 +52,21 @@ namespace Spine {
 			float percent = 1 - (time - frameTime) / (frames[frameIndex + PREV_FRAME_TIME] - frameTime);
 			percent = GetCurvePercent((frameIndex >> 1) - 1, percent < 0 ? 0 : (percent > 1 ? 1 : percent));
 
-			float amount2 = frames[frameIndex + FRAME_VALUE] - prevFrameValue;
+			float rotationAmount = frames[frameIndex + FRAME_VALUE] - prevFrameValue;
 
-			while (amount2 > 180)
-				amount2 -= 360;
-			while (amount2 < -180)
-				amount2 += 360;
+			while (rotationAmount > 180)
+				rotationAmount -= 360;
+			while (rotationAmount < -180)
+				rotationAmount += 360;
 
-			amount2 = bone.data.rotation + (prevFrameValue + amount2 * percent) - bone.rotation;
+			rotationAmount = bone.data.rotation + (prevFrameValue + rotationAmount * percent) - bone.rotation;
 
-			while (amount2 > 180)
-				amount2 -= 360;
-			while (amount2 < -180)
-				amount2 += 360;
+			while (rotationAmount > 180)
+				rotationAmount -= 360;
+			while (rotationAmount < -180)
+				rotationAmount += 360;
 
-			bone.rotation += amount2 * alpha;
+			bone.rotation += rotationAmount * alpha;
 		}
 	}
 }
