@@ -2,10 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Plays one action of the script. Its caller, BattleUseWaveControl, names the types: 0 normal
-/// attack, 1 skill, 2 item, 3 pre-round trait, 4 ground effect. The code does not say which
-/// component plays each, so this is chosen: the launcher hero gets 0 a melee attack, 1 a ranged
-/// one, 2 melee on all targets at once, 3 ranged on all at once, 4 a buff in place. The component
-/// hits each target and calls gfc.func_finished_round_attack when it is done.
+/// attack, 1 skill, 2 item, 3 pre-round trait, 4 ground effect. The launcher hero gets 0 a melee
+/// attack, 1 a ranged one, 2 melee on all targets at once, 3 ranged on all at once, 4 a buff in
+/// place. The component hits each target and calls gfc.func_finished_round_attack when it is done.
 /// </summary>
 public class BattleUseActionDisplayControl : MonoBehaviour {
 
