@@ -66,8 +66,8 @@ public class LoginUseMainFlow : MonoBehaviour
 			Destroy(GameObject.Find("DataMaster"));
 		}
 
-		GameObject obj2 = Instantiate(DataMasterGameObject) as GameObject;
-		obj2.name = DataMasterGameObject.name;
+		GameObject dataMaster = Instantiate(DataMasterGameObject) as GameObject;
+		dataMaster.name = DataMasterGameObject.name;
 	}
 
 	/// <summary>
