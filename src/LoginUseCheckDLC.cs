@@ -258,16 +258,16 @@ public class LoginUseCheckDLC : MonoBehaviour
 		}
 		
 		for (int a = 0; a < oldFolderList.Count; a ++) {
-			bool needToDelete = false;
+			bool folderExistAtServer = false;
 			for (int b = 0; b < folderList.Count; b ++) {
 				// A local folder is kept when the server also lists it; only folders absent from
 				// the server list are deleted, with all their contents.
 				if (folderList [b] == oldFolderList [a] || folderList [b].Equals (oldFolderList [a])) {
-					needToDelete = true;
+					folderExistAtServer = true;
 					break;
 				}
 			}
-			if (!needToDelete) {
+			if (!folderExistAtServer) {
 				Directory.Delete (SaveAndLoadUtility.pathForFileSteamUse (oldFolderList [a], true), true);
 			}
 		}
