@@ -56,8 +56,8 @@ public static class StringUtility
 	
 	public static bool IsInt(string s)
 	{
-		int num = 0;
-		return int.TryParse(s, out num);
+		int value = 0;
+		return int.TryParse(s, out value);
 	}
 	
 	public static string intPadZeroToString(int i, int num_of_digit)
