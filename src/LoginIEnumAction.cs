@@ -87,9 +87,10 @@ public class LoginIEnumAction : MonoBehaviour {
 				yield break;
 			}
 			
-			// Only "ok" reaches here: the success message is shown and the flow moves to page 1.
+			// Only "ok" reaches here: the success message is shown and the flow moves to the login
+			// page.
 			gfc.phm.showPanel(false, true, false, false, LanguageSetting.getString("login_reg_success"));
-			gfc.phm.gotoPage(1,false);
+			gfc.phm.gotoPage(LoginUseMainFlow.INTRO_PAGE,false);
 		}
 	}
 
@@ -126,7 +127,7 @@ public class LoginIEnumAction : MonoBehaviour {
 			}
 			
 			gfc.phm.showPanel(false, true, false, false, LanguageSetting.getString("login_inheritance_success"));
-			gfc.phm.gotoPage(1,false);
+			gfc.phm.gotoPage(LoginUseMainFlow.INTRO_PAGE,false);
 		}
 	}
 

@@ -228,10 +228,10 @@ public class LoginUseMainFlow : MonoBehaviour
 	/// </summary>
 	private void process(){
 		if(checkDataMasterPass && phm.getBeginMaskFadeOutFinished()){
-			if(phm.checkIsTargetPage (0) && !this.accountCheckPassed){
-				phm.gotoPage(1, true);
+			if(phm.checkIsTargetPage ((int)pageState.empty) && !this.accountCheckPassed){
+				phm.gotoPage(INTRO_PAGE, true);
 			}
-			if(phm.checkIsTargetPage (2) && check_dlc.getUpdateFinish() && !this.startPrepareToNextPage){
+			if(phm.checkIsTargetPage (UPDATING_PAGE) && check_dlc.getUpdateFinish() && !this.startPrepareToNextPage){
 				this.startPrepareToNextPage = true;
 				FinishedLoginPage();
 			}
@@ -276,9 +276,8 @@ public class LoginUseMainFlow : MonoBehaviour
 	}
 
 	private void FadePanelToggle(){
-		// Page numbers 6, 3 and 4 are the accept, reg and transfer pages, the only ones that fade
-		// the background in.
-		if(phm.checkIsTargetPage (6) || phm.checkIsTargetPage (3) || phm.checkIsTargetPage(4)){  // Accept/reg/transfer page
+		// The accept, reg and transfer pages are the only ones that fade the background in.
+		if(phm.checkIsTargetPage (CONFIRM_PAGE) || phm.checkIsTargetPage (REG_PAGE) || phm.checkIsTargetPage(INHERITANCE_PAGE)){  // Accept/reg/transfer page
 			phm.fadePanel(phm.FadeBgPanel,"in");
 		}else{
 			phm.fadePanel(phm.FadeBgPanel,"out");
@@ -291,7 +290,7 @@ public class LoginUseMainFlow : MonoBehaviour
 	public void FinishedLoginPage(){
 		this.accountCheckPassed = true;
 
-		this.phm.gotoPage (0, false);
+		this.phm.gotoPage ((int)pageState.empty, false);
 		LoadExternalDataUtility.getExpCharList ();
 		LoadExternalDataUtility.getVipList ();
 
@@ -311,7 +310,7 @@ public class LoginUseMainFlow : MonoBehaviour
 	}
 
 	public void StartDLC(){
-		this.phm.gotoPage (2, true);
+		this.phm.gotoPage (UPDATING_PAGE, true);
 		StartCoroutine(this.check_dlc.mainFlow());
 	}
 	#endregion
@@ -347,7 +346,7 @@ public class LoginUseMainFlow : MonoBehaviour
 		// With no stored ID or KEY the account is new, so the accept (terms) page comes before any
 		// login request.
 		if (DataMaster.ID == null || DataMaster.KEY == null) {
-			this.phm.gotoPage (6, true);
+			this.phm.gotoPage (CONFIRM_PAGE, true);
 		} else {
 			Login ();
 		}
