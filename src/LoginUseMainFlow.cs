@@ -76,7 +76,7 @@ public class LoginUseMainFlow : MonoBehaviour
 	/// </summary>
 	private void checkingMaster(){
 		if(GameObject.Find ("Master") == null){
-			Application.LoadLevel(0);
+			Application.LoadLevel((int)SceneFlowManager.stageNum.s_splashScreen);
 		}else{
 			checkDataMasterPass = true;
 			SoundSetting.setupBGM("bgm_login", false, 0.8f);
@@ -297,9 +297,9 @@ public class LoginUseMainFlow : MonoBehaviour
 		if(Handle_FirstDraw.Equals("0")){
 			// A first draw of "0" starts the tutorial at level 4. The string holds sound on/off as
 			// "1"/"0" from the sound volume and the BGM enable flag.
-			Master.sfm.setRequestLevel(4, "tutor1;2;"+(NGUITools.soundVolume > 0? "1" : "0")+";"+StringUtility.BoolToString(SoundSetting.getBGMEnable())+";0;0;0;0");
+			Master.sfm.setRequestLevel((int)SceneFlowManager.stageNum.s_battlePage, "tutor1;2;"+(NGUITools.soundVolume > 0? "1" : "0")+";"+StringUtility.BoolToString(SoundSetting.getBGMEnable())+";0;0;0;0");
 		}else{
-			Master.sfm.setRequestLevel(2, string.Empty);
+			Master.sfm.setRequestLevel((int)SceneFlowManager.stageNum.s_mainPage, string.Empty);
 		}
 
 		this.phm.GoToNextScene ();

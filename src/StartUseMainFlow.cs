@@ -124,7 +124,7 @@ public class StartUseMainFlow : MonoBehaviour
 						GameObject.Find ("CompanyLogo").SetActive (false);
 				}
 
-				Master.sfm.setRequestLevel (1, string.Empty);
+				Master.sfm.setRequestLevel ((int)SceneFlowManager.stageNum.s_loginPage, string.Empty);
 				Master.sfm.gotoNextScene ();
 		}
 }
