@@ -1652,8 +1652,8 @@ public class MainPageRequestInterface : MonoBehaviour {
             //===TeamData===
             if (SplitUtility.isTagExist(tempdata, "all_team"))
             {
-                string tempdata2 = SplitUtility.GetStringFrom(tempdata, "all_team");
-                string[] Team = SplitUtility.SplitStringByDefaultSymbol(tempdata2);
+                string allTeamData = SplitUtility.GetStringFrom(tempdata, "all_team");
+                string[] Team = SplitUtility.SplitStringByDefaultSymbol(allTeamData);
                 gfc.class_td.clearTeamDetail();
                 for (int i = 0; i < Team.Length; i++)
                 {
@@ -1992,11 +1992,11 @@ public class MainPageRequestInterface : MonoBehaviour {
             {
                 string evolvedata = SplitUtility.GetStringFrom(DelDataTag, "evolve_data");
 
-                string[] evolvedata2 = SplitUtility.SplitStringByDefaultSymbol(evolvedata);
-                for (int i = 0; i < evolvedata2.Length; i++)
+                string[] eachEvolve = SplitUtility.SplitStringByDefaultSymbol(evolvedata);
+                for (int i = 0; i < eachEvolve.Length; i++)
                 {
                     //sub string of EquipItemData
-                    string[] itemdetail = SplitUtility.GetStringListFrom(evolvedata2[i], "item");
+                    string[] itemdetail = SplitUtility.GetStringListFrom(eachEvolve[i], "item");
 
                     EQEvolveItemRecord id = new EQEvolveItemRecord(
                         itemdetail[0], 
@@ -2228,12 +2228,12 @@ public class MainPageRequestInterface : MonoBehaviour {
 				{
 					string evolvedata = SplitUtility.GetStringFrom(DelDataTag, "evolve_data");
 
-				    string[] evolvedata2 = SplitUtility.SplitStringByDefaultSymbol(evolvedata);
-				    for (int i = 0; i < evolvedata2.Length; i++)
+				    string[] eachEvolve = SplitUtility.SplitStringByDefaultSymbol(evolvedata);
+				    for (int i = 0; i < eachEvolve.Length; i++)
 				    {
-						if (!evolvedata2[i].Equals(string.Empty))
+						if (!eachEvolve[i].Equals(string.Empty))
 						{
-							string EcolceDetail = SplitUtility.GetStringFrom(evolvedata2[i], "evolve");
+							string EcolceDetail = SplitUtility.GetStringFrom(eachEvolve[i], "evolve");
 
 							//sub string of PetData
 							string[] pdAll = SplitUtility.GetStringListFrom(EcolceDetail, "pet_data");
@@ -2275,7 +2275,7 @@ public class MainPageRequestInterface : MonoBehaviour {
 							}
 
 							//sub string of ItemNeeds
-							string ItemNeeds = SplitUtility.GetStringFrom(evolvedata2[i], "item_needs");
+							string ItemNeeds = SplitUtility.GetStringFrom(eachEvolve[i], "item_needs");
 
 							//sub string of each_item
 							string[] itd = SplitUtility.SplitString(ItemNeeds, "{#|~}");
