@@ -217,7 +217,7 @@ public class MainPageUseInfoShow : MonoBehaviour
 		{
 			tmp.transform.Find("Label").GetComponent<UILabel>().text = tmpTitleSave[count];
 			tmp.name = tmp.name + "_-1";
-			tmp.transform.Find("Label").GetComponent<UILabel>().color = new Color32((byte)181, (byte)117, (byte)0, (byte)255);
+			tmp.transform.Find("Label").GetComponent<UILabel>().color = new Color32(181, 117, 0, 255);
 		}
 	}
 

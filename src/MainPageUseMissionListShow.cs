@@ -104,7 +104,7 @@ public class MainPageUseMissionListShow : MonoBehaviour {
 		gfc.phm.showPanel(false, false, false, false, string.Empty);
 		gfc.phm.gotoPage(14, true);
 		gfc.phm.launchFadeCoverPanel();
-		((GameObject)(gfc.MaskPanel.transform.Find("LoadingLabel").gameObject)).SetActive(false);
+		gfc.MaskPanel.transform.Find("LoadingLabel").gameObject.SetActive(false);
 	}
 	
 	public void applyDataToRecord(int count, GameObject tmp){

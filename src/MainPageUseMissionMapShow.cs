@@ -163,7 +163,7 @@ public class MainPageUseMissionMapShow : MonoBehaviour {
 			gfc.phm.showPanel(false, false, false, false, string.Empty);
 		}
 		gfc.phm.launchFadeCoverPanel();
-		((GameObject)(gfc.MaskPanel.transform.Find("LoadingLabel").gameObject)).SetActive(false);
+		gfc.MaskPanel.transform.Find("LoadingLabel").gameObject.SetActive(false);
 		this.gfc.phm.gotoPage(15, true);
 	}
 	
