@@ -946,7 +946,7 @@ public class MainPageIEnumAction : MonoBehaviour
                     // which is reloaded by another request, or to the equipment upgrade page when
                     // page 22 is open. If mpuls does need an update, its panel is redrawn instead.
                     if (!gfc.mpuls.needUpdate) {
-                        if (!gfc.phm.checkIsTargetPage(22))
+                        if (!gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.EquipLevelUp))
                         {
                             // The team list request starts without being awaited. It shows its own
                             // loading panel and handles its own reply.
@@ -1377,7 +1377,7 @@ public class MainPageIEnumAction : MonoBehaviour
                     // An "alert" reply sends the user to page 8 and turns EvolveOn off before
                     // showing the alert, so the evolve view does not stay open when the items
                     // cannot be loaded.
-                    gfc.phm.gotoPage(8,true);
+                    gfc.phm.gotoPage((int)PAGE_CONTROL_TAG.PAGE_TEAM,true);
                     gfc.mpuls.EvolveOn = false;
                     gfc.phm.showPanel(false, true, false, false, "");
                     break;

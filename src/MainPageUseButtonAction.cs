@@ -18,7 +18,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 
 	public void ShopPanelCategory1BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(3)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_SHOP)) {
 			// Tapping the tab that is already showing does not rebuild the panel.
 			if (this.gfc.mpushops.category != 0) {
 				this.gfc.mpushops.updatePanel(0);
@@ -27,7 +27,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 	
 	public void ShopPanelCategory2BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(3)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_SHOP)) {
 			if (this.gfc.mpushops.category != 1) {
 				this.gfc.mpushops.updatePanel(1);
 			}
@@ -35,7 +35,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 	
 	public void ShopPanelCategory3BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(3)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_SHOP)) {
 			if (this.gfc.mpushops.category != 2) {
 				this.gfc.mpushops.updatePanel(2);
 			}
@@ -43,7 +43,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 	
 	public void ShopPanelCategory4BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(3)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_SHOP)) {
 			if (this.gfc.mpushops.category != 3) {
 				this.gfc.mpushops.updatePanel(3);
 			}
@@ -68,25 +68,25 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 
 	public void BaseShopBtnClick () {
-		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage(3)) {
+		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_SHOP)) {
 			this.gfc.mpushops.updateData(0);
 		}
 	}
 
 	public void BaseSystemBtnClick () {
-		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage(2)) {
+		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_SYSTEM)) {
 			this.gfc.mpusystems.updatePanel();
 		}
 	}
 
 	public void BaseTeamBtnClick () {
-		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage(8)) {
+		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_TEAM)) {
 			this.gfc.mputs.updateData();
 		}
 	}
 
 	public void BaseDrawBtnClick () {
-		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage(11)) {
+		if (this.gfc.phm.checkNoSituation() && !this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.Draw)) {
 			this.gfc.mpudraws.updateData(0, false, 0, string.Empty);
 		}
 	}
@@ -250,7 +250,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 
 	public void SystemRecordBtnClick (GameObject record) {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(2)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)PAGE_CONTROL_TAG.PAGE_SYSTEM)) {
 			this.gfc.mpusystems.applyActionToBtn(record, int.Parse(SplitUtility.SplitString(record.name, "_")[1]));
 		}
 	}
@@ -353,31 +353,31 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 
 	public void DrawPanelTag1BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(11)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.Draw)) {
 			this.gfc.mpudraws.updatePanel(0, false, 0, string.Empty);
 		}
 	}
 	
 	public void DrawPanelTag2BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(11)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.Draw)) {
 			this.gfc.mpudraws.updatePanel(1, false, 0, string.Empty);
 		}
 	}
 	
 	public void DrawPanelTag3BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(11)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.Draw)) {
 			this.gfc.mpudraws.updatePanel(2, false, 0, string.Empty);
 		}
 	}
 	
 	public void DrawPoolRecordBtnClick (GameObject record) {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(11)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.Draw)) {
 			this.gfc.mpudraws.DrawDetailPanelDataDisplay( int.Parse(SplitUtility.SplitString(record.name, "_")[1]) );
 		}
 	}
 
 	public void Draw1BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(12)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.DrawDetail)) {
 			// All three draw buttons use the chosen category and pool. "1", "2" and "3" are draw
 			// mode codes for the three buttons, not counts.
 			StartCoroutine( this.gfc.ienum_action.WaitToDraw(this.gfc.class_dpl.getDrawPoolArray(this.gfc.mpudraws.category).getPool(this.gfc.mpudraws.pool).getTypeId(), "1") );
@@ -385,13 +385,13 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	}
 	
 	public void Draw5BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(12)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.DrawDetail)) {
 			StartCoroutine( this.gfc.ienum_action.WaitToDraw(this.gfc.class_dpl.getDrawPoolArray(this.gfc.mpudraws.category).getPool(this.gfc.mpudraws.pool).getTypeId(), "2") );
 		}
 	}
 	
 	public void Draw10BtnClick () {
-		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage(12)) {
+		if (this.gfc.phm.checkNoSituation() && this.gfc.phm.checkIsTargetPage((int)GamePageEnum.indexElem.DrawDetail)) {
 			StartCoroutine( this.gfc.ienum_action.WaitToDraw(this.gfc.class_dpl.getDrawPoolArray(this.gfc.mpudraws.category).getPool(this.gfc.mpudraws.pool).getTypeId(), "3") );
 		}
 	}
@@ -598,7 +598,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	
 	public void UpgradePanelCloseBtn(){
 		if (this.gfc.phm.checkNoSituation ()) {
-			this.gfc.phm.gotoPage(8, true);
+			this.gfc.phm.gotoPage((int)PAGE_CONTROL_TAG.PAGE_TEAM, true);
 		}
 	}	
 
@@ -649,7 +649,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 				// page for reload.
 				this.gfc.mpuls.ZeroOn = false;
 				this.gfc.mputs.needUpdate = true;
-				this.gfc.phm.gotoPage (8, true);
+				this.gfc.phm.gotoPage ((int)PAGE_CONTROL_TAG.PAGE_TEAM, true);
 			}
 		}
 	}
@@ -744,7 +744,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 			
 			// On page 8 the button index is a team slot and is mapped through GenWhichPet. On
 			// pages 17 and 20 it is already a pet list index. On any other page PetPos stays 0.
-			if (this.gfc.phm.checkIsTargetPage (8)) {
+			if (this.gfc.phm.checkIsTargetPage ((int)PAGE_CONTROL_TAG.PAGE_TEAM)) {
 				PetPos = this.gfc.mputs.GenWhichPet [OptStr];
 			}
 			else if (this.gfc.phm.checkIsTargetPage (17) || this.gfc.phm.checkIsTargetPage (20)) {
@@ -902,7 +902,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 	
 	public void PlanTeamCloseBtn() {
 		if (this.gfc.phm.checkNoSituation ()) {
-			this.gfc.phm.gotoPage (8, true);
+			this.gfc.phm.gotoPage ((int)PAGE_CONTROL_TAG.PAGE_TEAM, true);
 			this.gfc.phm.fadePanel (this.gfc.phm.FadeMiddlePanel, "out");
 			this.gfc.setBlockPanel (false);
 		}
@@ -936,7 +936,7 @@ public class MainPageUseButtonAction : MonoBehaviour {
 
 	public void PetEvolveDataBtn(){
 		if (this.gfc.phm.checkNoSituation ()) {
-			if (this.gfc.phm.checkIsTargetPage (8)) {
+			if (this.gfc.phm.checkIsTargetPage ((int)PAGE_CONTROL_TAG.PAGE_TEAM)) {
 				StartCoroutine (this.gfc.ienum_action.WaitToPetEvolveNeedsItem (this.gfc.class_pd.getPetDetail (this.gfc.mputs.GenWhichPet [this.gfc.mputs.ShowWhichPet]).getPetUuid ()));
 			}
 		}

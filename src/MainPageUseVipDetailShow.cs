@@ -99,7 +99,7 @@ public class MainPageUseVipDetailShow : MonoBehaviour
 		{
 				if (canControl && gfc.phm.checkNoSituation ()) {
 						finish ();
-						if (!gfc.phm.checkIsTargetPage (3)) {
+						if (!gfc.phm.checkIsTargetPage ((int)PAGE_CONTROL_TAG.PAGE_SHOP)) {
 								gfc.mpushops.updateData (0);
 						}
 				}
