@@ -485,7 +485,7 @@ public class MainPageUseMissionDetailShow : MonoBehaviour {
 		
 		// Fields are ';'-joined in a fixed order read by the battle scene; the map fields are sent
 		// as "0" for any mode other than "story".
-		Master.sfm.setRequestLevel(4, 
+		Master.sfm.setRequestLevel((int)SceneFlowManager.stageNum.s_battlePage, 
 			mode+";"+
 			2+";"+
 			((NGUITools.soundVolume > 0)?"1":"0")+";"+

@@ -590,7 +590,7 @@ public class PageHandleMaster : MonoBehaviour {
         DataMaster.ID = null;
         DataMaster.KEY = null;
 		
-		Master.sfm.setRequestLevel(1, string.Empty);
+		Master.sfm.setRequestLevel((int)SceneFlowManager.stageNum.s_loginPage, string.Empty);
 		Master.sfm.gotoNextScene();
 	}
 

@@ -71,7 +71,7 @@ public class SummonUseMainFlow : MonoBehaviour {
 			showResult();
 		}else if(!leaving){
 			leaving = true;
-			Master.sfm.setRequestLevel(2, returnDetail);
+			Master.sfm.setRequestLevel((int)SceneFlowManager.stageNum.s_mainPage, returnDetail);
 			Master.sfm.gotoNextScene();
 		}
 	}
