@@ -8,10 +8,9 @@ public enum PAGE_CONTROL_TAG
 	PAGE_SYSTEM = 2,
 	PAGE_SHOP = 3,
 	PAGE_TEAM = 8,
-	// The team page keeps its centred pet's labels current on these pages too. The code gives
-	// them no number; they are chosen as the team's pages that act on the centred pet: the pet
-	// list that exchanges it (17), the equipment list that equips it (18), its upgrade page (19)
-	// and the plan-team page that adjusts the team (24).
+	// The team page keeps its centred pet's labels current on these pages too, the team's pages
+	// that act on the centred pet: the pet list that exchanges it (17), the equipment list that
+	// equips it (18), its upgrade page (19) and the plan-team page that adjusts the team (24).
 	PAGE_PETDETAIL_EXC = 17,
 	PAGE_PETDETAIL_EQP = 18,
 	PAGE_PETDETAIL = 19,

@@ -1,6 +1,5 @@
 /// <summary>
-/// What sent the player to the summon level; it leads the level's detail string. The code gives
-/// no value, so Draw is the first.
+/// What sent the player to the summon level; it leads the level's detail string.
 /// </summary>
 public enum SummonButtonCategoryEnum
 {
