@@ -5,8 +5,7 @@ public class Shop
 	/// <summary>
 	/// The four shop tabs are categories 0 to 3 (the category field of each item). The code names
 	/// only these two: the recommended tab, which opens first, and the VIP-only tab, whose empty
-	/// list asks the player to level up VIP. Which tab is the VIP one the code does not say; the
-	/// last is chosen.
+	/// list asks the player to level up VIP, the last one.
 	/// </summary>
 	public enum CATEGORY_TAG
 	{
