@@ -136,10 +136,10 @@ public class DrawEQRecord
 	/// </summary>
 	public string getFrameName()
 	{
-		int PetRareMord = int.Parse(EquipRare);
-		if(PetRareMord < 3){
+		int EquipRareMord = int.Parse(EquipRare);
+		if(EquipRareMord < 3){
 			return "icon_copper_frame";
-		}else if(PetRareMord < 5){
+		}else if(EquipRareMord < 5){
 			return "icon_silver_frame";
 		}else{
 			return "icon_gold_frame";
